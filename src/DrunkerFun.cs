@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+using System;
+using UILogin;
+using UILogin.Server;
+using Meta.Core;
+using Meta.UI;
+using Meta.Utility;
+using Meta.Config;
+using MetaData;
+
+public class DrunkerFun : SingleClass<DrunkerFun> {
+
+    public ArrayList StringToArrayList(string S, int type)
+    {
+        ArrayList temp = new ArrayList();
+        // An empty string gives one empty element, so the int and float modes throw
+        // FormatException. Any type other than 0, 1 or 2 returns an empty list.
+        string[] sArray = S.Split(',');
+        foreach (string i in sArray)
+        {
+            if (type == 0)
+            {
+                temp.Add(int.Parse(i));
+            }
+            else if (type == 1)
+            {
+                temp.Add(i);
+            }
+            else if (type == 2)
+            {
+                // float.Parse follows the current culture, so a comma decimal separator would
+                // clash with the comma split.
+                temp.Add(float.Parse(i));
+            }
+        }
+        return temp;
+    }
+}

@@ -1,0 +1,14 @@
+using GNS.SL_NL;
+using UnityEngine;
+using ParameterUtil;
+
+
+/// <summary>
+/// Adds no members of its own; the type exists only to tell gold apart from other Item kinds.
+/// </summary>
+public class Item_Gold : Item
+{
+	public Item_Gold()
+	{
+	}
+}
