@@ -1,13 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System;
-using UILogin;
-using UILogin.Server;
-using Meta.Core;
-using Meta.UI;
-using Meta.Utility;
-using Meta.Config;
-using MetaData;
 
 public class DrunkerFun : SingleClass<DrunkerFun> {
 

@@ -1,0 +1,290 @@
+// Stand-in for the Unity engine: Object, GameObject, Component, Transform, Behaviour, MonoBehaviour.
+// Objects and components with Unity's null rule, the lifecycle calls and coroutines; the frames are driven by Engine.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        internal bool destroyed;
+        string objectName;
+        public virtual string name { get { return objectName; } set { objectName = value; } }
+        public override string ToString() { return name + " (" + GetType().Name + ")"; }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = a is null || a.destroyed, bNull = b is null || b.destroyed;
+            if (aNull || bNull) return aNull && bNull;
+            return ReferenceEquals(a, b);
+        }
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
+        public override bool Equals(object other) { return other is Object o ? this == o : other == null && destroyed; }
+        public override int GetHashCode() { return base.GetHashCode(); }
+
+        public static void Destroy(Object obj) { Destroy(obj, 0f); }
+        public static void Destroy(Object obj, float t) { if (!(obj is null)) Engine.ScheduleDestroy(obj, t); }
+        public static void DestroyImmediate(Object obj) { if (!(obj is null)) Engine.DestroyNow(obj); }
+        public static void DontDestroyOnLoad(Object obj)
+        {
+            GameObject go = obj as GameObject ?? (obj as Component)?.gameObject;
+            if (go != null) go.transform.root.gameObject.keepOnLoad = true;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original, null); }
+        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Clone(original, parent); }
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            T clone = (T)Engine.Clone(original, null);
+            Transform t = clone is GameObject g ? g.transform : (clone as Component).transform;
+            t.position = position; t.rotation = rotation;
+            return clone;
+        }
+        public static Object Instantiate(Object original) { return Engine.Clone(original, null); }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (GameObject go in Engine.SceneObjects())
+                if (go.activeInHierarchy) { T c = go.GetComponent<T>(); if (c != null) return c; }
+            return null;
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool isAssetRoot, keepOnLoad;
+        bool active = true;
+        public Transform transform { get; private set; }
+        public string tag = "Untagged";
+        public int layer;
+
+        public GameObject() : this("New Game Object") { }
+        public GameObject(string name)
+        {
+            this.name = name;
+            transform = new Transform();
+            transform.owner = this;
+            components.Add(transform);
+            isAssetRoot = Engine.makingAsset;
+            Engine.allObjects.Add(this);
+        }
+
+        public GameObject gameObject { get { return this; } }
+        internal bool IsAsset { get { return transform.root.gameObject.isAssetRoot; } }
+        public bool activeSelf { get { return active; } }
+        public bool activeInHierarchy { get { return !IsAsset && !destroyed && active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
+        public bool CompareTag(string t) { return tag == t; }
+
+        public void SetActive(bool value)
+        {
+            if (active == value) return;
+            List<MonoBehaviour> before = Behaviours().Where(b => b.IsActiveAndEnabled).ToList();
+            active = value;
+            if (value) Engine.Activate(this);
+            else foreach (MonoBehaviour b in before) Engine.Disable(b);
+        }
+
+        internal IEnumerable<MonoBehaviour> Behaviours()
+        {
+            foreach (Component c in components.ToArray()) if (c is MonoBehaviour m) yield return m;
+            foreach (Transform child in transform.children.ToArray())
+                foreach (MonoBehaviour m in child.gameObject.Behaviours()) yield return m;
+        }
+
+        public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
+        public Component GetComponent(Type type) { return components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed); }
+        public T[] GetComponents<T>() { return components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            var found = new List<T>();
+            if (!includeInactive && !activeInHierarchy && !IsAsset) return found.ToArray();
+            found.AddRange(GetComponents<T>());
+            foreach (Transform child in transform.children) found.AddRange(child.gameObject.GetComponentsInChildren<T>(includeInactive));
+            return found.ToArray();
+        }
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent) { T c = t.gameObject.GetComponent<T>(); if (c != null) return c; }
+            return default(T);
+        }
+
+        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+        public Component AddComponent(Type type)
+        {
+            foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
+                if (GetComponent(req.type) == null) AddComponent(req.type);
+            var c = (Component)Activator.CreateInstance(type, true);
+            c.owner = this;
+            components.Add(c);
+            if (c is MonoBehaviour m) Engine.AddBehaviour(m);
+            return c;
+        }
+
+        public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            bool received = false;
+            foreach (Component c in components.ToArray())
+                if (c is MonoBehaviour m && Engine.Call(m, methodName, value)) received = true;
+            if (!received && options == SendMessageOptions.RequireReceiver)
+                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+        }
+
+        public static GameObject Find(string name)
+        {
+            if (name.Contains("/"))
+            {
+                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+                foreach (GameObject root in Engine.SceneObjects())
+                    if (root.transform.parent == null && root.name == parts[0] && root.activeInHierarchy)
+                    {
+                        Transform t = root.transform.Find(parts[1]);
+                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+                    }
+                return null;
+            }
+            return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
+        }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
+        public static GameObject FindGameObjectWithTag(string tag) { return FindGameObjectsWithTag(tag).FirstOrDefault(); }
+        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+    }
+
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+        public GameObject gameObject { get { return owner; } }
+        public Transform transform { get { return owner.transform; } }
+        public override string name { get { return owner.name; } set { owner.name = value; } }
+        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public T GetComponent<T>() { return owner.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return owner.GetComponent(type); }
+        public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return owner.GetComponentInChildren<T>(includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInParent<T>() { return owner.GetComponentInParent<T>(); }
+        public bool CompareTag(string t) { return owner.tag == t; }
+        public void SendMessage(string methodName, object value = null) { owner.SendMessage(methodName, value); }
+    }
+
+    public class Behaviour : Component
+    {
+        bool isEnabled = true;
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value) return;
+                bool was = IsActiveAndEnabled;
+                isEnabled = value;
+                if (this is MonoBehaviour m)
+                {
+                    if (value && gameObject.activeInHierarchy) Engine.Activate(gameObject);
+                    else if (was) Engine.Disable(m);
+                }
+            }
+        }
+        public bool isActiveAndEnabled { get { return IsActiveAndEnabled; } }
+        internal bool IsActiveAndEnabled { get { return isEnabled && !destroyed && owner != null && owner.activeInHierarchy; } }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken, started, onEnableCalled;
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null);
+            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null), methodName);
+        }
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.root == routine); }
+        public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.methodName == methodName); }
+        public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
+
+        public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+        public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
+        public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
+        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.owner == this && i.method == methodName); }
+
+        public static void print(object message) { Debug.Log(message); }
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentTransform;
+        internal readonly List<Transform> children = new List<Transform>();
+        public Vector3 localPosition;
+        public Vector3 localScale = Vector3.one;
+        public Quaternion localRotation = Quaternion.identity;
+
+        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
+        public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
+        public int childCount { get { return children.Count; } }
+        public Transform GetChild(int index) { return children[index]; }
+        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
+        public int GetSiblingIndex() { return parentTransform == null ? 0 : parentTransform.children.IndexOf(this); }
+        public void SetAsLastSibling() { if (parentTransform != null) { parentTransform.children.Remove(this); parentTransform.children.Add(this); } }
+
+        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPosition : parentTransform.position + Vector3.Scale(parentTransform.lossyScale, localPosition); }
+            set { localPosition = parentTransform == null ? value : Vector3.Unscale(value - parentTransform.position, parentTransform.lossyScale); }
+        }
+        public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
+        public Vector3 eulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+
+        public void SetParent(Transform newParent) { SetParent(newParent, true); }
+        public void SetParent(Transform newParent, bool worldPositionStays)
+        {
+            Vector3 world = position;
+            Vector3 scale = lossyScale;
+            bool wasActive = gameObject.activeInHierarchy;
+            List<MonoBehaviour> before = gameObject.Behaviours().Where(b => b.IsActiveAndEnabled).ToList();
+            if (parentTransform != null) parentTransform.children.Remove(this);
+            parentTransform = newParent;
+            if (newParent != null) newParent.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = world;
+                localScale = newParent == null ? scale : Vector3.Unscale(scale, newParent.lossyScale);
+            }
+            if (!wasActive && gameObject.activeInHierarchy) Engine.Activate(gameObject);
+            else if (wasActive && !gameObject.activeInHierarchy) foreach (MonoBehaviour b in before) Engine.Disable(b);
+        }
+
+        public Transform Find(string path)
+        {
+            Transform t = this;
+            foreach (string part in path.Split('/'))
+            {
+                t = t.children.FirstOrDefault(c => c.name == part && !c.destroyed);
+                if (t == null) return null;
+            }
+            return t;
+        }
+        public Transform FindChild(string path) { return Find(path); }
+
+        public void Translate(Vector3 translation) { position += translation; }
+        public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
+        public void Translate(Vector3 translation, Space relativeTo) { position += translation; }
+        public void Rotate(Vector3 euler) { localRotation = Quaternion.Euler(localRotation.eulerAngles + euler); }
+    }
+
+    public enum Space { World, Self }
+}
