@@ -2,8 +2,6 @@ using DG.Tweening;
 using System;
 using System.Linq;
 using UnityEngine;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
 
 public class Currency : MonoBehaviour {
     public static Currency instance;

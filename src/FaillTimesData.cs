@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CE.Crypto;
-using Zalsatra.Sqlite;
 
 public class FaillTimesData : MonoBehaviour
 {

@@ -2,20 +2,13 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 
-public enum PostionType
-{
-    left=0,
-    mid=1,
-    right=2,
-}
-
 /// <summary>
 /// A falling block in one of three lanes. While falling it checks every frame for overlap with the
 /// character, and it lands on the first brick or rod it touches.
 /// </summary>
 public class GKtwoKuaiMgr : MonoBehaviour 
 {
-    public PostionType posType = PostionType.left;
+    public PostionType posType = PostionType.Left;
 
     private FightCtrl_2 fightCtrl;
     private int KuaiDowSpeed;

@@ -65,7 +65,7 @@ public class Panel_BuyCtrlSelf : UIWindowBase
     }
     public void Huifu()
     {
-        Yodo1SDKManager.RestorePurchase(IceLionBackPay);
+        Yodo1SDKManager.Instance.RestorePurchase(IceLionBackPay);
 
     }
 
@@ -188,9 +188,9 @@ public class Panel_BuyCtrlSelf : UIWindowBase
             StartCoroutine("ResetLabel", 1f);
             return;
         }
-        if (Yodo1SDKManager.CheckVideoIsReady())
+        if (Yodo1SDKManager.Instance.CheckVideoIsReady())
         {
-            Yodo1SDKManager.ShowAD(info =>
+            Yodo1SDKManager.Instance.ShowAD(info =>
             {
                 //回调，传入的字符串中"fail"表示播放失败
                 if (!info.Equals("fail"))

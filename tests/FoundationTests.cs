@@ -105,7 +105,7 @@ public class FoundationTests : GameTest
         var other = new GameObject("other").AddComponent<CanvasGroup>();
         other.alpha = 0.25f;
         var inverse = new GameObject("inverse").AddComponent<SetAlphaToInverseOfOtherAlpha>();
-        typeof(SetAlphaToInverseOfOtherAlpha).GetField("otherCG", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(inverse, other);
+        Set(inverse, "otherCG", other);
         Engine.Step();
         Assert.Equal(10.8f, cam.GetComponent<Camera>().orthographicSize);
         Assert.Equal(0.75f, inverse.GetComponent<CanvasGroup>().alpha);

@@ -43,7 +43,7 @@ namespace UnityEngine
         /// <summary>Destroys every object and starts a new run at time 0, with no scene and no prefab.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in allObjects) go.destroyed = true;
+            foreach (GameObject go in allObjects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             allObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); prefabs.Clear();
             Logs.Clear(); pendingMouse.Clear(); mouseDown.Clear(); pendingKeys.Clear(); keysUp.Clear();
             time = unscaledTime = deltaTime = unscaledDeltaTime = realtime = fixedAccumulator = 0f; timeScale = 1f; frameCount = 0;
@@ -182,7 +182,8 @@ namespace UnityEngine
             {
                 foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
                 foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour) DestroyNow(c);
-                go.destroyed = go.transform.destroyed = true;
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
                 go.transform.parentTransform?.children.Remove(go.transform);
                 allObjects.Remove(go);
                 foreach (KeyValuePair<string, GameObject> p in prefabs.Where(p => p.Value == go).ToList()) prefabs.Remove(p.Key);
@@ -353,6 +354,7 @@ namespace UnityEngine
             if (w is WaitForSecondsRealtime) return realtime >= c.resumeAt;
             if (w is Coroutine other) return other.done;
             if (w is AsyncOperation op) return op.isDone;
+            if (w is CustomYieldInstruction cy) return frameCount > c.waitFrame && !cy.keepWaiting;
             return frameCount > c.waitFrame;
         }
 
@@ -372,7 +374,7 @@ namespace UnityEngine
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
+                if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { c.stack.Push(nested); continue; }
                 c.wait = y;
                 c.waitFrame = frameCount;
                 if (y is WaitForSeconds ws) c.resumeAt = time + ws.seconds;
@@ -398,7 +400,7 @@ namespace UnityEngine
     public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
     public sealed class WaitForFixedUpdate : YieldInstruction { }
-    /// <summary>Waits while keepWaiting: a yield of it is run as a nested enumerator.</summary>
+    /// <summary>A yield of it goes on from the next frame on which keepWaiting is false.</summary>
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }

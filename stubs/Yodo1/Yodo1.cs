@@ -63,3 +63,57 @@ public class Yodo1Demo : MonoBehaviour
 {
     public static bool isiPhoneX() { return false; }
 }
+
+/// <summary>A store product as the billing service describes it.</summary>
+public class Yodo1U3dProductData
+{
+    public string ProductId;
+    public string PriceDisplay;
+    public string Price;
+}
+
+/// <summary>
+/// Billing is not rebuilt: the store has only the products a test's own call lists, and a purchase
+/// or restore is paid only when a test's own call sets Paid.
+/// </summary>
+public static class Yodo1U3dPurchase
+{
+    public static readonly System.Collections.Generic.List<Yodo1U3dProductData> Products = new System.Collections.Generic.List<Yodo1U3dProductData>();
+    public static bool Paid;
+    public static void RequestProductsInfo(Action<System.Collections.Generic.List<Yodo1U3dProductData>> callback) { callback(new System.Collections.Generic.List<Yodo1U3dProductData>(Products)); }
+    public static void Purchase(string productId, Action<bool, string> callback)
+    {
+        Debug.Log("[Yodo1 stand-in] Purchase " + productId + (Paid ? " paid" : " not paid"));
+        callback(Paid, productId);
+    }
+    public static void RestorePurchase(Action<System.Collections.Generic.List<string>> callback)
+    {
+        var restored = new System.Collections.Generic.List<string>();
+        if (Paid) foreach (Yodo1U3dProductData p in Products) restored.Add(p.ProductId);
+        callback(restored);
+    }
+}
+
+/// <summary>Sign-in is not rebuilt: no account is ever found.</summary>
+public static class Yodo1U3dAccount
+{
+    public static void Login(Action<bool> callback) { Debug.Log("[Yodo1 stand-in] Login: no account"); callback(false); }
+    public static void OpenRank() { Debug.Log("[Yodo1 stand-in] OpenRank"); }
+}
+
+/// <summary>Analytics events are logged.</summary>
+public static class Yodo1U3dAnalytics
+{
+    public static void CustomEvent(string eventName, string value) { Debug.Log("[Yodo1 stand-in] Event " + eventName + " = " + value); }
+}
+
+/// <summary>Online settings: a key answers the default the caller passes, unless a test's own call put a value in Values.</summary>
+public static class Yodo1U3dOnlineConfig
+{
+    public static readonly System.Collections.Generic.Dictionary<string, string> Values = new System.Collections.Generic.Dictionary<string, string>();
+    public static string GetConfigParameter(string key, string defaultValue)
+    {
+        string value;
+        return Values.TryGetValue(key, out value) ? value : defaultValue;
+    }
+}
