@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using DG.Tweening;
-using Zalsatra.Sqlite;
 
 public class Buff_Item : MonoBehaviour {
     //读取UI

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System;
-using LuaFramework;
-using Zalsatra.Sqlite;
 	
 /// <summary>
 /// Wraps one gacha reward. Active bonus state lives in GameDataManager, so only one timed bonus is

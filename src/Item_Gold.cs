@@ -1,6 +1,4 @@
-using GNS.SL_NL;
 using UnityEngine;
-using ParameterUtil;
 
 
 /// <summary>

@@ -4,6 +4,7 @@ public class Item_Product : Item
 {
     [SerializeField]
     string m_productRewardValue;
+    public string RewardValue { get { return m_productRewardValue; } }
 
     /// <summary>
     /// Gets the description term content.

@@ -68,7 +68,7 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
         // children exist.
         if (gameObject.transform.childCount == 3)
         {
-            UnityEngine.Destroy(gameObject.transform.GetChild(2).gameObject);
+            UnityEngine.Object.Destroy(gameObject.transform.GetChild(2).gameObject);
         }
         loadOrnamental();
         StartMoveOml();

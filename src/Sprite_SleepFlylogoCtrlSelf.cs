@@ -62,6 +62,7 @@ public class Sprite_SleepFlylogoCtrlSelf : UnityEngine.MonoBehaviour
     {
 
         SingleClass<UserDataInit>.Instance.Init(0);
+        IsOverChuLiDate = true;
 
         StartCoroutine(LoadingScene());
     }

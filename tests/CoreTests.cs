@@ -175,18 +175,7 @@ public class CoreTests : GameTest
         Assert.False(next.tip.activeSelf);
     }
 
-    WinPopup MakePopup()
-    {
-        var go = new GameObject("WinPopup");
-        WinPopup popup = go.AddComponent<WinPopup>();
-        GameObject tip = Child(go, "tip"), form = Child(go, "form");
-        form.AddComponent<UIWidget>();
-        popup.DefaultTip = tip.AddComponent<UILabel>();
-        Set(popup, "TitleTip", form.AddComponent<UILabel>());
-        Set(popup, "SureBtnTxt", Child(form, "sure").AddComponent<UILabel>());
-        Set(popup, "Content", new[] { tip, form });
-        return popup;
-    }
+    WinPopup MakePopup() { return PopupPrefab(new GameObject("WinPopup")); }
 
     [Fact]
     public void PopupTipHidesItselfAndFormConfirms()

@@ -16,6 +16,7 @@ public class UIWidget : MonoBehaviour
     public Pivot pivot = Pivot.Center;
     public AnchorPoint leftAnchor = new AnchorPoint(), rightAnchor = new AnchorPoint(), bottomAnchor = new AnchorPoint(), topAnchor = new AnchorPoint();
     public float alpha { get { return color.a; } set { color.a = value; } }
+    public void MakePixelPerfect() { }
 }
 
 public class UIBasicSprite : UIWidget
@@ -38,15 +39,24 @@ public class UILabel : UIWidget
 {
     public string text = "";
     public NGUIText.Alignment alignment;
+    public int spacingX, spacingY;
 }
 
-public class UITexture : UIWidget { }
+public class UITexture : UIWidget
+{
+    public Texture mainTexture;
+}
 
-public class UISpriteData { public string name; }
+public class UISpriteData { public string name; public int width = 100, height = 100; }
 
-public class UIAtlas : MonoBehaviour { public List<UISpriteData> spriteList = new List<UISpriteData>(); }
+public class UIAtlas : MonoBehaviour
+{
+    public List<UISpriteData> spriteList = new List<UISpriteData>();
+    /// <summary>The atlas art is not in the repository: a sprite it lacks is a blank one of the default size.</summary>
+    public UISpriteData GetSprite(string name) { return spriteList.Find(s => s.name == name) ?? new UISpriteData { name = name }; }
+}
 
-public class UIButton : MonoBehaviour { }
+public class UIButton : MonoBehaviour { public string normalSprite, pressedSprite; public GameObject tweenTarget; }
 
 public class UIPanel : MonoBehaviour
 {

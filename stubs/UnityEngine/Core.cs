@@ -169,11 +169,11 @@ namespace UnityEngine
             if (!placeholders.TryGetValue(key, out blank) || blank.destroyed)
             {
                 if (type == typeof(Object) || type == typeof(GameObject)) blank = Engine.Prefab(path);
-                else if (typeof(Component).IsAssignableFrom(type)) return null;
+                else if (typeof(Component).IsAssignableFrom(type)) { GameObject go = Engine.Prefab(path); go.AddComponent(type); blank = go; }
                 else { blank = (Object)Activator.CreateInstance(type, true); blank.name = Path.GetFileName(path); }
                 placeholders[key] = blank;
             }
-            return blank;
+            return blank is GameObject g && typeof(Component).IsAssignableFrom(type) ? g.GetComponent(type) : blank;
         }
     }
 
@@ -224,4 +224,61 @@ namespace UnityEngine
         public AndroidJavaClass(string className) { this.className = className; }
         public void CallStatic(string method, params object[] args) { Debug.Log("AndroidJavaClass " + className + "." + method); }
     }
+}
+
+namespace UnityEngine
+{
+    public class Texture : Object { }
+    public class Sprite : Object
+    {
+        public Bounds bounds = new Bounds(Vector3.zero, Vector3.one);
+    }
+    public class SpriteRenderer : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = Color.white;
+    }
+    public class BoxCollider : Behaviour
+    {
+        public Vector3 size = Vector3.one, center;
+    }
+
+    /// <summary>No animation plays: the state last asked for is remembered.</summary>
+    public class Animator : Behaviour
+    {
+        string state = "";
+        public float speed = 1f;
+        readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
+        public void Play(string stateName) { state = stateName; }
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
+        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
+    }
+    public struct AnimatorStateInfo
+    {
+        readonly string state;
+        internal AnimatorStateInfo(string state) { this.state = state; }
+        public bool IsName(string name) { return state == name; }
+    }
+}
+
+namespace UnityEngine.Playables
+{
+    /// <summary>Its time runs on game time while it plays; nothing is evaluated.</summary>
+    public class PlayableDirector : MonoBehaviour
+    {
+        public double time;
+        public double duration;
+        bool playing;
+        public void Play() { playing = true; time = 0; }
+        public void Stop() { playing = false; }
+        void Update() { if (playing) time += Time.deltaTime; }
+    }
+}
+
+namespace UnityEngine.Timeline
+{
+    public class TimelinePlayable : UnityEngine.Playables.PlayableBehaviour { }
 }

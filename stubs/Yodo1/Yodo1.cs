@@ -56,7 +56,7 @@ public static class Yodo1LocalPushNotification
 public static class Yodo1U3dUtils
 {
     public static string getVersionName() { return "1.0"; }
-    public static void openReviewPage() { Debug.Log("[Yodo1 stand-in] openReviewPage"); }
+    public static void openReviewPage(string url) { Debug.Log("[Yodo1 stand-in] openReviewPage " + url); }
 }
 
 public class Yodo1Demo : MonoBehaviour

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// On the GameObject "FightCtrl" of the fight scene: Start adds the controller of the level being
+/// played. fightCtrl is that controller; The_fightCtrl is the mode playing now inside it.
+/// </summary>
+public class FightCtrol : MonoBehaviour
+{
+    public FightBase fightCtrl;
+    public FightBase The_fightCtrl;
+
+    void Start()
+    {
+        switch (SingleClass<GameInit>.Instance.NowGKid)
+        {
+            default:
+                Debug.LogError("No controller for level " + SingleClass<GameInit>.Instance.NowGKid);
+                return;
+        }
+    }
+}
