@@ -46,8 +46,8 @@ public static class GameDataManager
     public static string CurrentVision { get { return PlayerPrefs.GetString("CurrentVision", ""); } set { PlayerPrefs.SetString("CurrentVision", value); } }
     public static int PreLevel { get { return PlayerPrefs.GetInt("PreLevel", 0); } set { PlayerPrefs.SetInt("PreLevel", value); } }
 
-    //教程: MenuTutorial holds one flag a level
-    public static string MenuTutorial { get { return PlayerPrefs.GetString("MenuTutorial", ""); } set { PlayerPrefs.SetString("MenuTutorial", value); } }
+    //教程: MenuTutorial holds one flag a level, "1" while the tutorial of the first four is still to show
+    public static string MenuTutorial { get { return PlayerPrefs.GetString("MenuTutorial", "10101010"); } set { PlayerPrefs.SetString("MenuTutorial", value); } }
     public static bool isShowTutorialLevel1 { get { return GetBool("isShowTutorialLevel1", true); } set { SetBool("isShowTutorialLevel1", value); } }
     public static bool isShowTutorialLevel2 { get { return GetBool("isShowTutorialLevel2", true); } set { SetBool("isShowTutorialLevel2", value); } }
     public static bool isShowTutorialLevel3 { get { return GetBool("isShowTutorialLevel3", true); } set { SetBool("isShowTutorialLevel3", value); } }

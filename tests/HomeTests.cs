@@ -186,4 +186,125 @@ public class HomeTests : GameTest
         Assert.Equal(0, GameDataManager.Golds);
         Assert.False(LoadingPanel.Instance.gameObject.activeSelf);
     }
+
+    UIGacha gacha;
+    GachaButton gachaButton;
+    Buff_Item topBuff;
+
+    void BuildGacha()
+    {
+        GameObject MakeBuffItem(GameObject parent, string name)
+        {
+            GameObject go = Child(parent, name);
+            go.AddComponent<UIWidget>();
+            Buff_Item b = go.AddComponent<Buff_Item>();
+            b.obj_Gold = Child(go, "gold");
+            b.obj_Buff = Child(go, "buff");
+            b.life = Child(go, "life").AddComponent<UISprite>();
+            b.num = Child(go, "num").AddComponent<UILabel>();
+            b.goldNum = Child(go, "goldNum").AddComponent<UILabel>();
+            b.time = Child(go, "time").AddComponent<UILabel>();
+            return go;
+        }
+        var topObj = new GameObject("UITopWeiget");
+        topObj.SetActive(false);
+        UITopWeiget top = topObj.AddComponent<UITopWeiget>();
+        top.currency = GameObject.Find("Currency").GetComponent<Currency>();
+        top.currency.gameObject.AddComponent<UIWidget>();
+        top.buffItem = topBuff = MakeBuffItem(topObj, "buffItem").GetComponent<Buff_Item>();
+        top.shopBtn = Child(topObj, "shop");
+        top.redeemBtn = Child(topObj, "redeem");
+        top.redeemBtn.AddComponent<UIWidget>();
+        topObj.SetActive(true);
+
+        var g = new GameObject("Gacha");
+        g.SetActive(false);
+        gacha = g.AddComponent<UIGacha>();
+        gacha.buff_Item = MakeBuffItem(g, "buff").GetComponent<Buff_Item>();
+        foreach (string anim in new[] { "gachaAnim", "bigBangAnim", "eggAnim" })
+            Set(gacha, anim, Child(g, anim).AddComponent<Spine.Unity.SkeletonAnimation>());
+        Set(gacha, "continueLabel", Child(g, "continue").AddComponent<UILabel>());
+        Set(gacha, "tipLabel", Child(g, "tip").AddComponent<UILabel>());
+        Set(gacha, "ADObj", Child(g, "AD"));
+        home.Gacha = gacha;
+
+        var button = Child(Child(new GameObject("UIRootTop"), "top"), "GachaButton");
+        gachaButton = button.AddComponent<GachaButton>();
+        gachaButton.m_label = Child(button, "label").AddComponent<UILabel>();
+        gachaButton.m_videoIcon = Child(button, "video");
+    }
+
+    [Fact]
+    public void GachaWithVideoRevealsAndGrantsATimedScoreBonus()
+    {
+        GameDataManager.DailyRewardTime = DateTime.Now.ToString();
+        Yodo1U3dOnlineConfig.Values["RemoveAds"] = "false";
+        Yodo1U3dAdvert.VideoReady = true;
+        BuildGacha();
+        Open();
+        Assert.True(gachaButton.m_videoIcon.activeSelf);
+        int seed = 0;
+        for (; ; seed++) { UnityEngine.Random.InitState(seed); if (UnityEngine.Random.Range(0, 101) <= 40) break; }
+        UnityEngine.Random.InitState(seed);
+
+        gachaButton.PlayAD();
+        Assert.True(gacha.gameObject.activeSelf);
+        Engine.Run(1.1f);
+        Assert.True(((GameObject)gacha.GetType().GetField("ADObj", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(gacha)).activeSelf);
+        gacha.PlayAD();
+        Engine.Run(1.1f);
+        Assert.True(gacha.buff_Item.gameObject.activeSelf);
+        Assert.Equal("Score x2 for a while", GameObject.Find("Gacha/tip").GetComponent<UILabel>().text);
+        Engine.Run(0.8f);
+        gacha.ClickBackground();
+        Engine.Run(1.1f);
+        Assert.False(gacha.gameObject.activeSelf);
+        Assert.Equal(BuffType.SCORE, GameDataManager.ActiveBuffType);
+        Assert.Equal(2f, GameDataManager.ActiveBuffValue);
+        Assert.True(BuffBase.IsScoreBuffActive());
+        Assert.InRange((GameDataManager.BuffExpirationTime - DateTime.Now).TotalSeconds, 590, 600);
+        Assert.Equal("+2", topBuff.num.text);
+        Assert.Equal("09:58", topBuff.time.text);
+        Assert.False(gachaButton.m_videoIcon.activeSelf);
+        Assert.Equal("09:59", gachaButton.m_label.text);
+        Engine.Run(2f);
+        Assert.Equal("09:57", gachaButton.m_label.text);
+        Assert.True(Logged("PushNotification CountDownGacha 3"));
+    }
+
+    [Fact]
+    public void GachaWithoutVideoSaysNoAd()
+    {
+        GameDataManager.DailyRewardTime = DateTime.Now.ToString();
+        BuildGacha();
+        Open();
+        gachaButton.PlayAD();
+        Assert.False(gacha.gameObject.activeSelf);
+        Assert.Equal(GUIUtils.GetTermTranslation("TIP_NOAD"), GameObject.Find("WinPopup(Clone)").GetComponent<WinPopup>().DefaultTip.text);
+    }
+
+    [Fact]
+    public void TutorialFlagsAreKeptAndASkipStartsTheLevel()
+    {
+        GameDataManager.DailyRewardTime = DateTime.Now.ToString();
+        Engine.Prefab("TimelineLevel1").AddComponent<UnityEngine.Playables.PlayableDirector>();
+        var t = new GameObject("Tutorial");
+        TutorialTimeLineManager tutorial = t.AddComponent<TutorialTimeLineManager>();
+        tutorial.content = Child(t, "content");
+        tutorial.timelineObj = Child(t, "timeline");
+        tutorial.SkipButton = Child(t, "skip");
+        Set(tutorial, "m_tutorialCamera", Child(t, "camera").AddComponent<Camera>());
+        Open();
+
+        Assert.True(tutorial.LevelClickShowTutoral(0));
+        Tile(0).LevelClick(0);
+        Assert.True(tutorial.content.activeSelf);
+        Assert.False(tutorial.SkipButton.activeSelf);
+        tutorial.SkipClick();
+        Engine.Step();
+        Assert.Equal("Scene_Fight", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("90101010", GameDataManager.MenuTutorial);
+        Assert.False(tutorial.LevelClickShowTutoral(0));
+        Assert.True(tutorial.LevelClickShowTutoral(1));
+    }
 }
