@@ -18,7 +18,7 @@ public static class Program
         new GameObject("LoginSceneCtrl").AddComponent<LoginSceneCtrl>();
         Engine.Run(3f);
         Console.WriteLine("Ran " + Time.frameCount + " frames, " + Time.time.ToString("0.0") + " s of game time; login background: "
-            + (GameObject.Find("SpriteBg(Clone)") != null) + ", login UI root: " + (GameObject.Find("UIRoot_Login(Clone)") != null));
+            + (GameObject.Find("SpriteBg") != null) + ", login UI root: " + (GameObject.Find("UIRoot_Login") != null));
         return 0;
     }
 }

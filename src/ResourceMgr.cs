@@ -7,7 +7,7 @@ public class ResourceMgr : SingleClass<ResourceMgr>
 {
     /// <summary>
     /// Instantiates "UIPrefab/" + type + "/" + group + "/" + name (no group folder when group is
-    /// empty) and returns the new object.
+    /// empty) and returns the new object, named as the prefab so that it can be found by that name.
     /// </summary>
     public GameObject LoadResource(ResourseType type, string name, string group)
     {
@@ -18,7 +18,9 @@ public class ResourceMgr : SingleClass<ResourceMgr>
             Debug.LogError("Missing prefab " + path);
             return null;
         }
-        return Object.Instantiate(prefab);
+        GameObject go = Object.Instantiate(prefab);
+        go.name = prefab.name;
+        return go;
     }
 
     public string LoadJson(string fileName)

@@ -211,10 +211,10 @@ public class CoreTests : GameTest
         Engine.Step();
         Assert.Equal("Scene_Home", SceneManager.GetActiveScene().name);
 
-        Assert.Equal("SpriteBg(Clone)", UIWindowMgr.Instance.LoadWindow(WindowType.LoginBg).name);
-        Assert.Equal("BgOrnamental2(Clone)", UIWindowMgr.Instance.LoadWindow(WindowType.BgOrnamental, 2).name);
-        Assert.Equal("Bottom3(Clone)", UIWindowMgr.Instance.LoadWindow(WindowType.LoginBottom, 3).name);
-        Assert.Equal("OverContainerCenter(Clone)", UIWindowMgr.Instance.LoadWindow(WindowType.Over).name);
+        Assert.Equal("SpriteBg", UIWindowMgr.Instance.LoadWindow(WindowType.LoginBg).name);
+        Assert.Equal("BgOrnamental2", UIWindowMgr.Instance.LoadWindow(WindowType.BgOrnamental, 2).name);
+        Assert.Equal("Bottom3", UIWindowMgr.Instance.LoadWindow(WindowType.LoginBottom, 3).name);
+        Assert.Equal("OverContainerCenter", UIWindowMgr.Instance.LoadWindow(WindowType.Over).name);
         Assert.Null(UIWindowMgr.Instance.LoadWindow((WindowType)99));
     }
 
