@@ -3,8 +3,19 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
+/// Who ended the round: the level itself, or the controller of the scene that hosts it.
+/// </summary>
+public enum GameOverType
+{
+    Normal,
+    SceneCtrolOver,
+}
+
+/// <summary>
 /// The base of every level controller: the score, the game state, the level's tuning row, and the
-/// end of a round with the camera shake and the results window.
+/// end of a round with the camera shake and the results window. The fight scene holds the camera
+/// "FightCamera" and the score label "SclorLabel"; the level's pieces go under ParentTransform,
+/// which lies under RootTransform, both made here.
 /// </summary>
 public abstract class FightBase : MonoBehaviour
 {
@@ -12,7 +23,6 @@ public abstract class FightBase : MonoBehaviour
     {
         Waiting,
         Fight,
-        Over,
     }
 
     /// <summary>
@@ -53,13 +63,51 @@ public abstract class FightBase : MonoBehaviour
     public int Datteid;
     public int Score;
     public int TouchTimes;
+    public int SuccessTime;
     public int OldUserScore;
     public int OldUserStarNum;
-    public UILabel ScoreLabel;
+    public bool isOver;
+    public GameObject FightCamera;
+    public UILabel SclorLabel;
+    public Transform RootTransform;
+    public Transform ParentTransform;
+    public float LeftPosX;
+    public float RightPosX;
+    public PostionType WhiteRenPos;
+    public PostionType BlackRenPos;
+    // Kept by the clearing loops of the levels
+    protected int clearCount;
+    protected int childCount;
+    protected Transform clearTr;
 
+    void Awake()
+    {
+        FightCamera = GameObject.Find("FightCamera");
+        GameObject label = GameObject.Find("SclorLabel");
+        SclorLabel = label == null ? null : label.GetComponent<UILabel>();
+        FightBase outer = GetComponent<FightBase>();
+        if (outer != this)
+        {
+            // A mode hosted by the level's controller shares its pieces.
+            RootTransform = outer.RootTransform;
+            ParentTransform = outer.ParentTransform;
+            return;
+        }
+        RootTransform = new GameObject("Root").transform;
+        ParentTransform = new GameObject("Parent").transform;
+        ParentTransform.SetParent(RootTransform, false);
+    }
+
+    /// <summary>
+    /// Only the controller FightCtrol added starts itself; a hosted mode is started by it.
+    /// </summary>
     void Start()
     {
-        OnStart();
+        FightCtrol ctrl = GetComponent<FightCtrol>();
+        if (ctrl == null || ctrl.fightCtrl == this)
+        {
+            OnStart();
+        }
     }
 
     void Update()
@@ -83,62 +131,72 @@ public abstract class FightBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets up the level: its id, its tuning row and the player's best score and stars.
+    /// Starts a round of the level TheGkId (0: the level being played): its tuning row, the
+    /// player's best score and stars, a score of 0.
     /// </summary>
     public virtual void Init(int TheGkId = 0, int Type = 0)
     {
-        gkid = TheGkId;
-        Datteid = Array.IndexOf(levelIDs, TheGkId);
+        gkid = TheGkId != 0 ? TheGkId : SingleClass<GameInit>.Instance.NowGKid;
+        Datteid = Array.IndexOf(levelIDs, gkid);
         int place = SingleClass<GameInit>.Instance.LevelID - 1;
         OldUserScore = Math.Max(0, GKDataManager.Instance.getScoreByGkId(place));
-        OldUserStarNum = Math.Max(0, GKDataManager.Instance.GkDatasList.Count > place ? GKDataManager.Instance.GkDatasList[place].m_startNum : 0);
+        OldUserStarNum = GKDataManager.Instance.GkDatasList.Count > place ? GKDataManager.Instance.GkDatasList[place].m_startNum : 0;
         Score = 0;
-        UpdateScoreLabel();
+        TouchTimes = 0;
+        isOver = false;
+        if (SclorLabel != null)
+        {
+            SclorLabel.text = "0";
+        }
+        SetGameState = GameState.Fight;
     }
 
     public virtual void Go(int type = 0)
     {
-        SetGameState = GameState.Fight;
-    }
-
-    public void AddScore(int add)
-    {
-        Score += add;
-        UpdateScoreLabel();
-    }
-
-    protected void UpdateScoreLabel()
-    {
-        if (ScoreLabel != null)
-        {
-            ScoreLabel.text = Score.ToString();
-        }
     }
 
     /// <summary>
-    /// The round is lost: the camera shakes, then the results window shows.
+    /// The round is lost; the level then shakes the camera, which shows the results window.
     /// </summary>
     public virtual void Over()
     {
-        SetGameState = GameState.Over;
-        StartCoroutine(ShakeCamare());
+        isOver = true;
+        SetGameState = GameState.Waiting;
     }
 
-    protected IEnumerator ShakeCamare()
+    public void ShakeCamare(GameOverType type = GameOverType.Normal)
     {
-        Camera cam = Camera.main;
-        Vector3 origin = cam == null ? Vector3.zero : cam.transform.localPosition;
+        StartCoroutine(Shake());
+    }
+
+    IEnumerator Shake()
+    {
+        Transform cam = FightCamera != null ? FightCamera.transform : null;
+        Vector3 origin = cam == null ? Vector3.zero : cam.localPosition;
         for (int i = 0; i < 6; i++)
         {
-            if (cam != null) cam.transform.localPosition = origin + new Vector3(i % 2 == 0 ? 0.1f : -0.1f, 0f, 0f);
+            if (cam != null) cam.localPosition = origin + new Vector3(i % 2 == 0 ? 0.1f : -0.1f, 0f, 0f);
             yield return new WaitForSeconds(0.05f);
         }
-        if (cam != null) cam.transform.localPosition = origin;
-        OverContainerCenterCtrlSelf.Instance.Show();
+        if (cam != null) cam.localPosition = origin;
+        ResultsWindow().Show();
     }
 
     /// <summary>
-    /// A revive (a_initData false) goes on with the score; a replay (true) starts the level anew.
+    /// The results window of the fight scene, loaded the first time it is needed.
+    /// </summary>
+    public static OverContainerCenterCtrlSelf ResultsWindow()
+    {
+        if (OverContainerCenterCtrlSelf.Instance == null)
+        {
+            SingleClass<UIWindowMgr>.Instance.LoadWindow(WindowType.Over);
+        }
+        return OverContainerCenterCtrlSelf.Instance;
+    }
+
+    /// <summary>
+    /// A revive (a_initData false) goes on with the score; a replay (true) starts anew, which
+    /// the level does by its Init. Both clear what the round left, unless told not to.
     /// </summary>
     public virtual void Again(bool a_initData, bool a_clearGameScene = true)
     {
@@ -146,11 +204,6 @@ public abstract class FightBase : MonoBehaviour
         {
             OnClearGameScene();
         }
-        if (a_initData)
-        {
-            Init(gkid);
-        }
-        Go();
     }
 
     public virtual void OnClearGameScene()

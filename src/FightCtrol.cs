@@ -13,9 +13,19 @@ public class FightCtrol : MonoBehaviour
     {
         switch (SingleClass<GameInit>.Instance.NowGKid)
         {
+            case 6:
+                fightCtrl = gameObject.AddComponent<PlainFight>();
+                break;
+            case 8:
+            case 10:
+            case 12:
+            case 14:
+                fightCtrl = gameObject.AddComponent<SingleModeFight>();
+                break;
             default:
                 Debug.LogError("No controller for level " + SingleClass<GameInit>.Instance.NowGKid);
                 return;
         }
+        The_fightCtrl = fightCtrl;
     }
 }

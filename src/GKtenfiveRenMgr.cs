@@ -11,10 +11,10 @@ public class GKtenfiveRenMgr : MonoBehaviour {
     Vector3 ToPos;
 	// Use this for initialization
 	void Start () {
-        fightCtrl = GameObject.Find("FightCtrl").GetComponent<FightCtrl_15>();
+        fightCtrl = GameObject.Find("FightCtrl").GetComponent<GunDropFight>();
 	}
 	
-    public FightCtrl_15 fightCtrl;
+    public GunDropFight fightCtrl;
     public bool isFllow;
 	void Update () {
 

@@ -43,7 +43,7 @@ public class GKtenfiveWhiteGunBody : MonoBehaviour
                             // A new gun is only made when the rigid body is still there, so
                             // landing twice does not make two guns.
                             Destroy(rigNow);
-                            GameObject.Find("FightCtrl").GetComponent<FightCtrl_15>().CreateGun();
+                            GameObject.Find("FightCtrl").GetComponent<GunDropFight>().CreateGun();
                         }
                         gunNow.GetComponent<GKtenfiveGunMgr>().GunState = 1;
                         gunNow.GetComponent<GKtenfiveGunMgr>().isMoveDown = false;
@@ -65,7 +65,7 @@ public class GKtenfiveWhiteGunBody : MonoBehaviour
                         if (rigNow != null)
                         {
                             Destroy(rigNow);
-                            GameObject.Find("FightCtrl").GetComponent<FightCtrl_15>().CreateGun();
+                            GameObject.Find("FightCtrl").GetComponent<GunDropFight>().CreateGun();
                         }
                         gunNow.GetComponent<GKtenfiveGunMgr>().GunState = 1;
                         gunNow.GetComponent<GKtenfiveGunMgr>().isMoveDown = false;

@@ -3,6 +3,16 @@ using System.Collections.Generic;
 using System;
 
 /// <summary>
+/// A block's state, numbered as GKtwoKuaiMgr's comment gives them.
+/// </summary>
+public enum KuaiState
+{
+    DownIng = 0,
+    Normal = 1,
+    Still = 3,
+}
+
+/// <summary>
 /// A falling block in one of three lanes. While falling it checks every frame for overlap with the
 /// character, and it lands on the first brick or rod it touches.
 /// </summary>
@@ -10,11 +20,11 @@ public class GKtwoKuaiMgr : MonoBehaviour
 {
     public PostionType posType = PostionType.Left;
 
-    private FightCtrl_2 fightCtrl;
+    private BlockFightCtrl fightCtrl;
     private int KuaiDowSpeed;
     public bool IsContinue=false;
 
-    public int KuaiState { get; set; }//0下落未落地，1已落地，正常，2碰到红猫掉落，3碰到头该赢，4石头卡住
+    public KuaiState KuaiState { get; set; }//0下落未落地，1已落地，正常，2碰到红猫掉落，3碰到头该赢，4石头卡住
 
     private List<string> CollList = new List<string>();
 
@@ -33,7 +43,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
     void Start () 
     {
         gameObject.AddComponent<ILeaveScreen>();
-        fightCtrl = GameObject.Find("FightCtrl").GetComponent<FightCtrl_2>();
+        fightCtrl = GameObject.Find("FightCtrl").GetComponent<BlockFightCtrl>();
         // Ceiling division of (Score + GKTwoKuaiNum) by GKtwoKuaiNumPerCen. For example, 5 + 2 = 7
         // with 3 per layer gives 2 remainder 1, so layer 3.
         KuaiWhichCen = (fightCtrl.Score+SingleClass<GameInit>.Instance.GKTwoKuaiNum) / SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen + ((fightCtrl.Score + SingleClass<GameInit>.Instance.GKTwoKuaiNum) % SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen > 0 ? 1 : 0);
@@ -87,7 +97,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
 
 
                 // Leaving state 0 stops test() on later frames, so the game-over steps run once.
-                KuaiState = 3;
+                KuaiState = KuaiState.Still;
 
                 Predicate<string> IsHead = IsHead1;
                 // CollList is filled in the same order as Colls, so this index points back into
@@ -161,7 +171,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
             {
                 // The state change means only the first landing counts. The rigidbody is removed
                 // and the block is placed exactly one block height above the brick.
-                KuaiState = 1;
+                KuaiState = KuaiState.Normal;
                 Destroy(gameObject.GetComponent<Rigidbody2D>());
                 gameObject.transform.parent = fightCtrl.ParentTransform;
                 gameObject.transform.localPosition = colGo.transform.localPosition+new Vector3(0,fightCtrl.KuaiH,0);
@@ -183,7 +193,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
             }
             else if(colGo.tag== "WhiteGun")
             {
-                KuaiState = 1;
+                KuaiState = KuaiState.Normal;
                 Destroy(gameObject.GetComponent<Rigidbody2D>());
                 gameObject.transform.parent = fightCtrl.ParentTransform;
                 fightCtrl.Addscore();

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GKtwoRenMgr : RenMgrBase
 {
-    public FightCtrl_2 fightCtrl;
+    public BlockFightCtrl fightCtrl;
 
     public int RenWhichCen { get; set; }
 
@@ -23,7 +23,7 @@ public class GKtwoRenMgr : RenMgrBase
         isBodyCollisSkyKuai = false;
         isHeadCollisSkyKuai = false;
         Animator = gameObject.GetComponent<Animator>();
-        fightCtrl = GameObject.Find("FightCtrl").GetComponent<FightCtrl_2>();
+        fightCtrl = GameObject.Find("FightCtrl").GetComponent<BlockFightCtrl>();
         // Floor division, unlike the block's ceiling. Score 5 + 2 with 3 per layer gives 2 here
         // but 3 for a block.
         RenWhichCen = (fightCtrl.Score + SingleClass<GameInit>.Instance.GKTwoKuaiNum) / SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen;

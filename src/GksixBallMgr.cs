@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class GksixBallMgr : MonoBehaviour {
 
-    private FightCtrl_6 fightCtrl;
+    private PlainFight fightCtrl;
     private int BallDowSpeed;
     public BallColorType BallColor { get;  set; }
     public bool IsScale = false;
@@ -18,7 +18,7 @@ public class GksixBallMgr : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-        fightCtrl= GameObject.Find("FightCtrl").GetComponent<FightCtrl_6>();
+        fightCtrl= GameObject.Find("FightCtrl").GetComponent<PlainFight>();
         BallDowSpeed = fightCtrl.BallDownSpeed;
         // Scales with the fall speed so the growth time in ScaleBall follows it; e.g. speed 50
         // gives 0.02.

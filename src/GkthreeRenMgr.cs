@@ -5,12 +5,12 @@ using UnityEngine;
 public class GkthreeRenMgr : MonoBehaviour {
 	public GKthreeGunMgr whichGun { get; set; }
 	public bool IsDead = false;
-	public FightCtrl_3 fightCtrl;
+	public TwinRenDropFight fightCtrl;
 
 	private Animator tor;
 	// Use this for initialization
 	void Start () {
-		fightCtrl = GameObject.Find ("FightCtrl").GetComponent<FightCtrl_3> ();
+		fightCtrl = GameObject.Find ("FightCtrl").GetComponent<TwinRenDropFight> ();
 		tor = gameObject.GetComponent<Animator> ();
 	}
 

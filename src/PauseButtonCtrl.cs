@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The pause button of the fight. Pausing stops time; resuming goes through the PAUSE countdown of
-/// the results window.
+/// the results window, its panel hidden.
 /// </summary>
 public class PauseButtonCtrl : MonoBehaviour
 {
@@ -23,6 +23,8 @@ public class PauseButtonCtrl : MonoBehaviour
         Time.timeScale = 0f;
         FightBase.SetGameState = FightBase.GameState.Waiting;
         ButtonWideget.gameObject.SetActive(false);
-        OverContainerCenterCtrlSelf.Instance.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.PAUSE);
+        OverContainerCenterCtrlSelf window = FightBase.ResultsWindow();
+        window.gameObject.SetActive(true);
+        window.ShowCountDown(LabDaoJiShiCtrlSelf.Source.PAUSE);
     }
 }

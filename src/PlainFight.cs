@@ -226,15 +226,15 @@ public class PlainFight : FightBase
         {
             if (SingleClass<GameInit>.Instance.NowGKid == 8)
             {
-                ((FightCtrl_8)GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl).AddScore(1);
+                ((SingleModeFight)GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl).AddScore(1);
             }
             else if (SingleClass<GameInit>.Instance.NowGKid == 10)
             {
-                ((FightCtrl_10)GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl).AddScore(1);
+                ((SingleModeFight)GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl).AddScore(1);
             }
             else if (SingleClass<GameInit>.Instance.NowGKid == 12)
             {
-                ((FightCtrl_12)GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl).AddScore(1);
+                ((SingleModeFight)GameObject.Find("FightCtrl").GetComponent<FightCtrol>().fightCtrl).AddScore(1);
             }
             else if (SingleClass<GameInit>.Instance.NowGKid == 14)
             {

@@ -1,52 +1,32 @@
 using UnityEngine;
 using Xunit;
 
-public class CountdownTests : GameTest
+/// <summary>The resume countdown of the results window, after a round of level 6 is lost.</summary>
+public class CountdownTests : FightTest
 {
-    class TestFight : FightBase { }
-
-    TestFight fight;
+    PlainFight fight;
     LabDaoJiShiCtrlSelf countdown;
-    OverContainerCenterCtrlSelf over;
     GameObject pauseButton;
 
     public CountdownTests()
     {
-        SingleClass<UserDataInit>.Instance.Init(0);
-        var fightObj = new GameObject("FightCtrl");
-        fight = fightObj.AddComponent<TestFight>();
-        fightObj.AddComponent<FightCtrol>().fightCtrl = fight;
-        var pause = new GameObject("Pause").AddComponent<PauseButtonCtrl>();
-        pauseButton = Child(pause.gameObject, "button");
-        pause.ButtonWideget = pauseButton.AddComponent<UIWidget>();
-        var top = new GameObject("UITopWeiget");
-        top.SetActive(false);
-        UITopWeiget.Instance = top.AddComponent<UITopWeiget>();
-
-        var window = new GameObject("OverContainerCenter");
-        window.SetActive(false);
-        over = window.AddComponent<OverContainerCenterCtrlSelf>();
-        GameObject video = Child(window, "video");
-        Set(over, "videoBtn", video.AddComponent<VideoButtonCountDown>());
-        over.NextStarLabel = Child(window, "next").AddComponent<UILabel>();
-        over.PanelOver = Child(window, "PanelOver");
-        GameObject bg = Child(window, "SprDaoJiShiBg");
-        bg.AddComponent<TweenScale>().enabled = false;
-        GameObject lab = Child(bg, "LabDaoJiShi");
-        lab.AddComponent<UILabel>();
-        countdown = lab.AddComponent<LabDaoJiShiCtrlSelf>();
-        Set(over, "SprDaoJiShiBg", bg);
-        window.SetActive(true);
-        fight.Init(1);
-        fight.Go();
-        fight.AddScore(7);
-        Engine.Step();
+        PlainFightTests.Prefabs();
+        fight = (PlainFight)StartLevel(6);
+        Engine.Run(0.2f);
+        fight.Score = 7;
+        PlainFightTests.LoseWithHeldBall();
+        Engine.Run(0.4f);
+        countdown = Results.transform.Find("SprDaoJiShiBg/LabDaoJiShi").GetComponent<LabDaoJiShiCtrlSelf>();
+        pauseButton = PauseButtonCtrl.Instance.ButtonWideget.gameObject;
     }
 
     [Fact]
     public void PauseStopsTimeAndTheCountdownResumes()
     {
-        pauseButton.transform.parent.gameObject.SendMessage("OnClick");
+        Results.HelpAgain();
+        FightBase.SetGameState = FightBase.GameState.Fight;
+        Assert.False(Results.gameObject.activeSelf);
+        PauseButtonCtrl.Instance.SendMessage("OnClick");
         Assert.Equal(0f, Time.timeScale);
         Assert.True(PausePanel.IsPause);
         Engine.Run(2f);
@@ -55,27 +35,28 @@ public class CountdownTests : GameTest
         Engine.Run(1.1f);
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(FightBase.GameState.Fight, FightBase.GetGameState);
-        Assert.False(over.gameObject.activeSelf);
+        Assert.False(Results.gameObject.activeSelf);
         Assert.True(pauseButton.activeSelf);
     }
 
     [Fact]
     public void VideoCountdownRevivesWithTheScore()
     {
-        over.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.VIDEO);
+        Results.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.VIDEO);
         Engine.Run(3.1f);
         Assert.Equal(7, fight.Score);
+        Assert.False(fight.isOver);
         Assert.Equal(FightBase.GameState.Fight, FightBase.GetGameState);
-        Assert.False(over.gameObject.activeSelf);
+        Assert.False(Results.gameObject.activeSelf);
     }
 
     [Fact]
     public void RestartCountdownReplaysFromZero()
     {
-        over.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.RESTART);
+        Results.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.RESTART);
         Engine.Run(3.1f);
         Assert.Equal(0, fight.Score);
         Assert.Equal(FightBase.GameState.Fight, FightBase.GetGameState);
-        Assert.False(over.gameObject.activeSelf);
+        Assert.False(Results.gameObject.activeSelf);
     }
 }

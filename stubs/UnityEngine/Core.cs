@@ -250,6 +250,7 @@ namespace UnityEngine
         public float speed = 1f;
         readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
         public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
@@ -281,4 +282,55 @@ namespace UnityEngine.Playables
 namespace UnityEngine.Timeline
 {
     public class TimelinePlayable : UnityEngine.Playables.PlayableBehaviour { }
+}
+
+namespace UnityEngine
+{
+    /// <summary>No simulation: forces and gravity are only recorded; a collision reaches a script when a test or the host sends it.</summary>
+    public class Rigidbody2D : Component
+    {
+        public float gravityScale = 1f;
+        public RigidbodyConstraints2D constraints;
+        public Vector2 velocity;
+        public bool IsSleeping { get; private set; }
+        public void AddForce(Vector2 force) { velocity += force; IsSleeping = false; }
+        public void Sleep() { IsSleeping = true; velocity = Vector2.zero; }
+    }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+        public Vector2 offset;
+        public virtual Bounds bounds { get { return new Bounds(transform.position + (Vector3)offset, Vector3.zero); } }
+    }
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size = Vector2.one;
+        public override Bounds bounds { get { return new Bounds(transform.position + (Vector3)offset, Vector3.Scale(size, transform.lossyScale)); } }
+    }
+
+    public class Collision2D
+    {
+        public GameObject gameObject { get; private set; }
+        public Collision2D(GameObject other) { gameObject = other; }
+    }
+
+    public static class LayerMask
+    {
+        /// <summary>The project's layers, by the numbers Unity gives them: 0 to 7 built in, then the game's own.</summary>
+        static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "RenChild" };
+        public static int NameToLayer(string layerName) { return Array.IndexOf(names, layerName); }
+    }
+
+    public static class Physics2D
+    {
+        /// <summary>The BoxCollider2Ds of active objects in the layers of layerMask whose bounds overlap the box.</summary>
+        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask)
+        {
+            var box = new Bounds(point, size);
+            return Engine.SceneObjects().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
+                .SelectMany(g => g.GetComponents<BoxCollider2D>()).Where(c => c.enabled && c.bounds.Intersects(box)).ToArray();
+        }
+    }
 }

@@ -141,14 +141,16 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
-                string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-                foreach (GameObject root in Engine.SceneObjects())
-                    if (root.transform.parent == null && root.name == parts[0] && root.activeInHierarchy)
-                    {
-                        Transform t = root.transform.Find(parts[1]);
-                        if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-                    }
-                return null;
+                // A path: from a root when it starts with '/', else ending anywhere in the hierarchy.
+                string[] parts = name.TrimStart('/').Split('/');
+                return Engine.SceneObjects().FirstOrDefault(g =>
+                {
+                    if (!g.activeInHierarchy) return false;
+                    Transform t = g.transform;
+                    for (int i = parts.Length - 1; i >= 0; i--, t = t.parent)
+                        if (t == null || t.name != parts[i]) return false;
+                    return !name.StartsWith("/") || t == null;
+                });
             }
             return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
         }
