@@ -13,6 +13,9 @@ public class FightCtrol : MonoBehaviour
     {
         switch (SingleClass<GameInit>.Instance.NowGKid)
         {
+            case 4:
+                fightCtrl = gameObject.AddComponent<TwinRenSwapFight>();
+                break;
             case 6:
                 fightCtrl = gameObject.AddComponent<PlainFight>();
                 break;
@@ -21,6 +24,9 @@ public class FightCtrol : MonoBehaviour
             case 12:
             case 14:
                 fightCtrl = gameObject.AddComponent<SingleModeFight>();
+                break;
+            case 15:
+                fightCtrl = gameObject.AddComponent<GunDropFight>();
                 break;
             default:
                 Debug.LogError("No controller for level " + SingleClass<GameInit>.Instance.NowGKid);

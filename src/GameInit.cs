@@ -41,8 +41,8 @@ public class GameInit : SingleClass<GameInit>
     public float GKfourRenX = 1.5f;
     public int GKfourGunNum = 10;
     public float GKfourGunChaZhi = 3f;
-    public float GKfourWhiteGunHmin = 1f;
-    public float GKfourWhiteGunHmax = 4f;
+    public float GKfourWhiteGunHmin = -2f;
+    public float GKfourWhiteGunHmax = 2f;
     public float GKfourGunUpDownSpeedInit = 2f;
     public float GKfourGunUpDownSpeedMax = 6f;
     public float GKfourGunDownUpSpeedPerAdd = 0.5f;

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// A gun of level 15. Landing on the stack is told by GKtenfiveWhiteGunBody.
+/// </summary>
+public class GKtenfiveGunMgr : GunPairMgr
+{
+    private GunDropFight fightCtrl;
+
+    void Start()
+    {
+        fightCtrl = GameObject.Find("FightCtrl").GetComponent<GunDropFight>();
+    }
+
+    protected override FightBase Fight { get { return fightCtrl; } }
+    protected override GunPairMgr Other { get { return (IsWhite ? fightCtrl.BlackGun : fightCtrl.WhiteGun).GetComponent<GKtenfiveGunMgr>(); } }
+    protected override bool IsWhite { get { return gameObject == fightCtrl.WhiteGun; } }
+    protected override float GunH { get { return fightCtrl.GunH; } }
+    protected override float UpDownSpeed { get { return fightCtrl.GunUpDownSpeed; } }
+    protected override float ToGunX(PostionType from) { return from == PostionType.Left ? fightCtrl.LeftToGunX : fightCtrl.RightToGunX; }
+    protected override void PlayAnimation() { fightCtrl.PlayAnimation(); }
+}
