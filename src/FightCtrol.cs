@@ -16,6 +16,9 @@ public class FightCtrol : MonoBehaviour
             case 4:
                 fightCtrl = gameObject.AddComponent<TwinRenSwapFight>();
                 break;
+            case 5:
+                fightCtrl = gameObject.AddComponent<FightCtrl_5>();
+                break;
             case 6:
                 fightCtrl = gameObject.AddComponent<PlainFight>();
                 break;
@@ -24,6 +27,9 @@ public class FightCtrol : MonoBehaviour
             case 12:
             case 14:
                 fightCtrl = gameObject.AddComponent<SingleModeFight>();
+                break;
+            case 11:
+                fightCtrl = gameObject.AddComponent<FightCtrl_11>();
                 break;
             case 15:
                 fightCtrl = gameObject.AddComponent<GunDropFight>();
