@@ -106,17 +106,10 @@ public abstract class UITweener : MonoBehaviour
     float direction = 1f, delayLeft;
 
     public void PlayForward() { Play(true); }
-    public void PlayReverse() { Play(false); }
     public void Play(bool forward)
     {
         direction = forward ? 1f : -1f;
         enabled = true;
-    }
-    public void ResetToBeginning()
-    {
-        tweenFactor = direction > 0 ? 0f : 1f;
-        delayLeft = delay;
-        Sample(tweenFactor);
     }
 
     void Update()

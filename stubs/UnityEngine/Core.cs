@@ -14,7 +14,6 @@ namespace UnityEngine
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.deltaTime; } }
         public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
-        public static float unscaledTime { get { return Engine.unscaledTime; } }
         public static float realtimeSinceStartup { get { return Engine.realtime; } }
         public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
         public static float fixedDeltaTime = 0.02f;
@@ -27,7 +26,6 @@ namespace UnityEngine
     {
         public static bool GetMouseButtonDown(int button) { return Engine.MouseDown(button); }
         public static bool GetKeyUp(KeyCode key) { return Engine.KeyUp(key); }
-        public static Vector3 mousePosition { get { return Engine.MousePosition; } }
     }
 
     public static class Debug
@@ -88,10 +86,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue; }
         public static float GetFloat(string key, float defaultValue = 0f) { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { JsonElement e; return Values.TryGetValue(key, out e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue; }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (Values.Remove(key)) File.WriteAllText(FilePath, JsonSerializer.Serialize(values)); }
-        public static void DeleteAll() { Values.Clear(); File.WriteAllText(FilePath, "{}"); }
-        public static void Save() { }
     }
 
     public static class Screen
@@ -103,7 +97,6 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static string deviceModel { get { return "Stand-in device"; } }
-        public static string deviceUniqueIdentifier { get { return "standin-device"; } }
     }
 
     /// <summary>Fields, as Unity serializes them, through System.Text.Json.</summary>
@@ -111,7 +104,6 @@ namespace UnityEngine
     {
         static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true };
         public static T FromJson<T>(string json) { return JsonSerializer.Deserialize<T>(json, options); }
-        public static string ToJson(object obj) { return JsonSerializer.Serialize(obj, obj.GetType(), options); }
     }
 
     /// <summary>Reads a file path or a URL for real when made; a yield on it then goes on.</summary>
@@ -181,7 +173,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -203,8 +194,6 @@ namespace UnityEngine
     public class CanvasGroup : Component { public float alpha = 1f; }
 
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute { public readonly Type type; public RequireComponent(Type type) { this.type = type; } }
 
@@ -247,14 +236,10 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         string state = "";
-        public float speed = 1f;
         readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
         public void Play(string stateName) { state = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
         public void SetBool(string name, bool value) { parameters[name] = value; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) ? (int)v : 0; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
     }
     public struct AnimatorStateInfo
@@ -291,12 +276,10 @@ namespace UnityEngine
     {
         public float gravityScale = 1f;
         public RigidbodyConstraints2D constraints;
-        public Vector2 velocity;
-        public bool IsSleeping { get; private set; }
-        public void AddForce(Vector2 force) { velocity += force; IsSleeping = false; }
-        public void Sleep() { IsSleeping = true; velocity = Vector2.zero; }
+        public void AddForce(Vector2 force) { }
+        public void Sleep() { }
     }
-    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4 }
+    public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2 }
 
     public class Collider2D : Behaviour
     {
@@ -306,7 +289,7 @@ namespace UnityEngine
     }
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1f, 1f);
         public override Bounds bounds { get { return new Bounds(transform.position + (Vector3)offset, Vector3.Scale(size, transform.lossyScale)); } }
     }
 

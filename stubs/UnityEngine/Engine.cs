@@ -28,9 +28,8 @@ namespace UnityEngine
         public static string PersistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
         public static string StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
-        public static Vector3 MousePosition;
 
-        internal static float time, unscaledTime, deltaTime, unscaledDeltaTime, realtime, timeScale = 1f, fixedAccumulator;
+        internal static float time, deltaTime, unscaledDeltaTime, realtime, timeScale = 1f, fixedAccumulator;
         internal static int frameCount;
         internal static string activeScene = "";
         internal static string pendingScene;
@@ -46,7 +45,7 @@ namespace UnityEngine
             foreach (GameObject go in allObjects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             allObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); prefabs.Clear();
             Logs.Clear(); pendingMouse.Clear(); mouseDown.Clear(); pendingKeys.Clear(); keysUp.Clear();
-            time = unscaledTime = deltaTime = unscaledDeltaTime = realtime = fixedAccumulator = 0f; timeScale = 1f; frameCount = 0;
+            time = deltaTime = unscaledDeltaTime = realtime = fixedAccumulator = 0f; timeScale = 1f; frameCount = 0;
             activeScene = ""; pendingScene = null; pendingSceneOp = null; pendingGui = guiClick = null; SceneLoaded = null;
             PlayerPrefs.loadedFrom = null;
         }
@@ -80,7 +79,7 @@ namespace UnityEngine
         public static void Step(float dt = 1f / 30f)
         {
             frameCount++;
-            unscaledDeltaTime = dt; unscaledTime += dt; realtime += dt;
+            unscaledDeltaTime = dt; realtime += dt;
             deltaTime = dt * timeScale; time += deltaTime;
             mouseDown.UnionWith(pendingMouse); pendingMouse.Clear();
             keysUp.UnionWith(pendingKeys); pendingKeys.Clear();
@@ -351,7 +350,6 @@ namespace UnityEngine
             if (w is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (w is WaitForSeconds ws) return time >= c.resumeAt;
-            if (w is WaitForSecondsRealtime) return realtime >= c.resumeAt;
             if (w is Coroutine other) return other.done;
             if (w is AsyncOperation op) return op.isDone;
             if (w is CustomYieldInstruction cy) return frameCount > c.waitFrame && !cy.keepWaiting;
@@ -378,7 +376,6 @@ namespace UnityEngine
                 c.wait = y;
                 c.waitFrame = frameCount;
                 if (y is WaitForSeconds ws) c.resumeAt = time + ws.seconds;
-                if (y is WaitForSecondsRealtime wr) c.resumeAt = realtime + wr.seconds;
                 return;
             }
         }
@@ -397,9 +394,7 @@ namespace UnityEngine
         internal bool done;
     }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
-    public sealed class WaitForSecondsRealtime : YieldInstruction { internal float seconds; public WaitForSecondsRealtime(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     /// <summary>A yield of it goes on from the next frame on which keepWaiting is false.</summary>
     public abstract class CustomYieldInstruction : IEnumerator
     {
