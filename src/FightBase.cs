@@ -14,8 +14,9 @@ public enum GameOverType
 /// <summary>
 /// The base of every level controller: the score, the game state, the level's tuning row, and the
 /// end of a round with the camera shake and the results window. The fight scene holds the camera
-/// "FightCamera" and the score label "SclorLabel"; the level's pieces go under ParentTransform,
-/// which lies under RootTransform, both made here.
+/// "FightCamera" and the score label "SclorLabel". The level's stack and figures go under
+/// ParentTransform, which moves down as the stack grows, and what falls in under RootTransform,
+/// which stays; both are made here.
 /// </summary>
 public abstract class FightBase : MonoBehaviour
 {
@@ -75,6 +76,10 @@ public abstract class FightBase : MonoBehaviour
     public float RightPosX;
     public PostionType WhiteRenPos;
     public PostionType BlackRenPos;
+    public float RenH;
+    public float RenInitPosy;
+    // The fight camera's size at the start, from which the camera widens as the stack grows
+    protected float mainCamareSize;
     // Kept by the clearing loops of the levels
     protected int clearCount;
     protected int childCount;
@@ -83,6 +88,7 @@ public abstract class FightBase : MonoBehaviour
     void Awake()
     {
         FightCamera = GameObject.Find("FightCamera");
+        mainCamareSize = FightCamera == null ? 0f : FightCamera.GetComponent<Camera>().orthographicSize;
         GameObject label = GameObject.Find("SclorLabel");
         SclorLabel = label == null ? null : label.GetComponent<UILabel>();
         FightBase outer = GetComponent<FightBase>();
@@ -95,7 +101,6 @@ public abstract class FightBase : MonoBehaviour
         }
         RootTransform = new GameObject("Root").transform;
         ParentTransform = new GameObject("Parent").transform;
-        ParentTransform.SetParent(RootTransform, false);
     }
 
     /// <summary>
@@ -131,8 +136,8 @@ public abstract class FightBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a round of the level TheGkId (0: the level being played): its tuning row, the
-    /// player's best score and stars, a score of 0.
+    /// Starts a round of the level TheGkId (0: the level being played): its tuning row and the
+    /// player's best score and stars. The score goes on from what it is (a host hands it over).
     /// </summary>
     public virtual void Init(int TheGkId = 0, int Type = 0)
     {
@@ -141,12 +146,11 @@ public abstract class FightBase : MonoBehaviour
         int place = SingleClass<GameInit>.Instance.LevelID - 1;
         OldUserScore = Math.Max(0, GKDataManager.Instance.getScoreByGkId(place));
         OldUserStarNum = GKDataManager.Instance.GkDatasList.Count > place ? GKDataManager.Instance.GkDatasList[place].m_startNum : 0;
-        Score = 0;
         TouchTimes = 0;
         isOver = false;
         if (SclorLabel != null)
         {
-            SclorLabel.text = "0";
+            SclorLabel.text = Score.ToString();
         }
         SetGameState = GameState.Fight;
     }
@@ -195,8 +199,8 @@ public abstract class FightBase : MonoBehaviour
     }
 
     /// <summary>
-    /// A revive (a_initData false) goes on with the score; a replay (true) starts anew, which
-    /// the level does by its Init. Both clear what the round left, unless told not to.
+    /// A revive (a_initData false) goes on with the score; a replay (true) starts from 0, the
+    /// level then running its Init. Both clear what the round left, unless told not to.
     /// </summary>
     public virtual void Again(bool a_initData, bool a_clearGameScene = true)
     {
@@ -204,10 +208,19 @@ public abstract class FightBase : MonoBehaviour
         {
             OnClearGameScene();
         }
+        if (a_initData)
+        {
+            Score = 0;
+        }
     }
 
+    /// <summary>
+    /// Clears what the round left before a revive or a replay; the top widget hides for it.
+    /// </summary>
     public virtual void OnClearGameScene()
     {
+        UITopWeiget.Instance.gameObject.SetActive(false);
+        clearCount = 0;
     }
 
     /// <summary>

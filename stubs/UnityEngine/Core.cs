@@ -239,7 +239,10 @@ namespace UnityEngine
         readonly System.Collections.Generic.Dictionary<string, object> parameters = new System.Collections.Generic.Dictionary<string, object>();
         public void Play(string stateName) { state = stateName; }
         public void Play(string stateName, int layer, float normalizedTime) { state = stateName; }
+        public float speed = 1f;
         public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && (bool)v; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
     }
     public struct AnimatorStateInfo
@@ -315,5 +318,15 @@ namespace UnityEngine
             return Engine.SceneObjects().Where(g => g.activeInHierarchy && (layerMask & (1 << g.layer)) != 0)
                 .SelectMany(g => g.GetComponents<BoxCollider2D>()).Where(c => c.enabled && c.bounds.Intersects(box)).ToArray();
         }
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>Editor drawing: nothing is drawn here.</summary>
+    public static class Gizmos
+    {
+        public static Color color;
+        public static void DrawCube(Vector3 center, Vector3 size) { }
     }
 }
