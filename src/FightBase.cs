@@ -136,8 +136,8 @@ public abstract class FightBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts a round of the level TheGkId (0: the level being played): its tuning row and the
-    /// player's best score and stars. The score goes on from what it is (a host hands it over).
+    /// Starts a round of the level TheGkId (0: the level being played): its tuning row, the
+    /// figures' starting sides and the player's best score and stars. The score goes on from what it is (a host hands it over).
     /// </summary>
     public virtual void Init(int TheGkId = 0, int Type = 0)
     {
@@ -148,6 +148,8 @@ public abstract class FightBase : MonoBehaviour
         OldUserStarNum = GKDataManager.Instance.GkDatasList.Count > place ? GKDataManager.Instance.GkDatasList[place].m_startNum : 0;
         TouchTimes = 0;
         isOver = false;
+        WhiteRenPos = SingleClass<GameInit>.Instance.GKWhiteRenInitPos;
+        BlackRenPos = SingleClass<GameInit>.Instance.GKBlackRenInitPos;
         if (SclorLabel != null)
         {
             SclorLabel.text = Score.ToString();

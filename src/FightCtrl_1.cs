@@ -79,8 +79,6 @@ public class FightCtrl_1 : FightBase
         willCreateTimes_jishu = 0;
         GunDownSpeed = (int)theGkDate.TheGkDates[Datteid].InitDownSpeed;
         InitRenPos();
-        WhiteRenPos = PostionType.Right;
-        BlackRenPos = PostionType.Left;
         if (Type == 0)
         {
             CreateRen();

@@ -11,9 +11,13 @@ public class GKfiveBallMgr : MonoBehaviour
     public bool IsContinue = false;
     private FightCtrl_5 fightCtrl;
 
-    void Start()
+    void Awake()
     {
         fightCtrl = GameObject.Find("FightCtrl").GetComponent<FightCtrl_5>();
+    }
+
+    void Start()
+    {
         Fall();
     }
 

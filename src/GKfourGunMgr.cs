@@ -10,7 +10,7 @@ public class GKfourGunMgr : GunPairMgr
     public int PingPoType;
     private TwinRenSwapFight fightCtrl;
 
-    void Start()
+    void Awake()
     {
         fightCtrl = GameObject.Find("FightCtrl").GetComponent<TwinRenSwapFight>();
     }

@@ -10,7 +10,7 @@ public class GKoneGunMgr : MonoBehaviour
     public bool isJieHold;
     private FightCtrl_1 fightCtrl;
 
-    void Start()
+    void Awake()
     {
         fightCtrl = GameObject.Find("FightCtrl").GetComponent<FightCtrl_1>();
     }

@@ -7,7 +7,7 @@ public class GKtenfiveGunMgr : GunPairMgr
 {
     private GunDropFight fightCtrl;
 
-    void Start()
+    void Awake()
     {
         fightCtrl = GameObject.Find("FightCtrl").GetComponent<GunDropFight>();
     }

@@ -11,7 +11,7 @@ public class GKthreeGunMgr : MonoBehaviour
     public int GunState;
     private TwinRenDropFight fightCtrl;
 
-    void Start()
+    void Awake()
     {
         fightCtrl = GameObject.Find("FightCtrl").GetComponent<TwinRenDropFight>();
     }
