@@ -51,20 +51,6 @@ public abstract class FightTest : GameTest
         ResultsPrefab(Engine.Prefab("UIPrefab/UIWindows/Over/OverContainerCenter"));
     }
 
-    protected static Buff_Item BuffItem(GameObject parent, string name)
-    {
-        GameObject go = Child(parent, name);
-        go.AddComponent<UIWidget>();
-        Buff_Item b = go.AddComponent<Buff_Item>();
-        b.obj_Gold = Child(go, "gold");
-        b.obj_Buff = Child(go, "buff");
-        b.life = Child(go, "life").AddComponent<UISprite>();
-        b.num = Child(go, "num").AddComponent<UILabel>();
-        b.goldNum = Child(go, "goldNum").AddComponent<UILabel>();
-        b.time = Child(go, "time").AddComponent<UILabel>();
-        return b;
-    }
-
     /// <summary>The level being played, then the frames in which FightCtrol adds and starts its controller.</summary>
     protected FightBase StartLevel(int id)
     {

@@ -193,25 +193,12 @@ public class HomeTests : GameTest
 
     void BuildGacha()
     {
-        GameObject MakeBuffItem(GameObject parent, string name)
-        {
-            GameObject go = Child(parent, name);
-            go.AddComponent<UIWidget>();
-            Buff_Item b = go.AddComponent<Buff_Item>();
-            b.obj_Gold = Child(go, "gold");
-            b.obj_Buff = Child(go, "buff");
-            b.life = Child(go, "life").AddComponent<UISprite>();
-            b.num = Child(go, "num").AddComponent<UILabel>();
-            b.goldNum = Child(go, "goldNum").AddComponent<UILabel>();
-            b.time = Child(go, "time").AddComponent<UILabel>();
-            return go;
-        }
         var topObj = new GameObject("UITopWeiget");
         topObj.SetActive(false);
         UITopWeiget top = topObj.AddComponent<UITopWeiget>();
         top.currency = GameObject.Find("Currency").GetComponent<Currency>();
         top.currency.gameObject.AddComponent<UIWidget>();
-        top.buffItem = topBuff = MakeBuffItem(topObj, "buffItem").GetComponent<Buff_Item>();
+        top.buffItem = topBuff = BuffItem(topObj, "buffItem");
         top.shopBtn = Child(topObj, "shop");
         top.redeemBtn = Child(topObj, "redeem");
         top.redeemBtn.AddComponent<UIWidget>();
@@ -220,7 +207,7 @@ public class HomeTests : GameTest
         var g = new GameObject("Gacha");
         g.SetActive(false);
         gacha = g.AddComponent<UIGacha>();
-        gacha.buff_Item = MakeBuffItem(g, "buff").GetComponent<Buff_Item>();
+        gacha.buff_Item = BuffItem(g, "buff");
         foreach (string anim in new[] { "gachaAnim", "bigBangAnim", "eggAnim" })
             Set(gacha, anim, Child(g, anim).AddComponent<Spine.Unity.SkeletonAnimation>());
         Set(gacha, "continueLabel", Child(g, "continue").AddComponent<UILabel>());
