@@ -93,6 +93,7 @@ public class BallFightTests : FightTest
         Meet(inner, Balls().First(b => Mathf.Abs(b.transform.localPosition.x) > 2f), true);
         Assert.Equal(1, inner.Score);
         Assert.Equal(1, host.Score);
+        Engine.Step();
         Meet(inner, Balls().First(b => Mathf.Abs(b.transform.localPosition.x) > 0.01f), false);
         Assert.True(host.isOver);
         Engine.Run(0.4f);

@@ -40,10 +40,16 @@ public class CountdownTests : FightTest
     }
 
     [Fact]
-    public void VideoCountdownRevivesWithTheScore()
+    public void VideoCountdownRevivesWithTheScoreAndWaitsWhileTheAppIsAway()
     {
         Results.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.VIDEO);
+        Engine.Step();
+        Engine.SendFocus(false);
         Engine.Run(3.1f);
+        Assert.True(InputManager.Instance.IsOutScreen);
+        Assert.True(fight.isOver);
+        Engine.SendFocus(true);
+        Engine.Step();
         Assert.Equal(7, fight.Score);
         Assert.False(fight.isOver);
         Assert.Equal(FightBase.GameState.Fight, FightBase.GetGameState);

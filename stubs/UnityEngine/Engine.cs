@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine: the driver that is the stand-in's own, not a Unity API.
 // Tests and the host use it to run frames and game time, press the mouse or a key for one frame,
-// send focus, click an OnGUI button, register the prefabs a scene or the editor would hold,
+// send focus, click an OnGUI button, hold the prefabs the editor would,
 // and read what Debug logged.
 using System;
 using System.Collections;
@@ -23,8 +23,6 @@ namespace UnityEngine
         internal static bool makingAsset;
 
         public static readonly List<string> Logs = new List<string>();
-        /// <summary>Called after a scene is loaded, with its name: the place where a test or the host builds what the scene holds.</summary>
-        public static Action<string> SceneLoaded;
         public static string PersistentDataPath = Path.Combine(AppContext.BaseDirectory, "persistent");
         public static string StreamingAssetsPath = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -46,7 +44,7 @@ namespace UnityEngine
             allObjects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear(); pendingDestroy.Clear(); prefabs.Clear();
             Logs.Clear(); pendingMouse.Clear(); mouseDown.Clear(); pendingKeys.Clear(); keysUp.Clear();
             time = deltaTime = unscaledDeltaTime = realtime = fixedAccumulator = 0f; timeScale = 1f; frameCount = 0;
-            activeScene = ""; pendingScene = null; pendingSceneOp = null; pendingGui = guiClick = null; SceneLoaded = null;
+            activeScene = ""; pendingScene = null; pendingSceneOp = null; pendingGui = guiClick = null;
             PlayerPrefs.loadedFrom = null;
         }
 
@@ -139,7 +137,6 @@ namespace UnityEngine
             activeScene = name;
             if (op != null) { op.progress = 1f; op.isDone = true; }
             Debug.Log("Scene loaded: " + name);
-            SceneLoaded?.Invoke(name);
         }
 
         internal static List<GameObject> SceneObjects() { return allObjects.Where(g => !g.destroyed && !g.IsAsset).ToList(); }
