@@ -186,12 +186,11 @@ namespace UnityEngine
     {
         internal bool awoken, started, onEnableCalled;
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
             MethodInfo m = Engine.FindMethod(GetType(), methodName, value != null);
-            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null), methodName);
+            return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, value != null ? new[] { value } : null));
         }
         public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
