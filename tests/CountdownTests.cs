@@ -40,9 +40,12 @@ public class CountdownTests : FightTest
     }
 
     [Fact]
-    public void VideoCountdownRevivesWithTheScoreAndWaitsWhileTheAppIsAway()
+    public void AWatchedVideoRevivesWithTheScoreAfterACountdownThatWaitsWhileTheAppIsAway()
     {
-        Results.ShowDaoJishi(LabDaoJiShiCtrlSelf.Source.VIDEO);
+        Yodo1U3dAdvert.VideoReady = true;
+        Results.ShowVideoClick();
+        Assert.True(Logged("Event GameOver_Ad_Finish"));
+        Assert.False(Results.PanelOver.activeSelf);
         Engine.Step();
         Engine.SendFocus(false);
         Engine.Run(3.1f);
