@@ -201,8 +201,9 @@ public abstract class FightBase : MonoBehaviour
     }
 
     /// <summary>
-    /// A revive (a_initData false) goes on with the score; a replay (true) starts from 0, the
-    /// level then running its Init. Both clear what the round left, unless told not to.
+    /// A revive (a_initData false) goes on with the score; a replay (true) starts from 0 on an
+    /// empty scene, the level then running its Init. Both clear what the round left, unless told
+    /// not to.
     /// </summary>
     public virtual void Again(bool a_initData, bool a_clearGameScene = true)
     {
@@ -213,6 +214,9 @@ public abstract class FightBase : MonoBehaviour
         if (a_initData)
         {
             Score = 0;
+            NGUITools.DestroyChildren(ParentTransform);
+            NGUITools.DestroyChildren(RootTransform);
+            ParentTransform.localPosition = Vector3.zero;
         }
     }
 

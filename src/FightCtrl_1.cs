@@ -51,7 +51,7 @@ public class FightCtrl_1 : FightBase
         {
             return;
         }
-        if (WhiteRen.GetComponent<GKoneRenMgr>().fsmMgr.mNorStateEnum == RenAnimationState.Dead || BlackRen.GetComponent<GKoneRenMgr>().fsmMgr.mNorStateEnum == RenAnimationState.Dead)
+        if (IsDead(WhiteRen) || IsDead(BlackRen))
         {
             Over();
             return;
@@ -60,6 +60,13 @@ public class FightCtrl_1 : FightBase
         {
             SwapRen();
         }
+    }
+
+    // A figure made this frame has no state machine until its Start.
+    static bool IsDead(GameObject ren)
+    {
+        FSMMgr fsm = ren.GetComponent<GKoneRenMgr>().fsmMgr;
+        return fsm != null && fsm.mNorStateEnum == RenAnimationState.Dead;
     }
 
     protected override void InitRenPos()
@@ -225,21 +232,23 @@ public class FightCtrl_1 : FightBase
 
     public void TheOver()
     {
-        isOver = true;
         CancelInvoke("CreateGun");
     }
 
     public override void OnClearGameScene()
     {
         base.OnClearGameScene();
+        // The guns still falling and the one that killed (not in the stack) go, and give back
+        // their spawn slots.
         foreach (GameObject gun in GameObject.FindGameObjectsWithTag("WhiteGun"))
         {
-            if (gun.GetComponent<GKoneGunMgr>().GunState == 0) Destroy(gun);
+            if (gun.transform.parent == RootTransform) { clearCount++; Destroy(gun); }
         }
         foreach (GameObject gun in GameObject.FindGameObjectsWithTag("BlackGun"))
         {
-            if (gun.GetComponent<GKoneGunMgr>().GunState == 0) Destroy(gun);
+            if (gun.transform.parent == RootTransform) { clearCount++; Destroy(gun); }
         }
+        willCreateTimes_jishu -= clearCount;
     }
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)

@@ -1,13 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Level 7: alternates level 2 (BlockFightCtrl, first) and level 1 (FightCtrl_1).
+/// Level 7: alternates level 2 (BlockFightCtrl, first) and level 1 (FightCtrl_1). The figures of
+/// both are placed by their centre, so the figure carried over keeps its height.
 /// </summary>
 public class FightCtrl_7 : ModeAlternateFight
 {
     private BlockFightCtrl blockFight;
     private FightCtrl_1 fight1;
-    private float GKtwoRenH;
 
     protected override int PointStep(int nowType) { return nowType == -1 ? 3 : 1; }
 
@@ -19,7 +19,6 @@ public class FightCtrl_7 : ModeAlternateFight
         {
             blockFight = AddMode<BlockFightCtrl>();
             blockFight.Init(2, fight1 == null ? 0 : 1);
-            if (fight1 == null) GKtwoRenH = blockFight.RenH;
         }
         else
         {
@@ -28,7 +27,7 @@ public class FightCtrl_7 : ModeAlternateFight
         }
         if (fight1 != null)
         {
-            blockFight.CreateRen(fight1.WhiteRen.transform.localPosition.y + GKtwoRenH * 0.5f);
+            blockFight.CreateRen(fight1.WhiteRen.transform.localPosition.y);
             fight1.DestroyRen();
             fight1.isCurrModol = false;
         }
@@ -53,7 +52,7 @@ public class FightCtrl_7 : ModeAlternateFight
             fight1.Score = Score;
             GetComponent<FightCtrol>().The_fightCtrl = fight1;
         }
-        fight1.CreateRen(blockFight.WhiteRen.transform.localPosition.y - GKtwoRenH * 0.5f);
+        fight1.CreateRen(blockFight.WhiteRen.transform.localPosition.y);
         blockFight.DestroyRen();
         blockFight.isCurrModol = false;
         fight1.isCurrModol = true;

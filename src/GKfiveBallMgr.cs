@@ -3,8 +3,9 @@ using UnityEngine;
 /// <summary>
 /// A small ball of level 5, falling at the level's BallDownSpeed. Meeting the figure, a ball in a
 /// side lane scores when the figure faces that side (RenSide 0: the black, left side; 1: the
-/// white, right side) and ends the round otherwise. A ball in the centre lane is a decoy that
-/// passes. After a revive, IsContinue sets the stopped balls falling again.
+/// white, right side) and ends the round otherwise. A ball in any other lane than the figure's
+/// two (LeftPosX, RightPosX) is a decoy that passes. After a revive, IsContinue sets the stopped
+/// balls falling again.
 /// </summary>
 public class GKfiveBallMgr : MonoBehaviour
 {
@@ -46,7 +47,7 @@ public class GKfiveBallMgr : MonoBehaviour
             return;
         }
         float x = transform.localPosition.x;
-        if (Mathf.Abs(x) < 0.01f)
+        if (Mathf.Abs(x - fightCtrl.LeftPosX) > 0.01f && Mathf.Abs(x - fightCtrl.RightPosX) > 0.01f)
         {
             return;
         }

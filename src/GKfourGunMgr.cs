@@ -31,15 +31,7 @@ public class GKfourGunMgr : GunPairMgr
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        GKfourGunMgr landed = collision.gameObject.GetComponent<GKfourGunMgr>();
-        if (!isMoveDown || GunState != 0 || landed == null || landed.GunState != 1)
-        {
-            return;
-        }
-        Destroy(GetComponent<Rigidbody2D>());
-        GunState = 1;
-        isMoveDown = false;
-        if (IsWhite)
+        if (Land(collision) && IsWhite)
         {
             fightCtrl.CreateGun();
         }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A gun of level 15. Landing on the stack is told by GKtenfiveWhiteGunBody.
+/// A gun of level 15. The black gun of the pair lands as level 4's do; the white one's landing is
+/// told by GKtenfiveWhiteGunBody, which has the next pair made.
 /// </summary>
 public class GKtenfiveGunMgr : GunPairMgr
 {
@@ -19,4 +20,12 @@ public class GKtenfiveGunMgr : GunPairMgr
     protected override float UpDownSpeed { get { return fightCtrl.GunUpDownSpeed; } }
     protected override float ToGunX(PostionType from) { return from == PostionType.Left ? fightCtrl.LeftToGunX : fightCtrl.RightToGunX; }
     protected override void PlayAnimation() { fightCtrl.PlayAnimation(); }
+
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (!IsWhite)
+        {
+            Land(collision);
+        }
+    }
 }

@@ -36,6 +36,8 @@ public class GKtenfiveWhiteGunBody : MonoBehaviour
                 {
                     if (objectColl.transform.parent.GetComponent<GKtenfiveGunMgr>().GunState == 1)
                     {
+                        // The landed gun joins the stack before the next pair may lower it.
+                        gunNow.parent = GameObject.Find("FightCtrl").GetComponent<GunDropFight>().ParentTransform;
                         Rigidbody2D rigNow = gunNow.GetComponent<Rigidbody2D>();
 
                         if (rigNow != null)
@@ -60,6 +62,8 @@ public class GKtenfiveWhiteGunBody : MonoBehaviour
                 {
                     if (objectColl.transform.GetComponent<GKtenfiveGunMgr>().GunState == 1)
                     {
+                        // The landed gun joins the stack before the next pair may lower it.
+                        gunNow.parent = GameObject.Find("FightCtrl").GetComponent<GunDropFight>().ParentTransform;
                         Rigidbody2D rigNow = gunNow.GetComponent<Rigidbody2D>();
 
                         if (rigNow != null)

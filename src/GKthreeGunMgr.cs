@@ -51,11 +51,13 @@ public class GKthreeGunMgr : MonoBehaviour
     }
 
     /// <summary>
-    /// The caught gun joins the stack under the figures, and tells the level it is in place.
+    /// The caught gun joins the stack under the figures, without its body as the stack's own guns,
+    /// and tells the level it is in place.
     /// </summary>
     public void ChangeGunPos()
     {
         GunState = 1;
+        Destroy(GetComponent<Rigidbody2D>());
         transform.parent = fightCtrl.ParentTransform;
         transform.localPosition = new Vector3(0f, transform.localPosition.y, 0f);
         if (gameObject.name == "GunWhite")

@@ -321,6 +321,8 @@ public class GunDropFight : FightBase
             // A tap while TouchTimes is not 0 only resets it, so that tap moves nothing.
             if (TouchTimes == 0)
             {
+                // One tap a pair: the figures' arrival at the next pair allows the next.
+                isTouch = false;
                 SingleClass<MusicMgr>.Instance.PlayMusci(WhiteRen, "ha2");
                 WhiteGun.GetComponent<GKtenfiveGunMgr>().Move(0);
                 BlackGun.GetComponent<GKtenfiveGunMgr>().Move(0);

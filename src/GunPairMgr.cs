@@ -74,6 +74,24 @@ public abstract class GunPairMgr : MonoBehaviour
         transform.localPosition = p;
     }
 
+    /// <summary>
+    /// A falling gun that meets a gun of the stack lands there: it stops, loses its body and joins
+    /// the stack under ParentTransform. Tells whether it landed.
+    /// </summary>
+    protected bool Land(Collision2D collision)
+    {
+        GunPairMgr landed = collision.gameObject.GetComponent<GunPairMgr>();
+        if (!isMoveDown || GunState != 0 || landed == null || landed.GunState != 1)
+        {
+            return false;
+        }
+        Destroy(GetComponent<Rigidbody2D>());
+        GunState = 1;
+        isMoveDown = false;
+        transform.parent = Fight.ParentTransform;
+        return true;
+    }
+
     private void Meet()
     {
         if (Mathf.Abs(transform.position.y - Other.transform.position.y) <= GunH)

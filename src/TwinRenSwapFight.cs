@@ -321,6 +321,8 @@ public class TwinRenSwapFight : FightBase
         // A non-zero TouchTimes swallows this tap and only resets the counter.
         if (TouchTimes == 0)
         {
+            // One tap a pair: the figures' arrival at the next pair allows the next.
+            isTouch = false;
             SingleClass<MusicMgr>.Instance.PlayMusci(WhiteRen, "ha2");
             WhiteGun.GetComponent<GKfourGunMgr>().PingPoType = -1;
             WhiteGun.GetComponent<GKfourGunMgr>().Move(0);

@@ -25,7 +25,8 @@ public class BallFightTests : FightTest
     }
 
     static GameObject[] Balls() { return GameObject.FindGameObjectsWithTag("SmallBall"); }
-    static GameObject SideBall() { return Balls().First(b => Mathf.Abs(b.transform.localPosition.x) > 0.01f); }
+    /// <summary>A ball in one of the figure's two lanes, at RenX (1.5) either side.</summary>
+    static GameObject SideBall() { return Balls().First(b => Mathf.Abs(Mathf.Abs(b.transform.localPosition.x) - 1.5f) < 0.01f); }
 
     /// <summary>Turns the figure to the side of the ball with taps, then lets them meet.</summary>
     static void Meet(FightCtrl_5 fight, GameObject ball, bool facing)
@@ -90,11 +91,14 @@ public class BallFightTests : FightTest
         Assert.Equal("Ren1", inner.Ren.name);
         Engine.Run(0.3f);
         Assert.Equal(6, Balls().Length);
+        // A ball in a decoy lane (half and one and a half RenX) passes.
         Meet(inner, Balls().First(b => Mathf.Abs(b.transform.localPosition.x) > 2f), true);
+        Assert.Equal(0, inner.Score);
+        Meet(inner, SideBall(), true);
         Assert.Equal(1, inner.Score);
         Assert.Equal(1, host.Score);
-        Engine.Step();
-        Meet(inner, Balls().First(b => Mathf.Abs(b.transform.localPosition.x) > 0.01f), false);
+        Engine.Run(1.5f);
+        Meet(inner, SideBall(), false);
         Assert.True(host.isOver);
         Engine.Run(0.4f);
         Assert.Same(host, Results.fightCtrl);

@@ -111,6 +111,7 @@ public class FigureLevelTests : FightTest
         Engine.Step();
         Assert.Equal(0, fight.Score);
         Assert.Equal(5, fight.GunDownSpeed);
+        Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Exception: ") && l.Contains("FightCtrl_1"));
     }
 
     // ---- level 2 ----
@@ -164,6 +165,7 @@ public class FigureLevelTests : FightTest
         Engine.Step();
         Assert.Equal(0, fight.Score);
         Assert.False(next);
+        Assert.Equal(2, fight.ParentTransform.GetComponentsInChildren<GKtwoRenMgr>().Length);
     }
 
     // ---- level 3 ----
@@ -217,6 +219,15 @@ public class FigureLevelTests : FightTest
     // ---- levels alternating two modes ----
     FightBase Playing { get { return fightObj.GetComponent<FightCtrol>().The_fightCtrl; } }
 
+    /// <summary>The results window follows the loss; its revive goes on once the countdown is over.</summary>
+    static void Revive()
+    {
+        Engine.Run(0.4f);
+        Assert.True(Results.gameObject.activeSelf);
+        Results.HelpAgain();
+        FightBase.SetGameState = FightBase.GameState.Fight;
+    }
+
     /// <summary>Scores in the mode playing until the level hands over to its other mode.</summary>
     FightBase PlayUntilSwitch(FightBase outer, System.Action<FightBase> scoreOnce)
     {
@@ -247,8 +258,15 @@ public class FigureLevelTests : FightTest
         Assert.Equal(y - blocks.RenH * 0.5f, rows.WhiteRen.transform.localPosition.y, 3);
         Meet(rows, true);
         Assert.Equal(change + 2, outer.Score);
-        Meet(rows, false);
+
+        // Back in the blocks, a block on a head ends the round and the results open.
+        PlayUntilSwitch(outer, m => Meet((TwinRenDropFight)m, true));
+        Assert.Same(blocks, Playing);
+        FallingBlock().transform.position = blocks.WhiteRen.transform.Find("Head").position;
+        Engine.Step();
         Assert.True(outer.isOver);
+        Engine.Run(0.4f);
+        Assert.True(Results.gameObject.activeSelf);
         outer.Again(true);
         Engine.Run(0.2f);
         Assert.Equal(0, outer.Score);
@@ -256,36 +274,48 @@ public class FigureLevelTests : FightTest
     }
 
     [Fact]
-    public void Level7SwitchesFromBlocksToFallingGuns()
+    public void Level7SwitchesBetweenBlocksAndFallingGunsKeepingTheFigureHeight()
     {
         var outer = (FightCtrl_7)StartLevel(7);
-        Assert.IsType<BlockFightCtrl>(Playing);
+        var blocks = Assert.IsType<BlockFightCtrl>(Playing);
         int change = outer.NextChangeScore;
+        float y = blocks.WhiteRen.transform.localPosition.y;
         PlayUntilSwitch(outer, m => Land((BlockFightCtrl)m));
         Assert.Equal(change, outer.Score);
         var guns = Assert.IsType<FightCtrl_1>(Playing);
-        Assert.NotNull(guns.WhiteRen);
+        Assert.Equal(y, guns.WhiteRen.transform.localPosition.y, 3);
         Catch(guns, FallingGun(), true);
         Assert.Equal(change + 1, outer.Score);
-        Catch(guns, FallingGun(), false);
-        Engine.Step();
-        Assert.True(outer.isOver);
-        outer.Again(false);
-        Assert.False(guns.isOver);
-        Assert.Equal(change + 1, outer.Score);
+        PlayUntilSwitch(outer, m => { Catch(guns, FallingGun(), true); y = guns.WhiteRen.transform.localPosition.y; });
+        Assert.Same(blocks, Playing);
+        Assert.Equal(y, blocks.WhiteRen.transform.localPosition.y, 3);
     }
 
     [Fact]
-    public void Level9SwitchesFromFallingGunsToRows()
+    public void Level9SwitchesBetweenFallingGunsAndRowsAfterLossesAndRevives()
     {
         var outer = (TypeChangeFight)StartLevel(9);
-        Assert.IsType<FightCtrl_1>(Playing);
+        var guns = Assert.IsType<FightCtrl_1>(Playing);
+        // A loss and a revive in the gun mode: the guns cleared give back their spawn slots.
+        Catch(guns, FallingGun(), true);
+        Catch(guns, FallingGun(), false);
+        Engine.Step();
+        Assert.True(outer.isOver);
+        Revive();
         int change = outer.NextChangeScore;
-        PlayUntilSwitch(outer, m => Catch((FightCtrl_1)m, FallingGun(), true));
+        PlayUntilSwitch(outer, m => Catch(guns, FallingGun(), true));
         Assert.Equal(change, outer.Score);
         var rows = Assert.IsType<TwinRenDropFight>(Playing);
         Meet(rows, true);
         Assert.Equal(change + 2, outer.Score);
         Assert.Equal(outer.Score, rows.Score);
+
+        // A loss and a revive in the rows, then the gun mode drops guns again.
+        Meet(rows, false);
+        Assert.True(outer.isOver);
+        Revive();
+        PlayUntilSwitch(outer, m => Meet(rows, true));
+        Assert.Same(guns, Playing);
+        Assert.NotNull(FallingGun());
     }
 }

@@ -43,22 +43,37 @@ public class GunLevelTests : FightTest
         Engine.Run(0.5f);
     }
 
-    /// <summary>The fight animation ends (its event), then the white gun lands on the stack.</summary>
+    /// <summary>The fight animation ends (its event), then the black gun and the white gun land on the stack.</summary>
     void FightAndLand(Func<GameObject, GameObject> landingCollider)
     {
-        GameObject white = WhiteGun;
+        GameObject white = WhiteGun, black = BlackGun;
         Assert.True(white.GetComponent<GunPairMgr>().isMoveDown == false);
-        GameObject.Find("RenWhite/RenWhite").SendMessage("StopedAnim");
+        Animator anim = GameObject.Find("RenWhite/RenWhite").GetComponent<Animator>();
+        anim.gameObject.SendMessage("StopedAnim");
         Assert.True(white.GetComponent<GunPairMgr>().isMoveDown);
+        // The fight clip is over; a tap during the fall starts no second fight.
+        anim.Play("Nomal");
+        Engine.PressMouse();
+        Engine.Step();
+        Assert.False(anim.GetCurrentAnimatorStateInfo(0).IsName("GK4RenFight"));
+
         GameObject landed = fight.ParentTransform.GetComponentsInChildren<GunPairMgr>().First(g => g.GunState == 1).gameObject;
+        black.SendMessage("OnCollisionEnter2D", new Collision2D(landed));
+        Assert.Equal(1, black.GetComponent<GunPairMgr>().GunState);
+        float whiteY = white.transform.position.y, blackY = black.transform.position.y;
         landingCollider(white).SendMessage("OnCollisionEnter2D", new Collision2D(landed));
         Assert.Equal(1, white.GetComponent<GunPairMgr>().GunState);
         Assert.NotSame(white, WhiteGun);
         Engine.Run(0.5f);
+        // Both stay on the stack, which the next pair lowers one gun height.
+        Assert.Equal(whiteY - 1f, white.transform.position.y, 3);
+        Assert.Equal(blackY - 1f, black.transform.position.y, 3);
     }
 
     void Round(int id, Func<GameObject, GameObject> landingCollider, float speed0, float speed5)
     {
+        // Each new pair lowers the stack from the first point on.
+        GameInit.Instance.AllMoveDownScore = 14;
         fight = StartLevel(id);
         Assert.Equal(2 * GameInit.Instance.GKfourGunNum, fight.ParentTransform.GetComponentsInChildren<GunPairMgr>().Count(g => g.GunState == 1));
         GameObject white = WhiteGun;
@@ -67,7 +82,7 @@ public class GunLevelTests : FightTest
         GameObject.Find("RenBlack/RenBlack").SendMessage("GoMoveToGun", BlackGun.transform.Find("Renpos").position);
         Engine.Run(0.5f);
         float y = white.transform.localPosition.y;
-        Engine.Run(0.2f);
+        Engine.Run(0.1f); // three frames: a bounce cannot bring it back where it was
         Assert.NotEqual(y, white.transform.localPosition.y);
 
         Assert.Equal(speed0, Speed);
@@ -97,6 +112,10 @@ public class GunLevelTests : FightTest
         Engine.Step();
         Assert.Equal(0, fight.Score);
         Assert.Equal(speed0, Speed);
+        // A replay builds on an empty scene.
+        Assert.Equal(2 * GameInit.Instance.GKfourGunNum, fight.ParentTransform.GetComponentsInChildren<GunPairMgr>().Count(g => g.GunState == 1));
+        Assert.Equal(0f, fight.ParentTransform.localPosition.y);
+        Assert.Single(GameObject.FindGameObjectsWithTag("WhiteRen"));
     }
 
     [Fact]
