@@ -22,8 +22,22 @@ public class InputManager : MonoBehaviour
 
     public bool IsOutScreen { get; private set; }
 
+    // When the app lost focus, in real time
+    private float m_awayTime;
+
+    /// <summary>
+    /// On return, the time away is handed to the resume countdown, which goes on from where it stood.
+    /// </summary>
     void OnApplicationFocus(bool focus)
     {
+        if (focus && IsOutScreen && LabDaoJiShiCtrlSelf.Instance != null)
+        {
+            LabDaoJiShiCtrlSelf.Instance.AddCountDownStartTime(Time.realtimeSinceStartup - m_awayTime);
+        }
+        if (!focus)
+        {
+            m_awayTime = Time.realtimeSinceStartup;
+        }
         IsOutScreen = !focus;
     }
 

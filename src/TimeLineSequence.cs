@@ -4,8 +4,9 @@ using UnityEngine;
 
 /// <summary>
 /// The results screen's named steps, played in order over game time from the frame after the
-/// window is shown. A step whose switch is off is passed over. Begin and end callbacks are added
-/// for each showing and dropped when the window closes.
+/// window is shown; a step's Target is turned on when the step plays. A step whose switch is off
+/// is passed over. Begin and end callbacks are added for each showing and dropped when the window
+/// closes.
 /// </summary>
 public class TimeLineSequence : MonoBehaviour
 {
@@ -30,6 +31,12 @@ public class TimeLineSequence : MonoBehaviour
 
     void OnEnable()
     {
+        // As an activation track keeps its object off outside its clip, each step's Target waits
+        // for its step.
+        foreach (Step step in Steps)
+        {
+            if (step.Target != null) step.Target.SetActive(false);
+        }
         m_current = -1;
         m_playing = false;
         m_waitStart = true;

@@ -48,11 +48,20 @@ public class CountdownTests : FightTest
         Assert.False(Results.PanelOver.activeSelf);
         Engine.Step();
         Engine.SendFocus(false);
-        Engine.Run(3.1f);
+        Engine.Run(6f);
         Assert.True(InputManager.Instance.IsOutScreen);
         Assert.True(fight.isOver);
+        // Back, the countdown goes on from where it stood.
         Engine.SendFocus(true);
-        Engine.Step();
+        UILabel label = countdown.GetComponent<UILabel>();
+        foreach (string shown in new[] { "3", "2", "1" })
+        {
+            Engine.Step();
+            Assert.Equal(shown, label.text);
+            Assert.True(fight.isOver);
+            Engine.Run(0.95f);
+        }
+        Engine.Run(0.1f);
         Assert.Equal(7, fight.Score);
         Assert.False(fight.isOver);
         Assert.Equal(FightBase.GameState.Fight, FightBase.GetGameState);

@@ -121,6 +121,6 @@ public abstract class FightTest : GameTest
         over.timeLineSequence = Child(w, "Timeline").AddComponent<TimeLineSequence>();
         foreach (string step in new[] { "Star1", "Star2", "Star3", "Star4", "Star5", "Buff", "BuffStar1", "BuffStar2", "BuffStar3", "BuffStar4", "BuffStar5",
             "BlockReward1", "BlockReward2", "BlockReward3", "BlockReward4", "BlockReward5", "Reward", "Video", "ShowButtons", "ShowRewardDoubleButtons" })
-            over.timeLineSequence.Steps.Add(new TimeLineSequence.Step { Name = step, Duration = 0.5f });
+            over.timeLineSequence.Steps.Add(new TimeLineSequence.Step { Name = step, Duration = 0.5f, Target = step == "Video" ? video : null });
     }
 }

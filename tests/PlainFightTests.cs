@@ -159,6 +159,30 @@ public class PlainFightTests : FightTest
     }
 
     [Fact]
+    public void TheVideoButtonRevivesOnceAndIsOffAtTheNextResults()
+    {
+        Yodo1U3dOnlineConfig.Values["RemoveAds"] = "false";
+        Yodo1U3dAdvert.VideoReady = true;
+        var fight = (PlainFight)StartLevel(6);
+        Engine.Run(0.2f);
+        LoseWithHeldBall();
+        Engine.Run(0.4f);
+        // The window holds its own steps, whose targets are its own objects.
+        GameObject video = Results.transform.Find("Video").gameObject;
+        Assert.Same(video, Results.timeLineSequence.Steps.Find(s => s.Name == "Video").Target);
+        Engine.Run(1f);
+        Assert.True(video.activeSelf);
+
+        Results.ShowVideoClick();
+        Engine.Run(3.1f);
+        Assert.False(fight.isOver);
+        LoseWithHeldBall();
+        Engine.Run(2f);
+        Assert.True(Results.gameObject.activeSelf);
+        Assert.False(video.activeSelf);
+    }
+
+    [Fact]
     public void ResultsWithoutVideoOfferNothingAndHomeShowsTheInterstitialAfterThreeTrips()
     {
         Yodo1U3dOnlineConfig.Values["RemoveAds"] = "false";

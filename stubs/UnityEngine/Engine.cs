@@ -256,22 +256,37 @@ namespace UnityEngine
         {
             for (Type t = copy.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    object v = f.GetValue(copy);
-                    if (v is Object o) { Object n; if (map.TryGetValue(o, out n)) f.SetValue(copy, n); }
-                    else if (v is Array a)
-                    {
-                        var na = (Array)a.Clone();
-                        for (int i = 0; i < na.Length; i++) { Object n; if (na.GetValue(i) is Object e && map.TryGetValue(e, out n)) na.SetValue(n, i); }
-                        f.SetValue(copy, na);
-                    }
-                    else if (v is IList l && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
-                    {
-                        var nl = (IList)Activator.CreateInstance(v.GetType(), l);
-                        for (int i = 0; i < nl.Count; i++) { Object n; if (nl[i] is Object e && map.TryGetValue(e, out n)) nl[i] = n; }
-                        f.SetValue(copy, nl);
-                    }
-                }
+                    f.SetValue(copy, CopyValue(f.GetValue(copy), map));
+        }
+
+        /// <summary>
+        /// A field's value in the clone: a reference into the original points into the clone; a list,
+        /// an array and an object of a [Serializable] class of the game are copied, their references too.
+        /// </summary>
+        static object CopyValue(object v, Dictionary<Object, Object> map)
+        {
+            Object n;
+            if (v is Object o) return map.TryGetValue(o, out n) ? n : o;
+            if (v is Array a)
+            {
+                var na = (Array)a.Clone();
+                for (int i = 0; i < na.Length; i++) na.SetValue(CopyValue(na.GetValue(i), map), i);
+                return na;
+            }
+            Type t = v?.GetType();
+            if (v is IList l && t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                var nl = (IList)Activator.CreateInstance(t, l);
+                for (int i = 0; i < nl.Count; i++) nl[i] = CopyValue(nl[i], map);
+                return nl;
+            }
+            if (t == null || !t.IsClass || !t.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(t)
+                || (t.Namespace != null && t.Namespace.StartsWith("System"))) return v;
+            object copy = memberwiseClone.Invoke(v, null);
+            for (; t != null; t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    f.SetValue(copy, CopyValue(f.GetValue(copy), map));
+            return copy;
         }
 
         // ---- messages by name ----
