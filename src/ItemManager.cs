@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Grants what a bought item gives (a product's coins), when the store says it was paid.
+/// Grants what a bought item gives (a product's coins, a widget's flag), when the store says it was
+/// paid.
 /// </summary>
 public class ItemManager : MonoBehaviour
 {
@@ -30,5 +31,13 @@ public class ItemManager : MonoBehaviour
             }
         }
         Currency.instance.UpdateUI(Currency.CurrencyType.Gold, GameDataManager.Golds);
+        foreach (GameObject widget in WidgetAnimation.widgetTransform)
+        {
+            Item item = widget == null ? null : widget.GetComponent<WidgetAnimation>().IapItem;
+            if (item == null || item.ProductID != productId) continue;
+            if (widget.name.Equals("WidgetReviveButton")) GameDataManager.BoughtWidgetRevive = true;
+            if (widget.name.Equals("WidgetBoxButton")) GameDataManager.BoughtWidgetBox = true;
+        }
+        WidgetAnimation.Refresh();
     }
 }

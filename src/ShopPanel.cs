@@ -5,12 +5,8 @@ using UnityEngine;
 /// </summary>
 public class ShopPanel : MonoBehaviour
 {
-    // The item the shop was opened for, or null for the whole shop
-    public Item SelectedItem { get; private set; }
-
     public void Show(Item item)
     {
-        SelectedItem = item;
         gameObject.SetActive(true);
     }
 

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Base of the windows and scene screens: Start calls OnStart, and a click on any button under the
-/// window comes to OnBtnClick with the button's GameObject.
+/// Base of the windows and scene screens: Start calls OnStart, and a click on a button that is under
+/// the window at its Start comes to OnBtnClick with the button's GameObject.
 /// </summary>
 public class UIBase : MonoBehaviour
 {
@@ -13,7 +13,8 @@ public class UIBase : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends the clicks of every button under the window, the ones made since too, to OnBtnClick.
+    /// Sends the clicks of every button under the window at its Start, inactive ones too, to
+    /// OnBtnClick; a button made later is not included.
     /// </summary>
     protected void addButtonListener()
     {

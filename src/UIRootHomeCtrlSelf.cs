@@ -23,6 +23,11 @@ public class UIRootHomeCtrlSelf : MonoBehaviour
 
     void Start()
     {
+        // The login root is kept across scene loads; the home does without it.
+        if (SingleClass<GameInit>.Instance.UIRoot_Login != null)
+        {
+            SingleClass<GameInit>.Instance.UIRoot_Login.SetActive(false);
+        }
         GameObject prefab = Resources.Load("UIPrefab/LevelItem/LevelBlockItem") as GameObject;
         for (int i = 0; i < SingleClass<GameInit>.Instance.GKNum; i++)
         {

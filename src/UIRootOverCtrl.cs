@@ -21,7 +21,7 @@ public class UIRootOverCtrl : MonoBehaviour
         Instance = this;
         if (LoadingPanel.Instance == null)
         {
-            m_loadingPanel.Show();
+            m_loadingPanel.ShowWhileLoading();
         }
     }
     void Start()

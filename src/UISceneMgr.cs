@@ -6,7 +6,6 @@ using UnityEngine;
 public enum UISceneType
 {
     Login,
-    Home,
 }
 
 /// <summary>

@@ -8,9 +8,14 @@ public class HomeTests : GameTest
 {
     UIRootHomeCtrlSelf home;
     DailyRewardPanel daily;
+    GameObject loginRoot;
 
     public HomeTests()
     {
+        // The login scene's UI root, kept across scene loads since its start
+        loginRoot = new GameObject("UIRoot_Login");
+        loginRoot.AddComponent<UIRootLoginCtrlSelf>();
+        Engine.Step();
         SingleClass<UserDataInit>.Instance.Init(0);
         PopupPrefab(Engine.Prefab("UIPrefab/UIWindows/Home/WinPopup"));
         GameObject tile = Engine.Prefab("UIPrefab/LevelItem/LevelBlockItem");
@@ -48,8 +53,8 @@ public class HomeTests : GameTest
         free.AddComponent<UISprite>();
         RenAnimation ren = free.AddComponent<RenAnimation>();
         var loading = Child(over, "Loading");
-        LoadingPanel loadingPanel = loading.AddComponent<LoadingPanel>();
         loading.SetActive(false);
+        LoadingPanel loadingPanel = loading.AddComponent<LoadingPanel>();
         var shop = Child(over, "Shop");
         shop.SetActive(false);
         var grid = new GameObject("Grid");
@@ -102,6 +107,8 @@ public class HomeTests : GameTest
     {
         GameDataManager.DailyRewardTime = DateTime.Now.ToString();
         Open();
+        Assert.False(loginRoot.activeSelf);
+        Assert.False(LoadingPanel.Instance.gameObject.activeSelf);
         Assert.Equal(16, home.GKButtonList.Count);
         Assert.Equal("level1_1", Tile(0).name);
         Assert.False(Tile(0).m_gkLock.activeSelf);
@@ -166,7 +173,7 @@ public class HomeTests : GameTest
     }
 
     [Fact]
-    public void UnpaidPurchaseGrantsNothingAndCostFallsBack()
+    public void UnpaidPurchasesGrantNothingCostFallsBackAndAPaidWidgetGoes()
     {
         GameDataManager.DailyRewardTime = DateTime.Now.ToString();
         Open();
@@ -185,6 +192,23 @@ public class HomeTests : GameTest
         product.OnPurchase();
         Assert.Equal(0, GameDataManager.Golds);
         Assert.False(LoadingPanel.Instance.gameObject.activeSelf);
+
+        // The revive widget's item: unpaid it gives nothing; paid it sets the widget's flag and the widget goes.
+        Yodo1U3dOnlineConfig.Values["ShowWidget"] = "true";
+        var widget = new GameObject("WidgetReviveButton");
+        Item_Widget reviveItem = Child(shop, "revive").AddComponent<Item_Widget>();
+        Set(reviveItem, "productID", "widget_revive");
+        widget.AddComponent<WidgetAnimation>().IapItem = reviveItem;
+        reviveItem.OnPurchase();
+        Engine.Step();
+        Assert.False(GameDataManager.BoughtWidgetRevive);
+        Assert.True(widget);
+        Yodo1U3dPurchase.Paid = true;
+        reviveItem.OnPurchase();
+        Engine.Step();
+        Assert.True(GameDataManager.BoughtWidgetRevive);
+        Assert.False(GameDataManager.BoughtWidgetBox);
+        Assert.False(widget);
     }
 
     UIGacha gacha;
@@ -274,7 +298,7 @@ public class HomeTests : GameTest
     public void TutorialFlagsAreKeptAndASkipStartsTheLevel()
     {
         GameDataManager.DailyRewardTime = DateTime.Now.ToString();
-        Engine.Prefab("TimelineLevel1").AddComponent<UnityEngine.Playables.PlayableDirector>();
+        Engine.Prefab("TimelineLevel1").AddComponent<UnityEngine.Playables.PlayableDirector>().duration = 1;
         var t = new GameObject("Tutorial");
         TutorialTimeLineManager tutorial = t.AddComponent<TutorialTimeLineManager>();
         tutorial.content = Child(t, "content");
@@ -287,6 +311,9 @@ public class HomeTests : GameTest
         Tile(0).LevelClick(0);
         Assert.True(tutorial.content.activeSelf);
         Assert.False(tutorial.SkipButton.activeSelf);
+        // The tutorial ends with its timeline: the skip button shows.
+        Engine.Run(3f);
+        Assert.True(tutorial.SkipButton.activeSelf);
         tutorial.SkipClick();
         Engine.Step();
         Assert.Equal("Scene_Fight", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);

@@ -172,7 +172,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
         public void Stop() { isPlaying = false; }
@@ -254,15 +253,14 @@ namespace UnityEngine
 
 namespace UnityEngine.Playables
 {
-    /// <summary>Its time runs on game time while it plays; nothing is evaluated.</summary>
+    /// <summary>Its time runs on game time while it plays, and holds at duration, the end of its timeline; nothing is evaluated.</summary>
     public class PlayableDirector : MonoBehaviour
     {
         public double time;
         public double duration;
         bool playing;
         public void Play() { playing = true; time = 0; }
-        public void Stop() { playing = false; }
-        void Update() { if (playing) time += Time.deltaTime; }
+        void Update() { if (playing) time = System.Math.Min(time + Time.deltaTime, duration); }
     }
 }
 
