@@ -170,7 +170,8 @@ public class TwinRenDropFight : FightBase
         base.Again(a_initData);
         if (a_initData)
         {
-            // TheAgain(true) only clears the scene and returns. Init and Go then rebuild it.
+            // FightBase.Again has emptied the scene; TheAgain(true) only clears RootTransform and
+            // returns. Init and Go then rebuild it.
             TheAgain(a_initData);
             Init();
             Go();
