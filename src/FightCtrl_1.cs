@@ -263,14 +263,13 @@ public class FightCtrl_1 : FightBase
     }
 
     /// <summary>
-    /// A replay clears the level; a revive brings the dead figure back and goes on with the score.
+    /// A replay has nothing left to do here (FightBase.Again has emptied the scene); a revive brings
+    /// the dead figure back and goes on with the score.
     /// </summary>
     public void TheAgain(bool a_initData)
     {
         if (a_initData)
         {
-            NGUITools.DestroyChildren(RootTransform);
-            NGUITools.DestroyChildren(ParentTransform);
             return;
         }
         WhiteRen.GetComponent<GKoneRenMgr>().ToNomal();

@@ -55,9 +55,7 @@ public class FightCtrl_11 : FightBase
             fight5.TheAgain(false);
             return;
         }
-        Destroy(fight5.Ren);
-        Destroy(fight5.WhiteGun);
-        Destroy(fight5.BlackGun);
+        // FightBase.Again has emptied the scene, level 5's figure and guns with it.
         Destroy(fight5);
         StartCoroutine(TheGo());
     }

@@ -252,7 +252,8 @@ namespace UnityEngine
             return go;
         }
 
-        static void FixReferences(Object copy, Dictionary<Object, Object> map)
+        /// <summary>Sets each field of a copy (a component's own, or a serializable object's) to its value in the clone.</summary>
+        static void FixReferences(object copy, Dictionary<Object, Object> map)
         {
             for (Type t = copy.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -283,9 +284,7 @@ namespace UnityEngine
             if (t == null || !t.IsClass || !t.IsDefined(typeof(SerializableAttribute), false) || typeof(Delegate).IsAssignableFrom(t)
                 || (t.Namespace != null && t.Namespace.StartsWith("System"))) return v;
             object copy = memberwiseClone.Invoke(v, null);
-            for (; t != null; t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    f.SetValue(copy, CopyValue(f.GetValue(copy), map));
+            FixReferences(copy, map);
             return copy;
         }
 
