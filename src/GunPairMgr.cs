@@ -76,11 +76,13 @@ public abstract class GunPairMgr : MonoBehaviour
 
     /// <summary>
     /// A falling gun that meets a gun of the stack lands there: it stops, loses its body and joins
-    /// the stack under ParentTransform. Tells whether it landed.
+    /// the stack under ParentTransform; a Body child is met as the gun that holds it, as
+    /// GKtenfiveWhiteGunBody reads it. Tells whether it landed.
     /// </summary>
     protected bool Land(Collision2D collision)
     {
-        GunPairMgr landed = collision.gameObject.GetComponent<GunPairMgr>();
+        Transform met = collision.gameObject.transform;
+        GunPairMgr landed = (met.name == "Body" ? met.parent : met).GetComponent<GunPairMgr>();
         if (!isMoveDown || GunState != 0 || landed == null || landed.GunState != 1)
         {
             return false;

@@ -57,11 +57,14 @@ public class GunLevelTests : FightTest
         Engine.Step();
         Assert.False(anim.GetCurrentAnimatorStateInfo(0).IsName("GK4RenFight"));
 
-        GameObject landed = fight.ParentTransform.GetComponentsInChildren<GunPairMgr>().First(g => g.GunState == 1).gameObject;
-        black.SendMessage("OnCollisionEnter2D", new Collision2D(landed));
+        GameObject landed = fight.ParentTransform.GetComponentsInChildren<GunPairMgr>().First(g => g.GunState == 1 && g.tag == "WhiteGun").gameObject;
+        // The black gun meets a landed white gun where that gun collides (level 15: its Body).
+        black.SendMessage("OnCollisionEnter2D", new Collision2D(landingCollider(landed)));
         Assert.Equal(1, black.GetComponent<GunPairMgr>().GunState);
+        Assert.False(black.GetComponent<GunPairMgr>().isMoveDown);
+        Assert.Same(fight.ParentTransform, black.transform.parent);
         float whiteY = white.transform.position.y, blackY = black.transform.position.y;
-        landingCollider(white).SendMessage("OnCollisionEnter2D", new Collision2D(landed));
+        landingCollider(white).SendMessage("OnCollisionEnter2D", new Collision2D(landingCollider(landed)));
         Assert.Equal(1, white.GetComponent<GunPairMgr>().GunState);
         Assert.NotSame(white, WhiteGun);
         Engine.Run(0.5f);
