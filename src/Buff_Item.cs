@@ -41,7 +41,7 @@ public class Buff_Item : MonoBehaviour {
     {
         // Enum.Parse throws if the upper-cased type text matches no BuffType name, so the gacha
         // type strings must equal the enum names apart from case.
-        type = (BuffType)Enum.Parse(typeof(BuffType), data.Type.ToUpper());
+        type = (BuffType)Enum.Parse(typeof(BuffType), data.Type.ToUpperInvariant());
         switch (type)
         {
             case BuffType.CURRENCY:
@@ -136,9 +136,10 @@ public class Buff_Item : MonoBehaviour {
         Tweener t = tempBuff.transform.DOMove(a_targetPos, a_duration);
         t.onComplete = () =>
         {
-            // Once the clone arrives it fades out and grows from 1 to 4 times over 0.15 seconds.
+            // Once the clone arrives it fades out and grows from 1 to 4 times over 0.15 seconds, then goes.
             TweenAlpha.Begin(tempBuff.gameObject, 1f, 0f, 0.15f);
             TweenScale.Begin(tempBuff.gameObject, 1f, Vector3.one * 4, 0.15f);
+            Destroy(tempBuff.gameObject, 0.15f);
         };
     }
 
@@ -150,8 +151,9 @@ public class Buff_Item : MonoBehaviour {
     void OnEnable()
     {
         int temp = tempGoldNum;
-        // Start creates the sequence, and Unity runs OnEnable before Start on first activation, so
-        // the count-up only works on later enables once the sequence exists.
+        // A new sequence each time: OnEnable runs before Start on first activation (and on a clone),
+        // and a sequence that has started takes no more appends.
+        mScoreSequence = DOTween.Sequence();
         if(temp > 0)
             mScoreSequence.Append(DOTween.To(value => {
                 // Flooring keeps the tweened float as whole coins; counting to 25 shows X0, X1 …
@@ -169,13 +171,12 @@ public class Buff_Item : MonoBehaviour {
     //倒计时
     IEnumerator CountDown()
     {
-        // Stops at 1 instead of 0, so the last tick clears the display instead of showing 00:00
-        // for a second.
-        while (m_currentTimeCountDown > 1)
+        // Shows each second, then counts it down; at 0 the display clears instead of showing 00:00.
+        while (m_currentTimeCountDown > 0)
         {
-            m_currentTimeCountDown -= 1;
             time.text = CountDownTimeToString();
             yield return new WaitForSeconds(1.0f);
+            m_currentTimeCountDown -= 1;
         }
 
         m_currentTimeCountDown = 0;

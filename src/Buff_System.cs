@@ -18,7 +18,7 @@ public class BuffBase
         this.data = data;
         // Throws on an unknown type string, like Buff_Item.Init, which is called with the same
         // data right after.
-        type = (BuffType)Enum.Parse(typeof(BuffType), data.Type.ToUpper());
+        type = (BuffType)Enum.Parse(typeof(BuffType), data.Type.ToUpperInvariant());
         buff_Item.Init(data);
     }
 

@@ -28,7 +28,7 @@ public class Currency : MonoBehaviour {
         amountChangedEvent -= InventoryChangeCallback;
         amountChangedEvent += InventoryChangeCallback;
         mScoreSequence = DOTween.Sequence();
-        // The sequence is kept alive so each change can be appended to it instead of a new tween.
+        // The sequence is kept alive so the first change can end it and take a new one.
         mScoreSequence.SetAutoKill(false);
     }
 
@@ -56,7 +56,10 @@ public class Currency : MonoBehaviour {
     {
         int tNum = newAmount;
         // Counts from mOldScore to the new amount, flooring each frame, e.g. 10 to 25 shows 10, 11
-        // ... 25 over _duration.
+        // ... 25 over _duration. A started sequence takes no more appends, so the running count
+        // ends and a new sequence takes this one.
+        mScoreSequence.Kill();
+        mScoreSequence = DOTween.Sequence();
         mScoreSequence.Append(DOTween.To(delegate (float value)
         {
             double vFloorValue = Math.Floor(value);

@@ -76,13 +76,12 @@ public class GachaButton : MonoBehaviour
 
     private IEnumerator CountDown()
     {
-        // The loop ends once the count is at 1 rather than 0. After it ends, the count is forced
-        // to 0 and the icon is shown.
-        while (m_currentTimeCountDown > 1)
+        // Shows each second, then counts it down. Once it is at 0 the icon is shown.
+        while (m_currentTimeCountDown > 0)
         {
-            m_currentTimeCountDown--;
             m_label.text = CountDownTimeToString();
             yield return new WaitForSeconds(1);
+            m_currentTimeCountDown--;
         }
         m_currentTimeCountDown = 0;
         m_videoIcon.SetActive(true);

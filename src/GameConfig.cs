@@ -22,7 +22,7 @@ public class GameConfig{
         if (s_Instances == null) {
             s_Instances = new List<GameConfig>();
         }
-        s_Instances.Add(this);
+        if (!s_Instances.Contains(this)) s_Instances.Add(this);
 
         m_ConfigFileName = fileName;
         m_UpdateFinishCallback = updateFinishCallback;

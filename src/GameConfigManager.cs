@@ -84,12 +84,12 @@ public class GameConfigManager : IGameConfigUpdate
     
     private GachaData RandomForWeight(int _weightSum, List<GachaData> _gachaData)
     {
-        // The int Range excludes its upper bound, so random is in 0..sum. With weights 3,2: values
-        // 0–3 pick the first and 4–5 pick the second.
-        int random = UnityEngine.Random.Range(0, _weightSum + 1);
+        // The int Range excludes its upper bound, so random is in 0..sum-1. With weights 3,2: values
+        // 0–2 pick the first and 3–4 pick the second; a zero weight is never picked.
+        int random = UnityEngine.Random.Range(0, _weightSum);
         for (int i = 0; i < _gachaData.Count; i++)
         {
-            if (random <= _gachaData[i].Weight)
+            if (random < _gachaData[i].Weight)
             {
                 return _gachaData[i];
             }
@@ -98,7 +98,7 @@ public class GameConfigManager : IGameConfigUpdate
                 random -= _gachaData[i].Weight;
             }
         }
-        // Reached only when the list is empty.
+        // Reached only when the list is empty or every weight is 0.
         return null;
     }
 

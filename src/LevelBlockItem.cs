@@ -404,7 +404,7 @@ public class LevelBlockItem :  UIWindowBase
             if (GameDataManager.Golds >= wakedata.glod)
             {
                 // Coins are deducted at once. The unlock itself is saved in TweenAlphaFinish,
-                // after the fade-out animation.
+                // after the fade-out animation, or at once when there is no block to fade.
                 GameDataManager.RemoveGolds(wakedata.glod);
                 Currency.instance.UpdateUI(Currency.CurrencyType.Gold, GameDataManager.Golds);
                 Yodo1SDKManager.Instance.AnalyticsData(EventAnalyticsManager.FormatKeyLevelID("Unlock_Level_{0}", levelId + 1), "1");
@@ -417,9 +417,10 @@ public class LevelBlockItem :  UIWindowBase
                 }
                 else
                 {
-                    // The tile was not showing the coin block, so there is nothing to animate and
-                    // the level starts directly. It waits 0.1 s after the loading screen so that
-                    // screen can show first.
+                    // The tile was not showing the coin block, so there is nothing to animate: the
+                    // unlock is saved and the level starts directly. It waits 0.1 s after the
+                    // loading screen so that screen can show first.
+                    GKDataManager.Instance.UpdateUnlock(levelId, 1);
                     StartCoroutine(GoFighting());
                 }
             }

@@ -198,8 +198,10 @@ public class Panel_BuyCtrlSelf : UIWindowBase
                     Debug.Log("show video successful!");
                     SingleClass<SceneMgr>.Instance.ToScene(SceneType.Fight);
                 }
+                else Button_ad.GetComponent<UIButton>().enabled = true;
             });
             }
+        else Button_ad.GetComponent<UIButton>().enabled = true;
     }
 
     IEnumerator ResetLabel(float sec)

@@ -127,9 +127,9 @@ public class RenAnimation : MonoBehaviour
 	{
 		if (mActive && mSpriteNames.Count > 1 && Application.isPlaying && mFPS > 0)
 		{
-			// Each frame adds at most 1 s, so a long stall advances at most mFPS steps. With mFPS
-			// 3, a step lasts about 0.333 s.
-			mDelta += Mathf.Min(1f, RealTime.deltaTime);
+			// Each fixed step adds its own length (at most 1 s), so a long stall advances at most
+			// mFPS steps. With mFPS 3, a step lasts about 0.333 s.
+			mDelta += Mathf.Min(1f, Time.fixedDeltaTime);
 			float rate = 1f / mFPS;
 
 			while (rate < mDelta)
@@ -176,7 +176,7 @@ public class RenAnimation : MonoBehaviour
 		}
 		else
 		{
-			mSprite.enabled = act;
+			mSprite.enabled = act && FightBase.GetGameState != FightBase.GameState.Fight;
 		}
 	}
 

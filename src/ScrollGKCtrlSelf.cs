@@ -99,10 +99,10 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
             if (i == 0) {
                 ButtonDownTimeList.Add (SingleClass<GameInit>.Instance.HomeScrollViewItemDownTime);
             } else {
-                // Fall time scales with the distance from the drop start, relative to the first
-                // button, so higher slots fall faster; equal start and first-slot heights would
-                // divide by zero.
-                float dd = ButtonDownTimeList [0] * (lastPosY-lastI) / (lastPosY-ButtonJianGeList [0].y);
+                // Fall time scales with the distance from the drop start to the slot, relative to
+                // the first button, so higher slots fall faster; equal start and first-slot heights
+                // would divide by zero.
+                float dd = ButtonDownTimeList [0] * (lastPosY-tempPos.y) / (lastPosY-ButtonJianGeList [0].y);
 
                 ButtonDownTimeList.Add (dd);
             }
@@ -143,12 +143,13 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
         Transform ButtonTransform = GKButtonTransform [whichButton] as Transform;
         TweenScale scale1 = ButtonTransform.gameObject.AddComponent<TweenScale> ();
         EventDelegate.Add (scale1.onFinished, ScaleOnFinished);
-        scale1.from = ButtonTransform.localScale;
+        scale1.from = new Vector3 (1, 0.5f, 15);
 
-        // PingPong returns the scale to its start, so the button ends at normal size.
-        scale1.to = new Vector3 (1, 0.5f, 15);
+        // The button lands squashed and springs back to its size; a Once tween ends with
+        // onFinished, which a PingPong one never reaches.
+        scale1.to = ButtonTransform.localScale;
         scale1.duration = SingleClass<GameInit>.Instance.HomeScrollViewItemScaleTime;
-        scale1.style = UITweener.Style.PingPong;
+        scale1.style = UITweener.Style.Once;
         scale1.Play (true);
     }
 

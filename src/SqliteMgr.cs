@@ -117,7 +117,7 @@ public class SqliteMgr : SingleClass<SqliteMgr>
         str = sb.ToString();
         if (str.Length > 0)
         {
-            str = str.Substring(0, str.Length - 1);
+            str = str.Substring(0, str.Length - 2);
         }
 
         Debug.Log("[tableName]" + tableName + " : " + str);

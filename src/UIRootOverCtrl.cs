@@ -54,8 +54,7 @@ public class UIRootOverCtrl : MonoBehaviour
 
     /// <summary>
     /// Depends on HideLevelsUIForShop having run first, with the same number of objects in the
-    /// list. The label is restored here, but the button hidden in HideLevelsUIForShop is not
-    /// reactivated.
+    /// list. The label and the button hidden in HideLevelsUIForShop come back here.
     /// </summary>
     public void ShowLevelsUIAfterShop()
     {
@@ -64,6 +63,7 @@ public class UIRootOverCtrl : MonoBehaviour
             m_showShopHideObj[i].transform.localPosition = m_beforeHideState[i];
         }
         m_showShopHideLabel.text = beforeHideLabel;
+        m_showShopHideBtn.SetActive(true);
     }
     public void ShowShop(Item item = null)
     {

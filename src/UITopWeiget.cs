@@ -38,8 +38,7 @@ public class UITopWeiget : MonoBehaviour
             currency.GetComponent<UIWidget>().topAnchor.Set(1, -32);
 
             buffItem.GetComponent<UIWidget>().bottomAnchor.Set(1, -143);
-            // The second bottomAnchor call overwrites the first, so only -141 takes effect.
-            buffItem.GetComponent<UIWidget>().bottomAnchor.Set(1, -141);
+            buffItem.GetComponent<UIWidget>().topAnchor.Set(1, -141);
         }
         else
         {
@@ -47,7 +46,7 @@ public class UITopWeiget : MonoBehaviour
             redeemBtn.GetComponent<UIWidget>().topAnchor.Set(1, -104);
 
             buffItem.GetComponent<UIWidget>().bottomAnchor.Set(1, -101);
-            buffItem.GetComponent<UIWidget>().bottomAnchor.Set(1, -99);
+            buffItem.GetComponent<UIWidget>().topAnchor.Set(1, -99);
         }
 
         if (!Yodo1OnlineManager.RedeemAwitch)

@@ -56,15 +56,21 @@ public class CoreTests : GameTest
     [Fact]
     public void GachaDrawsByWeightPreferringTheDownloadedTable()
     {
-        // Weights 40, 40, 20: a roll of 0..40 gives the first row, 81..100 the last.
-        Assert.Equal("score", DrawWithRoll(r => r <= 40).Type);
-        Assert.Equal("relive", DrawWithRoll(r => r > 80).Type);
-        Assert.Equal("4X", DrawWithRoll(r => r > 90, GameConfigManager.GType.overAdRward).Type);
+        // Weights 40, 40, 20: a roll of 0..39 gives the first row, 40..79 the second, 80..99 the last.
+        Assert.Equal("score", DrawWithRoll(r => r < 40).Type);
+        Assert.Equal("currency", DrawWithRoll(r => r == 40).Type);
+        Assert.Equal("relive", DrawWithRoll(r => r >= 80).Type);
+        Assert.Equal("4X", DrawWithRoll(r => r >= 90, GameConfigManager.GType.overAdRward).Type);
 
-        File.WriteAllText(Path.Combine(Application.persistentDataPath, "GachaConfig.csv"), "Type,Weight,RewardAmount,BuffTime\ncurrency,1,75,0\n");
-        GachaData only = GameConfigManager.Instance.RandomGachaData(GameConfigManager.GType.MenuAdRward);
-        Assert.Equal("currency", only.Type);
-        Assert.Equal(75f, only.RewardAmount);
+        // A row of weight 0 is never drawn.
+        File.WriteAllText(Path.Combine(Application.persistentDataPath, "GachaConfig.csv"), "Type,Weight,RewardAmount,BuffTime\nscore,0,2,600\ncurrency,1,75,0\n");
+        for (int seed = 0; seed < 10; seed++)
+        {
+            UnityEngine.Random.InitState(seed);
+            GachaData only = GameConfigManager.Instance.RandomGachaData(GameConfigManager.GType.MenuAdRward);
+            Assert.Equal("currency", only.Type);
+            Assert.Equal(75f, only.RewardAmount);
+        }
     }
 
     static GachaData DrawWithRoll(Func<int, bool> wanted, GameConfigManager.GType type = GameConfigManager.GType.MenuAdRward)
@@ -73,7 +79,7 @@ public class CoreTests : GameTest
         while (true)
         {
             UnityEngine.Random.InitState(seed);
-            if (wanted(UnityEngine.Random.Range(0, 101))) break;
+            if (wanted(UnityEngine.Random.Range(0, 100))) break;
             seed++;
         }
         UnityEngine.Random.InitState(seed);

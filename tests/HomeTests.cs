@@ -155,6 +155,25 @@ public class HomeTests : GameTest
         Assert.Equal(1, GKDataManager.Instance.getUnLockByGkId(1));
         Assert.Equal(1, GameInit.Instance.InFightType);
         Assert.True(Tile(2).m_gkBlock.activeSelf);
+
+        // A padlocked tile (an earlier level still locked) after an unlocked level: the coins buy the unlock at once.
+        GKDataManager.Instance.UpdateUnlock(3, 1);
+        GameDataManager.AddGolds(30);
+        UIRootHomeCtrlSelf.updateLevelBlockUI();
+        Assert.True(Tile(4).m_gkLock.activeSelf);
+        Tile(4).levelItemClick();
+        Assert.Equal(0, GameDataManager.Golds);
+        Assert.Equal(1, GKDataManager.Instance.getUnLockByGkId(4));
+    }
+
+    [Fact]
+    public void TheLevelListDropsEveryButtonInTurn()
+    {
+        var list = new GameObject("ScrollGK");
+        list.AddComponent<ScrollGKCtrlSelf>();
+        Engine.Run(15f);
+        Assert.Equal(GameInit.Instance.GKNum, list.transform.childCount);
+        Assert.Equal(Vector3.one, list.transform.GetChild(0).localScale);
     }
 
     [Fact]
@@ -245,8 +264,8 @@ public class HomeTests : GameTest
         gachaButton.m_videoIcon = Child(button, "video");
     }
 
-    [Fact]
-    public void GachaWithVideoRevealsAndGrantsATimedScoreBonus()
+    /// <summary>The gacha with a video, up to its reveal, with a roll (0..99 on the weights 40, 40, 20) that wanted takes.</summary>
+    void RevealWithVideo(Func<int, bool> wanted)
     {
         GameDataManager.DailyRewardTime = DateTime.Now.ToString();
         Yodo1U3dOnlineConfig.Values["RemoveAds"] = "false";
@@ -255,7 +274,7 @@ public class HomeTests : GameTest
         Open();
         Assert.True(gachaButton.m_videoIcon.activeSelf);
         int seed = 0;
-        for (; ; seed++) { UnityEngine.Random.InitState(seed); if (UnityEngine.Random.Range(0, 101) <= 40) break; }
+        for (; ; seed++) { UnityEngine.Random.InitState(seed); if (wanted(UnityEngine.Random.Range(0, 100))) break; }
         UnityEngine.Random.InitState(seed);
 
         gachaButton.PlayAD();
@@ -265,6 +284,12 @@ public class HomeTests : GameTest
         gacha.PlayAD();
         Engine.Run(1.1f);
         Assert.True(gacha.buff_Item.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GachaWithVideoRevealsAndGrantsATimedScoreBonus()
+    {
+        RevealWithVideo(r => r < 40);
         Assert.Equal("Score x2 for a while", GameObject.Find("Gacha/tip").GetComponent<UILabel>().text);
         Engine.Run(0.8f);
         gacha.ClickBackground();
@@ -275,12 +300,21 @@ public class HomeTests : GameTest
         Assert.True(BuffBase.IsScoreBuffActive());
         Assert.InRange((GameDataManager.BuffExpirationTime - DateTime.Now).TotalSeconds, 590, 600);
         Assert.Equal("+2", topBuff.num.text);
-        Assert.Equal("09:58", topBuff.time.text);
+        Assert.Equal("09:59", topBuff.time.text);
         Assert.False(gachaButton.m_videoIcon.activeSelf);
-        Assert.Equal("09:59", gachaButton.m_label.text);
+        Assert.Equal("10:00", gachaButton.m_label.text);
         Engine.Run(2f);
-        Assert.Equal("09:57", gachaButton.m_label.text);
+        Assert.Equal("09:58", gachaButton.m_label.text);
         Assert.True(Logged("PushNotification CountDownGacha 3"));
+    }
+
+    [Fact]
+    public void GachaCoinsCountUpOnTheReveal()
+    {
+        RevealWithVideo(r => r >= 40 && r < 80);
+        Engine.Run(1.6f);
+        Assert.Equal("X50", gacha.buff_Item.goldNum.text);
+        Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Exception: ") && l.Contains("Buff_Item"));
     }
 
     [Fact]

@@ -159,6 +159,32 @@ public class PlainFightTests : FightTest
     }
 
     [Fact]
+    public void AScoreBonusOnTheResultsFliesACopyThatGoes()
+    {
+        GameDataManager.ActiveBuffType = BuffType.SCORE;
+        GameDataManager.ActiveBuffValue = 2;
+        GameDataManager.BuffExpirationTime = System.DateTime.Now.AddMinutes(10);
+        StartLevel(6);
+        Engine.Run(0.2f);
+        LoseWithHeldBall();
+        Engine.Run(0.4f);
+        // The replay takes the bonus on; the next results play its step.
+        Results.GoAgain();
+        Engine.Run(0.2f);
+        LoseWithHeldBall();
+        GameObject copy = null;
+        for (int i = 0; i < 600 && copy == null; i++)
+        {
+            Engine.Step();
+            copy = GameObject.Find("buffItem(Clone)");
+        }
+        Assert.NotNull(copy);
+        Engine.Run(2f);
+        Assert.False(copy);
+        OverContainerCenterCtrlSelf.isPermanentScore = false;
+    }
+
+    [Fact]
     public void TheVideoButtonRevivesOnceAndIsOffAtTheNextResults()
     {
         Yodo1U3dOnlineConfig.Values["RemoveAds"] = "false";

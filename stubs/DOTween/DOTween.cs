@@ -1,5 +1,6 @@
 // Stand-in for DOTween (DG.Tweening): tweens interpolate for real over game time (scaled), driven by
-// a kept GameObject; a sequence plays what is appended to it in order; onComplete runs at the end.
+// a kept GameObject; a sequence plays what is appended to it in order, and once it has started it takes
+// no more (a tween refused plays on its own); onComplete runs at the end; Kill stops a tween.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,6 +14,7 @@ namespace DG.Tweening
         public TweenCallback onComplete;
         internal bool autoKill = true, complete;
         internal virtual bool Advance(float dt) { return true; }
+        public void Kill() { DOTween.running.Remove(this); }
     }
 
     public class Tweener : Tween
@@ -34,8 +36,10 @@ namespace DG.Tweening
     public class Sequence : Tween
     {
         readonly Queue<Tween> queue = new Queue<Tween>();
+        bool started;
         public Sequence Append(Tween t)
         {
+            if (started) { Debug.LogWarning("DOTween: a started Sequence takes no more tweens"); return this; }
             DOTween.running.Remove(t);
             queue.Enqueue(t);
             if (!DOTween.running.Contains(this)) DOTween.running.Add(this);
@@ -44,6 +48,7 @@ namespace DG.Tweening
         public Sequence SetAutoKill(bool value) { autoKill = value; return this; }
         internal override bool Advance(float dt)
         {
+            started = true;
             while (queue.Count > 0)
             {
                 if (!queue.Peek().Advance(dt)) return false;
