@@ -170,7 +170,7 @@ public class BlockFightCtrl : FightBase
     }
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             GameObject[] ZhuanArr = GameObject.FindGameObjectsWithTag("Zhuan");

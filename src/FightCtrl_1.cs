@@ -51,22 +51,10 @@ public class FightCtrl_1 : FightBase
         {
             return;
         }
-        if (IsDead(WhiteRen) || IsDead(BlackRen))
-        {
-            Over();
-            return;
-        }
         if (isGo && InputManager.GetMouseButtonDown(0))
         {
             SwapRen();
         }
-    }
-
-    // A figure made this frame has no state machine until its Start.
-    static bool IsDead(GameObject ren)
-    {
-        FSMMgr fsm = ren.GetComponent<GKoneRenMgr>().fsmMgr;
-        return fsm != null && fsm.mNorStateEnum == RenAnimationState.Dead;
     }
 
     protected override void InitRenPos()

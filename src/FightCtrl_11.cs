@@ -49,7 +49,7 @@ public class FightCtrl_11 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (!a_initData)
         {
             fight5.TheAgain(false);

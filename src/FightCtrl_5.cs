@@ -68,9 +68,9 @@ public class FightCtrl_5 : FightBase
         base.Init(TheGkId);
         if (SingleClass<GameInit>.Instance.GKType == 1 && SingleClass<GameInit>.Instance.NowGKid == 11)
         {
-            BigBallName += 1;
-            SmallBallName += 1;
-            RenName += 1;
+            BigBallName = "BigBall" + 1;
+            SmallBallName = "SmallBall" + 1;
+            RenName = "Ren" + 1;
             GanRaoBallNum = 5;
         }
         CreateBallTime = 0.1f;
@@ -175,7 +175,7 @@ public class FightCtrl_5 : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             Init();

@@ -74,8 +74,7 @@ public class GKoneRenMgr : RenMgrBase {
                         else if (gameObject.tag == "BlackRen") {
                             ToDead();
                             SingleClass<MusicMgr>.Instance.PlayMusci(coll_gun, "hit");
-                            // A black soldier catching a white gun ends the game here; the
-                            // black-gun case only plays the death state.
+                            // A soldier catching the other colour's gun ends the game.
                             fightCtrl.Over();
                         }
                         break;
@@ -84,6 +83,8 @@ public class GKoneRenMgr : RenMgrBase {
                         if (gameObject.tag == "WhiteRen")
                         {
                             ToDead();
+                            SingleClass<MusicMgr>.Instance.PlayMusci(coll_gun, "hit");
+                            fightCtrl.Over();
                         }
                         else if (gameObject.tag == "BlackRen") {
                             coll_gun.GetComponent<GKoneGunMgr>().DesTroyRigbody();

@@ -134,9 +134,9 @@ public class GKtwoKuaiMgr : MonoBehaviour
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        if (KuaiState == 0)
+        if (KuaiState == 0 && fightCtrl != null)
         {
-            // Draws the same box the overlap check uses.
+            // Draws the same box the overlap check uses (once Start has found the level).
             Gizmos.DrawCube(this.gameObject.transform.position, new Vector2(fightCtrl.KuaiW, fightCtrl.KuaiH));
         }
     }

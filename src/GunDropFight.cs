@@ -60,7 +60,7 @@ public class GunDropFight : FightBase
     }
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         // Gun references leave m_showShopHideObj before the guns are destroyed.
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(WhiteGun);
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(BlackGun);

@@ -86,7 +86,7 @@ public abstract class ModeAlternateFight : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         AgainModes(a_initData);
         if (a_initData)
         {

@@ -249,7 +249,7 @@ public class ModeChangeFight : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             if (blockFight != null)

@@ -163,7 +163,7 @@ public class PlainFight : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             Init();
@@ -196,6 +196,7 @@ public class PlainFight : FightBase
                 Destroy(obj);
             }
             Destroy(SmallBall);
+            isHaveSmallBall = false;
             GameObject[] balls = GameObject.FindGameObjectsWithTag("BigBall");
             foreach (var item in balls)
             {

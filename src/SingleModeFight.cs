@@ -64,7 +64,7 @@ public class SingleModeFight : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             if (plainFight != null)

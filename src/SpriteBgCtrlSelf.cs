@@ -65,10 +65,10 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
         BgRandomNum = SingleClass<GameInit>.Instance.NowGKid;
         ChangeBgColor();
         // Child index 2 is taken as the decoration set loaded last; it is removed only when three
-        // children exist.
+        // children exist, and at once, so that loadOrnamental no longer finds it.
         if (gameObject.transform.childCount == 3)
         {
-            UnityEngine.Object.Destroy(gameObject.transform.GetChild(2).gameObject);
+            UnityEngine.Object.DestroyImmediate(gameObject.transform.GetChild(2).gameObject);
         }
         loadOrnamental();
         StartMoveOml();
@@ -133,7 +133,7 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
         {
 
             //两个随机数交换（第一个随机数任意，第二个随机数与第一个不能相同）
-            int tempRandomNum = UnityEngine.Random.Range(0, OmlList.Count - 1);
+            int tempRandomNum = UnityEngine.Random.Range(0, OmlList.Count);
             int lastNum = randomNum[i];
             randomNum.RemoveAt(i);
             randomNum.Insert(tempRandomNum, lastNum);
@@ -152,7 +152,7 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
 
                 // Y range is a single value, so the sprite's bottom rests on the screen's bottom
                 // edge.
-                tempTransform.localPosition = GetRandomPoint(i * per_x - pao_scope_x, (i + 1) * per_x - pao_scope_x, ylengInjieHei+inject/2, ylengInjieHei + inject / 2);
+                tempTransform.localPosition = GetRandomPoint(randomNum[i] * per_x - pao_scope_x, (randomNum[i] + 1) * per_x - pao_scope_x, ylengInjieHei+inject/2, ylengInjieHei + inject / 2);
             }
 
             return;
@@ -160,7 +160,7 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
 
         for (int i = 0; i <OmlList.Count; i++)
         {
-            ((Transform)OmlList[i]).localPosition = GetRandomPoint(i * per_x - pao_scope_x, (i + 1) * per_x - pao_scope_x, -pao_scope_y, pao_scope_y);
+            ((Transform)OmlList[i]).localPosition = GetRandomPoint(randomNum[i] * per_x - pao_scope_x, (randomNum[i] + 1) * per_x - pao_scope_x, -pao_scope_y, pao_scope_y);
         }
     }
 

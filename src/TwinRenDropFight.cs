@@ -167,7 +167,7 @@ public class TwinRenDropFight : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         if (a_initData)
         {
             // FightBase.Again has emptied the scene; TheAgain(true) only clears RootTransform and
@@ -303,8 +303,8 @@ public class TwinRenDropFight : FightBase
         WhiteRen = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "RenWhite", "GK" + gkid);
         BlackRen = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "RenBlack", "GK" + gkid);
         RenH = WhiteRen.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
-        // e.g. Score 0, GKoneGunNum 10 and GunH 0.5 give 5.
-        RenInitPosy = (Score + SingleClass<GameInit>.Instance.GKoneGunNum) * GunH;
+        // On top of this level's stack, e.g. Score 0, GKthreeGunNum 20 and GunH 0.5 give 10.
+        RenInitPosy = (Score + SingleClass<GameInit>.Instance.GKthreeGunNum) * GunH;
         // A non-zero RenY overrides the computed height and resets white to Top.
         if (RenY != 0f)
         {

@@ -79,7 +79,7 @@ public class TwinRenSwapFight : FightBase
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
     {
-        base.Again(a_initData);
+        base.Again(a_initData, a_clearGameScene);
         // Current blocks leave the shop-hide list before they are destroyed, so the list keeps no
         // destroyed objects.
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(WhiteGun);

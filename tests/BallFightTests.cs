@@ -105,6 +105,10 @@ public class BallFightTests : FightTest
         host.Again(true);
         Engine.Run(0.2f);
         Assert.Equal(0, host.Score);
-        Assert.NotSame(inner, fightObj.GetComponent<FightCtrol>().The_fightCtrl);
+        var replayed = (FightCtrl_5)fightObj.GetComponent<FightCtrol>().The_fightCtrl;
+        Assert.NotSame(inner, replayed);
+        // A second Init of the hosted level keeps its own set.
+        replayed.Init(5, 0);
+        Assert.Equal("Ren1", replayed.Ren.name);
     }
 }

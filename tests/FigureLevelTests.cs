@@ -97,8 +97,14 @@ public class FigureLevelTests : FightTest
         Assert.Equal(6, fight.GunDownSpeed);
         Assert.Same(fight.ParentTransform, gun.transform.parent);
 
-        Catch(fight, FallingGun(), false);
-        Engine.Step();
+        // The white figure meets a black gun: the round is over at once.
+        GKoneGunMgr black = null;
+        for (int i = 0; i < 3000 && black == null; i++)
+        {
+            Engine.Step();
+            black = GameObject.FindGameObjectsWithTag("BlackGun").Select(g => g.GetComponent<GKoneGunMgr>()).FirstOrDefault(g => g.GunState == 0);
+        }
+        fight.WhiteRen.SendMessage("OnCollisionEnter2D", new Collision2D(black.gameObject));
         Assert.True(fight.isOver);
         Engine.Run(0.4f);
         Assert.True(Results.gameObject.activeSelf);
@@ -156,7 +162,10 @@ public class FigureLevelTests : FightTest
         Engine.Run(0.4f);
         Assert.True(Results.gameObject.activeSelf);
 
-        fight.Again(false);
+        // A revive told to keep the scene does not clear it (the top widget stays).
+        UITopWeiget.Instance.gameObject.SetActive(true);
+        fight.Again(false, false);
+        Assert.True(UITopWeiget.Instance.gameObject.activeSelf);
         Assert.Equal(RenAnimationState.Nomal, black.GetComponent<GKtwoRenMgr>().fsmMgr.mNorStateEnum);
         Assert.Equal(KuaiState.DownIng, next.KuaiState);
         Assert.False(fight.isOver);
@@ -193,6 +202,7 @@ public class FigureLevelTests : FightTest
     {
         var fight = (TwinRenDropFight)StartLevel(3);
         Assert.Equal(GameInit.Instance.GKthreeGunNum, fight.ParentTransform.GetComponentsInChildren<GKthreeGunMgr>().Length);
+        Assert.Equal(GameInit.Instance.GKthreeGunNum * fight.GunH, fight.WhiteRen.transform.localPosition.y, 3);
         Assert.Equal(5, fight.GunSpeed);
         float top = fight.TopPosY;
         Meet(fight, true);

@@ -82,6 +82,25 @@ public class LoginTests : GameTest
     }
 
     [Fact]
+    public void ANewLevelThatDrawsTheSameOrnamentSetLoadsItAnew()
+    {
+        SpriteBgCtrlSelf bg = Background(3);
+        // The scene's background holds two parts of its own before the set.
+        Child(bg.gameObject, "part1");
+        Child(bg.gameObject, "part2");
+        Engine.Step();
+        int seed = 0;
+        for (; ; seed++) { Random.InitState(seed); if (Random.Range(1, 7) == 3) break; }
+        Random.InitState(seed);
+        GameInit.Instance.NowGKid = 9;
+        bg.Again();
+        Engine.Step();
+        Transform set = bg.transform.Find("BgOrnamental3");
+        Assert.NotNull(set);
+        Assert.Equal(3, set.childCount);
+    }
+
+    [Fact]
     public void BackgroundTintsByNumberAndWrapsItsOrnaments()
     {
         SpriteBgCtrlSelf bg = Background(3);

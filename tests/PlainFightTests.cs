@@ -91,8 +91,12 @@ public class PlainFightTests : FightTest
         Engine.Run(0.4f);
         Assert.True(Results.gameObject.activeSelf);
 
+        // A tap as soon as the revive's countdown ends has no ball to throw yet.
         fight.Again(false);
+        FightBase.SetGameState = FightBase.GameState.Fight;
+        Engine.PressMouse();
         Engine.Step();
+        Assert.DoesNotContain(Engine.Logs, l => l.StartsWith("Exception: ") && l.Contains("PlainFight"));
         Assert.False(fight.isOver);
         Assert.Equal(1, fight.Score);
         Assert.False(next);
