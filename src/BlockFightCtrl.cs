@@ -28,9 +28,9 @@ public class BlockFightCtrl : FightBase
 
     int SelfScore;
 
-    float t = 0;
-    float t1 = 0, t2 = 0;
-    float l = 0;
+    float stepTime = 0;
+    float lastStepTime = 0;
+    float cameraGrowth = 0;
 
     int ha = 1;
     protected override void OnStart()
@@ -80,7 +80,7 @@ public class BlockFightCtrl : FightBase
             {
                 // Both values only become positive after a score past AllMoveDownScore. Until then
                 // the camera is left alone.
-                if (t > 0 && l > 0)
+                if (stepTime > 0 && cameraGrowth > 0)
                 {
                     //镜头逐渐变远
                     FarFightCamare();
@@ -198,7 +198,7 @@ public class BlockFightCtrl : FightBase
             GameObject[] temps = GameObject.FindGameObjectsWithTag("Zhuan");
             for (int i = 0; i < temps.Length; i++)
             {
-                Destroy(temps[i].gameObject);
+                Destroy(temps[i]);
             }
         }
         else
@@ -372,12 +372,11 @@ public class BlockFightCtrl : FightBase
         if (Score > GameInit.Instance.AllMoveDownScore)
         {
             // Once past the threshold, every GKtwoKuaiNumPerCen points counts as one full row. The
-            // stack moves down and t is the time the last row took.
+            // stack moves down and stepTime is the time the last row took.
             if (Score % GameInit.Instance.GKtwoKuaiNumPerCen == 0)
             {
-                t2 = Time.time;
-                t = t2 - t1;
-                t1 = t2;
+                stepTime = Time.time - lastStepTime;
+                lastStepTime = Time.time;
                 CheckRenPosY();
             }
         }
@@ -386,10 +385,10 @@ public class BlockFightCtrl : FightBase
             // Total widening, split over the row drops between the move-down score and 200. The
             // divisor is integer division. Example: size 5, CameraFarMax 1.5, AllMoveDownScore 20,
             // 9 start blocks gives 2.5 / (171/3 = 57), about 0.044 per row.
-            l = (mainCamareSize * GameInit.Instance.CameraFarMax - mainCamareSize) / ((200 - GameInit.Instance.AllMoveDownScore - GameInit.Instance.GKTwoKuaiNum) / 3);
-            // Stamping t1 on every score up to the threshold makes the first measured interval
+            cameraGrowth = (mainCamareSize * GameInit.Instance.CameraFarMax - mainCamareSize) / ((200 - GameInit.Instance.AllMoveDownScore - GameInit.Instance.GKTwoKuaiNum) / 3);
+            // Stamping lastStepTime on every score up to the threshold makes the first measured interval
             // start at the last pre-threshold point.
-            t1 = Time.time;
+            lastStepTime = Time.time;
         }
     }
     //降低间隔时间
@@ -462,7 +461,7 @@ public class BlockFightCtrl : FightBase
     void CreateKuai()
     {
         //第二关新添加
-        if (GameInit.Instance.GKType == 1 && GameInit.Instance.GKType == 1)
+        if (GameInit.Instance.GKType == 1)
         {
             // In GKType 1 the number of spawns is capped at WillcreateTimes. OnClearGameScene
             // lowers the counter by clearCount.
@@ -592,10 +591,10 @@ public class BlockFightCtrl : FightBase
     {
         if (FightCamera.GetComponent<Camera>().orthographicSize < Camera.main.orthographicSize * GameInit.Instance.CameraFarMax)
         {
-            // Adds l spread over the fixed steps in t, where 0.02 is Unity's default fixed step.
-            // Over t seconds the size grows by about l. Example: l = 0.044, t = 1.5 s gives 75
+            // Adds cameraGrowth spread over the fixed steps in stepTime, where 0.02 is Unity's default fixed step.
+            // Over stepTime seconds the size grows by about cameraGrowth. Example: cameraGrowth = 0.044, stepTime = 1.5 s gives 75
             // steps of about 0.00059 each.
-            FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + l / (t / 0.02f);
+            FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + cameraGrowth / (stepTime / 0.02f);
         }
     }
 }

@@ -216,8 +216,7 @@ public class FightCtrl_5 : FightBase
 
     public void AddScore(int type = 0)
     {
-        int i = this.SuccessTime;
-        this.SuccessTime = i + 1;
+        SuccessTime++;
         Debug.Log("level3 成功次数 " + SuccessTime);
         Score += 1;
         SclorLabel.text = Score.ToString();

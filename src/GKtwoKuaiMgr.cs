@@ -47,7 +47,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
         // Ceiling division of (Score + GKTwoKuaiNum) by GKtwoKuaiNumPerCen. For example, 5 + 2 = 7
         // with 3 per layer gives 2 remainder 1, so layer 3.
         KuaiWhichCen = (fightCtrl.Score+SingleClass<GameInit>.Instance.GKTwoKuaiNum) / SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen + ((fightCtrl.Score + SingleClass<GameInit>.Instance.GKTwoKuaiNum) % SingleClass<GameInit>.Instance.GKtwoKuaiNumPerCen > 0 ? 1 : 0);
-        if (KuaiState==0)
+        if (KuaiState == KuaiState.DownIng)
         {
             // Read once here; Update reuses the same force when IsContinue is set.
             KuaiDowSpeed = fightCtrl.KuaiDownSpeed;
@@ -62,7 +62,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        test();
+        CheckRenOverlap();
         // One-shot request: push once, then clear the flag.
         if (IsContinue)
         {
@@ -77,9 +77,9 @@ public class GKtwoKuaiMgr : MonoBehaviour
     /// <summary>
     /// 检测
     /// </summary>
-    private void test()
+    private void CheckRenOverlap()
     {
-        if (KuaiState == 0)
+        if (KuaiState == KuaiState.DownIng)
         {
             // A box the size of one block, hitting only the "RenChild" layer. It is rebuilt every
             // frame while the block falls.
@@ -96,10 +96,9 @@ public class GKtwoKuaiMgr : MonoBehaviour
                 SingleClass<MusicMgr>.Instance.PlayMusci(gameObject, "hit");
 
 
-                // Leaving state 0 stops test() on later frames, so the game-over steps run once.
+                // Leaving DownIng stops CheckRenOverlap() on later frames, so the game-over steps run once.
                 KuaiState = KuaiState.Still;
 
-                Predicate<string> IsHead = IsHead1;
                 // CollList is filled in the same order as Colls, so this index points back into
                 // Colls.
                 int HeadIdx = CollList.FindIndex(IsHead);
@@ -120,7 +119,6 @@ public class GKtwoKuaiMgr : MonoBehaviour
             }
             else if (!CollList.Contains("Head") && CollList.Contains("Body"))
             {
-                Predicate<string> IsBody = IsBody1;
                 int BodyIdx = CollList.FindIndex(IsBody);
 
                 // This runs on every frame the overlap lasts, and each run lifts the character one
@@ -134,13 +132,13 @@ public class GKtwoKuaiMgr : MonoBehaviour
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.red;
-        if (KuaiState == 0 && fightCtrl != null)
+        if (KuaiState == KuaiState.DownIng && fightCtrl != null)
         {
             // Draws the same box the overlap check uses (once Start has found the level).
             Gizmos.DrawCube(this.gameObject.transform.position, new Vector2(fightCtrl.KuaiW, fightCtrl.KuaiH));
         }
     }
-    bool IsBody1(string str)
+    bool IsBody(string str)
     {
         if(str=="Body")
         {
@@ -151,7 +149,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
             return false;
         }
     }
-    bool IsHead1(string str)
+    bool IsHead(string str)
     {
         if (str == "Head")
         {
@@ -165,7 +163,7 @@ public class GKtwoKuaiMgr : MonoBehaviour
     void OnCollisionEnter2D(Collision2D collision)
     {
         var colGo = collision.gameObject;
-        if(KuaiState==0)
+        if(KuaiState == KuaiState.DownIng)
         {
             if(colGo.tag=="Zhuan")
             {

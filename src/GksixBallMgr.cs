@@ -83,10 +83,10 @@ public class GksixBallMgr : MonoBehaviour {
        
         // Estimated steps for the ball to reach the white soldier's BallPos: the height gap
         // divided by ForceToSpeed.
-        float tt = Mathf.Abs(fightCtrl.WhiteRen.transform.Find("BallPos").localPosition.y + fightCtrl.WhiteRen.transform.localPosition.y - gameObject.transform.localPosition.y) / ForceToSpeed;
+        float steps = Mathf.Abs(fightCtrl.WhiteRen.transform.Find("BallPos").localPosition.y + fightCtrl.WhiteRen.transform.localPosition.y - gameObject.transform.localPosition.y) / ForceToSpeed;
         // Splits 0.5 of scale across that time, e.g. 10 units at 0.02 gives 500 steps and 0.001
         // per step.
-        PerScale = 0.5f / tt;
+        PerScale = 0.5f / steps;
         IsScale = true;
     }
 

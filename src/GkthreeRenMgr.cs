@@ -7,11 +7,11 @@ public class GkthreeRenMgr : MonoBehaviour {
 	public bool IsDead = false;
 	public TwinRenDropFight fightCtrl;
 
-	private Animator tor;
+	private Animator animator;
 	// Use this for initialization
 	void Start () {
 		fightCtrl = GameObject.Find ("FightCtrl").GetComponent<TwinRenDropFight> ();
-		tor = gameObject.GetComponent<Animator> ();
+		animator = gameObject.GetComponent<Animator> ();
 	}
 
 

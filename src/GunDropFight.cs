@@ -151,7 +151,7 @@ public class GunDropFight : FightBase
                         key = "GunBlack";
                     }
                 }
-                GameObject go = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, key, ("GK" + this.gkid));
+                GameObject go = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, key, "GK" + gkid);
                 // Stacked guns are fixed: no Rigidbody2D, a solid collider, and no movement.
                 go.GetComponent<GKtenfiveGunMgr>().GunState = 1;
                 go.GetComponent<GKtenfiveGunMgr>().isMove = false;
@@ -193,10 +193,10 @@ public class GunDropFight : FightBase
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(WhiteGun);
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(BlackGun);
 
-        WhiteRen = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "RenWhite", ("GK" + this.gkid));
-        BlackRen = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "RenBlack", ("GK" + this.gkid));
-        WhiteGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunWhite", ("GK" + this.gkid));
-        BlackGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunBlack", ("GK" + this.gkid));
+        WhiteRen = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "RenWhite", "GK" + gkid);
+        BlackRen = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "RenBlack", "GK" + gkid);
+        WhiteGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunWhite", "GK" + gkid);
+        BlackGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunBlack", "GK" + gkid);
 
         UIRootOverCtrl.Instance.m_showShopHideObj.Add(WhiteGun);
         UIRootOverCtrl.Instance.m_showShopHideObj.Add(BlackGun);
@@ -225,8 +225,8 @@ public class GunDropFight : FightBase
         UIRootOverCtrl.Instance.m_showShopHideObj.Remove(BlackGun);
 
         CheckGunPosY();
-        WhiteGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunWhite", ("GK" + this.gkid));
-        BlackGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunBlack", ("GK" + this.gkid));
+        WhiteGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunWhite", "GK" + gkid);
+        BlackGun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, "GunBlack", "GK" + gkid);
 
         UIRootOverCtrl.Instance.m_showShopHideObj.Add(WhiteGun);
         UIRootOverCtrl.Instance.m_showShopHideObj.Add(BlackGun);
@@ -237,30 +237,30 @@ public class GunDropFight : FightBase
 
         WhiteGun.GetComponent<GKtenfiveGunMgr>().isMoveSelf = false;
         BlackGun.GetComponent<GKtenfiveGunMgr>().isMoveSelf = false;
-        float x = 0f;
-        float x_2 = 0f;
+        float whiteGunX = 0f;
+        float blackGunX = 0f;
         // Random.Range with int bounds returns 0 or 1.
-        int Random_1 = Random.Range(0, 2);
-        if (Random_1 == 0)
+        int whiteSide = Random.Range(0, 2);
+        if (whiteSide == 0)
         {
             WhiteGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Left;
             BlackGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Right;
-            x = LeftGunX;
-            x_2 = RightGunX;
+            whiteGunX = LeftGunX;
+            blackGunX = RightGunX;
             // When white is on the left, both guns are mirrored.
             WhiteGun.transform.localScale = new Vector3(-1, 1, 1);
             BlackGun.transform.localScale = new Vector3(-1, 1, 1);
 
         }
-        else if (Random_1 == 1)
+        else if (whiteSide == 1)
         {
             WhiteGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Right;
             BlackGun.GetComponent<GKtenfiveGunMgr>().GunPostionType = PostionType.Left;
-            x = RightGunX;
-            x_2 = LeftGunX;
+            whiteGunX = RightGunX;
+            blackGunX = LeftGunX;
         }
-        WhiteGun.transform.localPosition = new Vector3(x, Random.Range(SingleClass<GameInit>.Instance.GKfourWhiteGunHmin, SingleClass<GameInit>.Instance.GKfourWhiteGunHmax));
-        BlackGun.transform.localPosition = new Vector3(x_2, 0);
+        WhiteGun.transform.localPosition = new Vector3(whiteGunX, Random.Range(SingleClass<GameInit>.Instance.GKfourWhiteGunHmin, SingleClass<GameInit>.Instance.GKfourWhiteGunHmax));
+        BlackGun.transform.localPosition = new Vector3(blackGunX, 0);
 
         WhiteRen.transform.Find("RenWhite").GetComponent<Animator>().SetBool("ToNomal", true);
         BlackRen.transform.Find("RenBlack").GetComponent<Animator>().SetBool("ToNomal", true);

@@ -74,15 +74,15 @@ public class ModeChangeFight : FightBase
         {
             // The int Range excludes its max. The gap is rounded down to a multiple of 3, e.g. 17
             // gives 15. A roll below 3 gives 0, so NextChangeScore equals Score.
-            int Random_2 = UnityEngine.Random.Range(SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMin, SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMax);
-            NextChangeScore = (Random_2 - Random_2 % 3) + Score;
+            int gap = UnityEngine.Random.Range(SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMin, SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMax);
+            NextChangeScore = (gap - gap % 3) + Score;
         }
         else if (NowType == 1)
         {
             // The gap is rounded down to an even number so the halving in WillcreateTimes is
             // exact, e.g. 13 gives 12, then 6.
-            int Random_3 = UnityEngine.Random.Range(SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMin, SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMax);
-            NextChangeScore = (Random_3 - Random_3 % 2) + Score;
+            int gap = UnityEngine.Random.Range(SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMin, SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMax);
+            NextChangeScore = (gap - gap % 2) + Score;
         }
 
         if (NowType == -1)

@@ -215,8 +215,7 @@ public class PlainFight : FightBase
 
     public void AddScore()
     {
-        int i = this.SuccessTime;
-        this.SuccessTime = i + 1;
+        SuccessTime++;
         Debug.Log("level4 成功次数" + SuccessTime);
         Score += 1;
         SclorLabel.text = Score.ToString();

@@ -48,17 +48,15 @@ public class TwinRenDropFight : FightBase
 
     public int willCreateTimes_jishu;
 
-    private float t;
+    private float stepTime;
 
-    private float t1;
-
-    private float t2;
+    private float lastStepTime;
 
     /// <summary>
-    /// Camera growth l and the time t between scores feed FarFightCamare. Both must be above zero
+    /// cameraGrowth and the time stepTime between scores feed FarFightCamare. Both must be above zero
     /// before it runs.
     /// </summary>
-    private float l;
+    private float cameraGrowth;
 
     public int GunSpeed { get; private set; }
 
@@ -109,7 +107,7 @@ public class TwinRenDropFight : FightBase
     {
         // Widening only starts once scoring has passed AllMoveDownScore and at least one timed
         // interval exists.
-        if (isCurrModol && Score > SingleClass<GameInit>.Instance.AllMoveDownScore && l>0.0 && t > 0.0)
+        if (isCurrModol && Score > SingleClass<GameInit>.Instance.AllMoveDownScore && cameraGrowth>0.0 && stepTime > 0.0)
         {
             FarFightCamare();
         }
@@ -137,7 +135,7 @@ public class TwinRenDropFight : FightBase
         {
             base.Over();
             TheOver();
-            ShakeCamare(0);
+            ShakeCamare(GameOverType.Normal);
         }
         else if (SingleClass<GameInit>.Instance.GKType == 1)
         {
@@ -244,8 +242,8 @@ public class TwinRenDropFight : FightBase
 
     protected override void InitRenPos()
     {
-        LeftPosX = 0f - FightBase.theGkDate.TheGkDates[Datteid].RenX;
-        RightPosX = FightBase.theGkDate.TheGkDates[Datteid].RenX;
+        LeftPosX = -theGkDate.TheGkDates[Datteid].RenX;
+        RightPosX = theGkDate.TheGkDates[Datteid].RenX;
     }
 
     public override void Init(int TheGkId = 0, int Type = 0)
@@ -257,7 +255,7 @@ public class TwinRenDropFight : FightBase
         isWhiteGunChangedPos = false;
         isBlackGunChangedPos = false;
         // The cast drops any fraction, e.g. 3.7 becomes 3.
-        GunSpeed = (int)FightBase.theGkDate.TheGkDates[Datteid].InitDownSpeed;
+        GunSpeed = (int)theGkDate.TheGkDates[Datteid].InitDownSpeed;
         willCreateTimes_jishu = 0;
         InitRenPos();
         // Only Type 0 builds the starting stack and figures. Other types reuse what exists.
@@ -285,16 +283,16 @@ public class TwinRenDropFight : FightBase
             {
                 a_resourcesName = "GunWhite";
             }
-            GameObject gameObject = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, a_resourcesName, "GK" + gkid);
-            gameObject.GetComponent<GKthreeGunMgr>().GunState = 1;
+            GameObject gun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, a_resourcesName, "GK" + gkid);
+            gun.GetComponent<GKthreeGunMgr>().GunState = 1;
             // The body is removed so the stack never falls. GunH and GunW end up taken from the
             // last block loaded.
-            Object.Destroy(gameObject.GetComponent<Rigidbody2D>());
-            gameObject.transform.parent = ParentTransform;
-            GunH = gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
-            GunW = gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
-            gameObject.transform.localPosition = new Vector3(0f, GunH / 2f + (float)i * GunH, 0f);
-            gameObject.transform.localScale = new Vector3(Random.Range(SingleClass<GameInit>.Instance.GKthreeGunScaleXmin, SingleClass<GameInit>.Instance.GKthreeGunScaleXmax), 1f, 1f);
+            Object.Destroy(gun.GetComponent<Rigidbody2D>());
+            gun.transform.parent = ParentTransform;
+            GunH = gun.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
+            GunW = gun.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
+            gun.transform.localPosition = new Vector3(0f, GunH / 2f + i * GunH, 0f);
+            gun.transform.localScale = new Vector3(Random.Range(SingleClass<GameInit>.Instance.GKthreeGunScaleXmin, SingleClass<GameInit>.Instance.GKthreeGunScaleXmax), 1f, 1f);
         }
     }
 
@@ -362,29 +360,29 @@ public class TwinRenDropFight : FightBase
         {
             GunH = WhiteGun.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
         }
-        var index1 = Random.Range(0, 2);
+        var whiteRow = Random.Range(0, 2);
         // For PrireTec, white always comes in at the top row.
         if (SingleClass<GameInit>.Instance.APKtype == GameInit.APKtypeEnum.PrireTec)
         {
-            index1=0;
+            whiteRow=0;
         }
         
-        if (index1 == 0)
+        if (whiteRow == 0)
         {
             // The pair starts horizontally at ±(GunW/2 + orthographicSize/2), one block on each
             // side. One is at the top row and the other at the bottom row.
             WhiteGun.transform.localPosition = new Vector3(GunW / 2f + GameObject.Find("FightCamera").GetComponent<Camera>().orthographicSize / 2f, TopPosY);
-            BlackGun.transform.localPosition = new Vector3(0f - (GunW / 2f + GameObject.Find("FightCamera").GetComponent<Camera>().orthographicSize / 2f), BottomPosY);
+            BlackGun.transform.localPosition = new Vector3(-(GunW / 2f + GameObject.Find("FightCamera").GetComponent<Camera>().orthographicSize / 2f), BottomPosY);
         }
         else
         {
             WhiteGun.transform.localPosition = new Vector3(GunW / 2f + GameObject.Find("FightCamera").GetComponent<Camera>().orthographicSize / 2f, BottomPosY);
-            BlackGun.transform.localPosition = new Vector3(0f - (GunW / 2f + GameObject.Find("FightCamera").GetComponent<Camera>().orthographicSize / 2f), TopPosY);
+            BlackGun.transform.localPosition = new Vector3(-(GunW / 2f + GameObject.Find("FightCamera").GetComponent<Camera>().orthographicSize / 2f), TopPosY);
         }
         // Both blocks share one random width. Black also copies white's y scale.
-        float num = Random.Range(SingleClass<GameInit>.Instance.GKthreeGunScaleXmin - GunScaleXiShu, SingleClass<GameInit>.Instance.GKthreeGunScaleXmax - GunScaleXiShu);
-        WhiteGun.transform.localScale = new Vector3(num, WhiteGun.transform.localScale.y);
-        BlackGun.transform.localScale = new Vector3(num, WhiteGun.transform.localScale.y);
+        float scaleX = Random.Range(SingleClass<GameInit>.Instance.GKthreeGunScaleXmin - GunScaleXiShu, SingleClass<GameInit>.Instance.GKthreeGunScaleXmax - GunScaleXiShu);
+        WhiteGun.transform.localScale = new Vector3(scaleX, WhiteGun.transform.localScale.y);
+        BlackGun.transform.localScale = new Vector3(scaleX, WhiteGun.transform.localScale.y);
         WhiteGun.GetComponent<GKthreeGunMgr>().GunState = 0;
         BlackGun.GetComponent<GKthreeGunMgr>().GunState = 0;
     }
@@ -393,9 +391,9 @@ public class TwinRenDropFight : FightBase
     {
         // The check runs before adding, so speed can pass the max by one step, e.g. 9 + 3 gives 12
         // when the max is 10.
-        if (GunSpeed < FightBase.theGkDate.TheGkDates[Datteid].DownSpeedMax)
+        if (GunSpeed < theGkDate.TheGkDates[Datteid].DownSpeedMax)
         {
-            GunSpeed += (int)FightBase.theGkDate.TheGkDates[Datteid].DownSpeedPerAdd;
+            GunSpeed += (int)theGkDate.TheGkDates[Datteid].DownSpeedPerAdd;
         }
     }
 
@@ -435,18 +433,17 @@ public class TwinRenDropFight : FightBase
 
         if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore)
         {
-            // t is the time between the last two scores past the threshold. FarFightCamare spreads
-            // l over it.
-            t2 = Time.time;
-            t= t2 - t1;
-            t1 = t2;
+            // stepTime is the time between the last two scores past the threshold. FarFightCamare spreads
+            // cameraGrowth over it.
+            stepTime = Time.time - lastStepTime;
+            lastStepTime = Time.time;
         }
         else
         {
             // e.g. mainCamareSize 5, CameraFarMax 1.5, AllMoveDownScore 40 and GKthreeGunNum 20
             // give 2.5 / ((200 - 40 - 10) / 2) = 2.5 / 75 ≈ 0.033.
-            l = (mainCamareSize * SingleClass<GameInit>.Instance.CameraFarMax - mainCamareSize) / (((200-SingleClass<GameInit>.Instance.AllMoveDownScore-SingleClass<GameInit>.Instance.GKthreeGunNum/2))/2);
-            t1 = Time.time;
+            cameraGrowth = (mainCamareSize * SingleClass<GameInit>.Instance.CameraFarMax - mainCamareSize) / (((200-SingleClass<GameInit>.Instance.AllMoveDownScore-SingleClass<GameInit>.Instance.GKthreeGunNum/2))/2);
+            lastStepTime = Time.time;
         }
         // Each pair counts as two points, one per block.
         Score += 2;
@@ -471,7 +468,7 @@ public class TwinRenDropFight : FightBase
             }
         }
         SuccessTime++;
-        UnityEngine.Debug.Log((object)("level2 成功次数 " + SuccessTime));
+        Debug.Log("level2 成功次数 " + SuccessTime);
         SclorLabel.text = Score.ToString();
         // Flags are cleared before Go, so the next pair must report both again.
         isWhiteGunChangedPos = false;
@@ -522,9 +519,9 @@ public class TwinRenDropFight : FightBase
     {
         if (FightCamera.GetComponent<Camera>().orthographicSize < Camera.main.orthographicSize * SingleClass<GameInit>.Instance.CameraFarMax)
         {
-            // Each fixed step adds l * 0.02 / t, e.g. l 0.033 and t 1 give about 0.00066. It can
+            // Each fixed step adds cameraGrowth * 0.02 / stepTime, e.g. cameraGrowth 0.033 and stepTime 1 give about 0.00066. It can
             // overshoot the cap by one step.
-            FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + l / (t / 0.02f);
+            FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + cameraGrowth / (stepTime / 0.02f);
         } 
     }
 }

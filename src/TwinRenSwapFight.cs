@@ -74,7 +74,7 @@ public class TwinRenSwapFight : FightBase
         base.Over();
         WhiteGun.GetComponent<GKfourGunMgr>().isMoveSelf = false;
         isTouch = false;
-        ShakeCamare(0);
+        ShakeCamare(GameOverType.Normal);
     }
 
     public override void Again(bool a_initData, bool a_clearGameScene = true)
@@ -108,14 +108,14 @@ public class TwinRenSwapFight : FightBase
 
     protected override void InitRenPos()
     {
-        LeftPosX = 0f - SingleClass<GameInit>.Instance.GKfourRenX;
+        LeftPosX = -SingleClass<GameInit>.Instance.GKfourRenX;
         RightPosX = SingleClass<GameInit>.Instance.GKfourRenX;
     }
 
     private void InitGunPos()
     {
         // e.g. CamareSize 8 puts the new blocks at x = -2 and 2.
-        LeftGunX = 0f - SingleClass<GameInit>.Instance.CamareSize / 4f;
+        LeftGunX = -SingleClass<GameInit>.Instance.CamareSize / 4f;
         RightGunX = SingleClass<GameInit>.Instance.CamareSize / 4f;
     }
 
@@ -123,14 +123,14 @@ public class TwinRenSwapFight : FightBase
     {
         // Needs GunW, so it must run after InitGun. e.g. GKfourGunChaZhi 3 and GunW 2 give 2 and
         // -2.
-        LeftToGunX = (float)SingleClass<GameInit>.Instance.GKfourGunChaZhi - GunW / 2f;
-        RightToGunX = GunW / 2f - (float)SingleClass<GameInit>.Instance.GKfourGunChaZhi;
+        LeftToGunX = SingleClass<GameInit>.Instance.GKfourGunChaZhi - GunW / 2f;
+        RightToGunX = GunW / 2f - SingleClass<GameInit>.Instance.GKfourGunChaZhi;
     }
 
     public override void Init(int TheGkId = 0, int Type = 0)
     {
         base.Init(TheGkId);
-        GunUpDownSpeed = FightBase.theGkDate.TheGkDates[Datteid].InitDownSpeed;
+        GunUpDownSpeed = theGkDate.TheGkDates[Datteid].InitDownSpeed;
         InitRenPos();
         InitGunPos();
         // InitGun must run before InitGunToPos, because it sets GunW and GunH.
@@ -144,7 +144,7 @@ public class TwinRenSwapFight : FightBase
     private void InitGun()
     {
         string a_resourcesName = "";
-        float a_localPData = 0f;
+        float gunX = 0f;
         // Column 0 starts black at the bottom and column 1 starts white, so each row pairs
         // opposite colours. Column 0 flips its white blocks and column 1 flips its black ones.
         for (int i = 0; i < 2; i++)
@@ -170,34 +170,34 @@ public class TwinRenSwapFight : FightBase
                 {
                     a_resourcesName = "GunBlack";
                 }
-                GameObject gameObject = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, a_resourcesName, "GK" + gkid);
-                gameObject.GetComponent<GKfourGunMgr>().GunState = 1;
-                gameObject.GetComponent<GKfourGunMgr>().isMove = false;
-                gameObject.GetComponent<GKfourGunMgr>().isMoveSelf = false;
-                gameObject.GetComponent<BoxCollider2D>().isTrigger = false;
+                GameObject gun = SingleClass<ResourceMgr>.Instance.LoadResource(ResourseType.NoUI, a_resourcesName, "GK" + gkid);
+                gun.GetComponent<GKfourGunMgr>().GunState = 1;
+                gun.GetComponent<GKfourGunMgr>().isMove = false;
+                gun.GetComponent<GKfourGunMgr>().isMoveSelf = false;
+                gun.GetComponent<BoxCollider2D>().isTrigger = false;
                 // The body is removed and the collider made solid, so the starting stack holds
                 // still.
-                Object.Destroy(gameObject.GetComponent<Rigidbody2D>());
-                gameObject.transform.parent = ParentTransform;
-                GunH = gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
-                GunW = gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
+                Object.Destroy(gun.GetComponent<Rigidbody2D>());
+                gun.transform.parent = ParentTransform;
+                GunH = gun.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
+                GunW = gun.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
                 if (i == 0)
                 {
-                    a_localPData = (float)SingleClass<GameInit>.Instance.GKfourGunChaZhi - GunW / 2f;
+                    gunX = SingleClass<GameInit>.Instance.GKfourGunChaZhi - GunW / 2f;
                     if (a_resourcesName == "GunWhite")
                     {
-                        gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
+                        gun.transform.localScale = new Vector3(-1f, 1f, 1f);
                     }
                 }
                 else if (i == 1)
                 {
-                    a_localPData = GunW / 2f - (float)SingleClass<GameInit>.Instance.GKfourGunChaZhi;
+                    gunX = GunW / 2f - SingleClass<GameInit>.Instance.GKfourGunChaZhi;
                     if (a_resourcesName == "GunBlack")
                     {
-                        gameObject.transform.localScale = new Vector3(-1f, 1f, 1f);
+                        gun.transform.localScale = new Vector3(-1f, 1f, 1f);
                     }
                 }
-                gameObject.transform.localPosition = new Vector3(a_localPData, GunH / 2f + (float)j * GunH, 0f);
+                gun.transform.localPosition = new Vector3(gunX, GunH / 2f + j * GunH, 0f);
             }
         }
     }
@@ -241,46 +241,46 @@ public class TwinRenSwapFight : FightBase
         BlackGun.GetComponent<GKfourGunMgr>().GunState = 0;
         WhiteGun.GetComponent<GKfourGunMgr>().isMoveSelf = false;
         BlackGun.GetComponent<GKfourGunMgr>().isMoveSelf = false;
-        float a_localPData = 0f;
-        float a_localPData2 = 0f;
-        int num = Random.Range(0, 2);
+        float whiteGunX = 0f;
+        float blackGunX = 0f;
+        int whiteSide = Random.Range(0, 2);
         // The block colours may swap sides. Case 0 puts white on the left and mirrors both blocks.
-        if (num == 0)
+        if (whiteSide == 0)
         {
             WhiteGun.GetComponent<GKfourGunMgr>().GunPostionType = PostionType.Left;
             BlackGun.GetComponent<GKfourGunMgr>().GunPostionType = PostionType.Right;
-            a_localPData = LeftGunX;
-            a_localPData2 = RightGunX;
+            whiteGunX = LeftGunX;
+            blackGunX = RightGunX;
             WhiteGun.transform.localScale = new Vector3(-1f, 1f, 1f);
             BlackGun.transform.localScale = new Vector3(-1f, 1f, 1f);
         }
-        else if (num == 1)
+        else if (whiteSide == 1)
         {
             WhiteGun.GetComponent<GKfourGunMgr>().GunPostionType = PostionType.Right;
             BlackGun.GetComponent<GKfourGunMgr>().GunPostionType = PostionType.Left;
-            a_localPData = RightGunX;
-            a_localPData2 = LeftGunX;
+            whiteGunX = RightGunX;
+            blackGunX = LeftGunX;
         }
-        WhiteGun.transform.localPosition = new Vector3(a_localPData, Random.Range(SingleClass<GameInit>.Instance.GKfourWhiteGunHmin, SingleClass<GameInit>.Instance.GKfourWhiteGunHmax));
-        BlackGun.transform.localPosition = new Vector3(a_localPData2, 0f);
+        WhiteGun.transform.localPosition = new Vector3(whiteGunX, Random.Range(SingleClass<GameInit>.Instance.GKfourWhiteGunHmin, SingleClass<GameInit>.Instance.GKfourWhiteGunHmax));
+        BlackGun.transform.localPosition = new Vector3(blackGunX, 0f);
         WhiteRen.transform.Find("RenWhite").GetComponent<Animator>().SetBool("ToNomal", true);
         BlackRen.transform.Find("RenBlack").GetComponent<Animator>().SetBool("ToNomal", true);
-        Vector3 a_position = default(Vector3);
-        Vector3 a_position2 = default(Vector3);
+        Vector3 blackTarget = default(Vector3);
+        Vector3 whiteTarget = default(Vector3);
         // Figures keep their sides: white always goes to the right-hand block and black to the
         // left one.
         if (WhiteGun.GetComponent<GKfourGunMgr>().GunPostionType == PostionType.Right)
         {
-            a_position2 = WhiteGun.transform.Find("Renpos").position;
-            a_position = BlackGun.transform.Find("Renpos").position;
+            whiteTarget = WhiteGun.transform.Find("Renpos").position;
+            blackTarget = BlackGun.transform.Find("Renpos").position;
         }
         else if (WhiteGun.GetComponent<GKfourGunMgr>().GunPostionType == PostionType.Left)
         {
-            a_position2 = BlackGun.transform.Find("Renpos").position;
-            a_position = WhiteGun.transform.Find("Renpos").position;
+            whiteTarget = BlackGun.transform.Find("Renpos").position;
+            blackTarget = WhiteGun.transform.Find("Renpos").position;
         }
-        WhiteRen.transform.Find("RenWhite").GetComponent<GKfourRenMgr>().GoMoveToGun(a_position2);
-        BlackRen.transform.Find("RenBlack").GetComponent<GKfourRenMgr>().GoMoveToGun(a_position);
+        WhiteRen.transform.Find("RenWhite").GetComponent<GKfourRenMgr>().GoMoveToGun(whiteTarget);
+        BlackRen.transform.Find("RenBlack").GetComponent<GKfourRenMgr>().GoMoveToGun(blackTarget);
     }
 
     private void ChangeRenDirection()
@@ -297,9 +297,9 @@ public class TwinRenSwapFight : FightBase
     private void ChangeGunDownSpeed()
     {
         // Speed rises only on multiples of 5 and can pass the max by one step.
-        if (GunUpDownSpeed < FightBase.theGkDate.TheGkDates[Datteid].DownSpeedMax && Score % 5 == 0)
+        if (GunUpDownSpeed < theGkDate.TheGkDates[Datteid].DownSpeedMax && Score % 5 == 0)
         {
-            GunUpDownSpeed += FightBase.theGkDate.TheGkDates[Datteid].DownSpeedPerAdd;
+            GunUpDownSpeed += theGkDate.TheGkDates[Datteid].DownSpeedPerAdd;
         }
     }
 
