@@ -32,8 +32,8 @@ public class Buff_Item : MonoBehaviour {
     //设置加成显示
     void BuffState(bool state)
     {
-        obj_Gold.gameObject.SetActive(state);
-        obj_Buff.gameObject.SetActive(!state);
+        obj_Gold.SetActive(state);
+        obj_Buff.SetActive(!state);
     }
 
     //初始化buff
@@ -81,7 +81,7 @@ public class Buff_Item : MonoBehaviour {
                     num.text = string.Format(templet, GameDataManager.ActiveBuffValue);
                 SetState(tempType == BuffType.SCORE);
             }
-            obj_Buff.gameObject.SetActive(true);
+            obj_Buff.SetActive(true);
 
             //替换
             StopAllCoroutines();
@@ -89,7 +89,7 @@ public class Buff_Item : MonoBehaviour {
         }
         else
         {
-            obj_Buff.gameObject.SetActive(false);
+            obj_Buff.SetActive(false);
         }
     }
 
@@ -97,21 +97,21 @@ public class Buff_Item : MonoBehaviour {
     {
         // The coin counter position is the default target, so a NONE type still flies to the
         // coins.
-        Vector3 r = Currency.instance.transform.position;
+        Vector3 target = Currency.instance.transform.position;
         switch (type)
         {
             case BuffType.CURRENCY:
-                r = Currency.instance.transform.position;
+                target = Currency.instance.transform.position;
                 break;
             case BuffType.SCORE:
             case BuffType.RELIVE:
                 // Score and life bonuses fly to the mirror position across the vertical centre
                 // line, at the same height as the coin counter.
-                r = new Vector3(-Currency.instance.transform.position.x, Currency.instance.transform.position.y);
+                target = new Vector3(-Currency.instance.transform.position.x, Currency.instance.transform.position.y);
                 break;
         }
 
-        Tweener t = transform.DOMove(r, moveDuration);
+        Tweener t = transform.DOMove(target, moveDuration);
         transform.DOScale(Vector3.one, moveDuration);
         t.onComplete = TweenCallback;
     }
@@ -120,8 +120,8 @@ public class Buff_Item : MonoBehaviour {
     public void ScoreBuffUseAnimation(Vector3 a_targetPos, float a_duration, Transform a_parent,int a_scoreBuff)
     {
         // Works on a clone, so the template item keeps its layout, timer and text for reuse.
-        Buff_Item tempBuff =  (Buff_Item)Instantiate(this, transform.position, Quaternion.identity);
-        tempBuff.transform.gameObject.SetActive(true);
+        Buff_Item tempBuff = Instantiate(this, transform.position, Quaternion.identity);
+        tempBuff.gameObject.SetActive(true);
         tempBuff.transform.parent = a_parent;
         tempBuff.transform.localScale = Vector3.one;
         tempBuff.num.text = "+"+a_scoreBuff.ToString();
@@ -150,17 +150,16 @@ public class Buff_Item : MonoBehaviour {
 
     void OnEnable()
     {
-        int temp = tempGoldNum;
         // A new sequence each time: OnEnable runs before Start on first activation (and on a clone),
         // and a sequence that has started takes no more appends.
         mScoreSequence = DOTween.Sequence();
-        if(temp > 0)
+        if(tempGoldNum > 0)
             mScoreSequence.Append(DOTween.To(value => {
                 // Flooring keeps the tweened float as whole coins; counting to 25 shows X0, X1 …
                 // X25 over 1.5 seconds.
-                var num = Math.Floor(value);
-                goldNum.text = "X" + num;
-            }, 0, temp, _duration));
+                var coins = Math.Floor(value);
+                goldNum.text = "X" + coins;
+            }, 0, tempGoldNum, _duration));
     }
 
     void Start()
@@ -180,7 +179,7 @@ public class Buff_Item : MonoBehaviour {
         }
 
         m_currentTimeCountDown = 0;
-        obj_Buff.gameObject.SetActive(false);
+        obj_Buff.SetActive(false);
         StopAllCoroutines();
     }
 

@@ -47,9 +47,9 @@ public class GachaButton : MonoBehaviour
             SetState(true);
             return;
         }
-        long temp = long.Parse(GameDataManager.LastVideoAdvertTime);
-        DateTime t2 = new DateTime(temp);
-        TimeSpan ts = DateTime.Now - t2;
+        long ticks = long.Parse(GameDataManager.LastVideoAdvertTime);
+        DateTime lastVideoTime = new DateTime(ticks);
+        TimeSpan ts = DateTime.Now - lastVideoTime;
 
         // Example: with an interval of 600 and an ad watched 150 seconds ago, 450 seconds remain,
         // shown as 07:30.

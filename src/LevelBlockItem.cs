@@ -92,12 +92,12 @@ public class LevelBlockItem :  UIWindowBase
 
             m_levelContent.GetComponent<UIButton>().pressedSprite = sprName;
             m_levelContent.GetComponent<UIButton>().normalSprite = sprName;
-            int ammoun = GKDataManager.Instance.getScoreByGkId(LevelID);
+            int highScore = GKDataManager.Instance.getScoreByGkId(LevelID);
             // The high-score label is only written when the score is positive. The text it already
             // had is kept otherwise, and LevelClick parses it.
-            if (ammoun > 0)
+            if (highScore > 0)
             {
-                m_highScore.text = ammoun.ToString();
+                m_highScore.text = highScore.ToString();
             }
         }
         else
@@ -291,7 +291,7 @@ public class LevelBlockItem :  UIWindowBase
         {
             yield return new WaitForSeconds(ButtonChangeTimeList[LevelID]);
             int j = (changeTimesList[LevelID] == 1) ? 2 : 1;
-            m_background.spriteName = "level" + FightBase.levelIDs[LevelID] + "_" + (int)j;
+            m_background.spriteName = "level" + FightBase.levelIDs[LevelID] + "_" + j;
             changeTimesList[LevelID] = (changeTimesList[LevelID] == 1) ? 2 : 1;
         }
     }
@@ -301,8 +301,8 @@ public class LevelBlockItem :  UIWindowBase
     {
         for (int i = 0; i < GKNum; i++)
         {
-            float num7 = Random.Range(SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMin, SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMax);
-            ButtonChangeTimeList.Add(num7);
+            float changeTime = Random.Range(SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMin, SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMax);
+            ButtonChangeTimeList.Add(changeTime);
         }
     }
 
@@ -411,7 +411,7 @@ public class LevelBlockItem :  UIWindowBase
 
                 if (m_gkBlock.activeSelf)
                 {
-                    UnlockAnimation.gameObject.SetActive(true);
+                    UnlockAnimation.SetActive(true);
                     oldUnlockAnimation.SetActive(false);
                     m_gkBlock.GetComponent<TweenAlpha>().enabled = true;
                 }
@@ -483,7 +483,7 @@ public class LevelBlockItem :  UIWindowBase
     {
         if (TutorialTimeLineManager.instance.LevelClickShowTutoral(levelId))
         {
-            if (int.Parse(m_highScore.text.ToString()) > 0)
+            if (int.Parse(m_highScore.text) > 0)
             {
                 switch (levelId)
                 {

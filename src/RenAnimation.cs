@@ -63,11 +63,11 @@ public class RenAnimation : MonoBehaviour
 					GameDataManager.FreeAwardExpirationTime = Yodo1OnlineManager.AwardTimeInterval;
 					GameDataManager.AddGolds(Yodo1OnlineManager.AwardNumInterval);
 					Currency.instance.UpdateUI(Currency.CurrencyType.Gold, GameDataManager.Golds);
-                        GameObject go2 = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
-                        go2.transform.parent = transform.parent;
-                        go2.transform.localScale = new Vector3(1f, 1f, 1f);
+                        GameObject popup = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
+                        popup.transform.parent = transform.parent;
+                        popup.transform.localScale = new Vector3(1f, 1f, 1f);
                         string str = GUIUtils.GetTermTranslation("Gold_Num");
-                        go2.GetComponent<WinPopup>().Init(string.Format(str,Yodo1OnlineManager.AwardNumInterval), null, WinPopup.WinType.defaultWin);
+                        popup.GetComponent<WinPopup>().Init(string.Format(str,Yodo1OnlineManager.AwardNumInterval), null, WinPopup.WinType.defaultWin);
 
 						// Hides the sprite and starts counting down the new cooldown.
 						CalculationTime();
@@ -84,21 +84,21 @@ public class RenAnimation : MonoBehaviour
 				else
 				{
 					Debug.Log("showAd fail");
-					GameObject go2 = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
-                    go2.transform.parent = transform.parent;
-                    go2.transform.localScale = new Vector3(1f, 1f, 1f);
+					GameObject popup = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
+                    popup.transform.parent = transform.parent;
+                    popup.transform.localScale = new Vector3(1f, 1f, 1f);
 					string str = GUIUtils.GetTermTranslation("TIP_NOAD");
-                    go2.GetComponent<WinPopup>().Init(str, null, WinPopup.WinType.defaultWin);
+                    popup.GetComponent<WinPopup>().Init(str, null, WinPopup.WinType.defaultWin);
 				}
 			});
 		}
 		else
 		{
-			GameObject go2 = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
-			go2.transform.parent = transform.parent;
-			go2.transform.localScale = new Vector3(1f, 1f, 1f);
+			GameObject popup = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
+			popup.transform.parent = transform.parent;
+			popup.transform.localScale = new Vector3(1f, 1f, 1f);
 			string str = GUIUtils.GetTermTranslation("TIP_NOAD");
-			go2.GetComponent<WinPopup>().Init(str, null, WinPopup.WinType.defaultWin);
+			popup.GetComponent<WinPopup>().Init(str, null, WinPopup.WinType.defaultWin);
 			Yodo1SDKManager.Instance.AnalyticsData("VideoNotReady", "1");
 		}
 	}

@@ -93,8 +93,8 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
         for (int i = 0; i < GKNum; i++) {
             // Slot offset grows by one gap plus one image height per level, e.g. gap 20, height
             // 100: i=2 gives 240, placed at 240-189=51.
-            int lastI = (i * SingleClass<GameInit>.Instance.HomeScrollViewItemJanGe + i * GKImageH);
-            Vector3 tempPos = new Vector3 (0, lastI - 189, 0);
+            int slotOffset = (i * SingleClass<GameInit>.Instance.HomeScrollViewItemJanGe + i * GKImageH);
+            Vector3 tempPos = new Vector3 (0, slotOffset - 189, 0);
             ButtonJianGeList.Add (tempPos);
             if (i == 0) {
                 ButtonDownTimeList.Add (SingleClass<GameInit>.Instance.HomeScrollViewItemDownTime);
@@ -102,9 +102,9 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
                 // Fall time scales with the distance from the drop start to the slot, relative to
                 // the first button, so higher slots fall faster; equal start and first-slot heights
                 // would divide by zero.
-                float dd = ButtonDownTimeList [0] * (lastPosY-tempPos.y) / (lastPosY-ButtonJianGeList [0].y);
+                float downTime = ButtonDownTimeList [0] * (lastPosY-tempPos.y) / (lastPosY-ButtonJianGeList [0].y);
 
-                ButtonDownTimeList.Add (dd);
+                ButtonDownTimeList.Add (downTime);
             }
             // Each button starts on frame 1; ChangeButton flips it between 1 and 2.
             changeTimesList.Add (1);
@@ -141,16 +141,16 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
     void ScaleButton (int whichButton)
     {
         Transform ButtonTransform = GKButtonTransform [whichButton] as Transform;
-        TweenScale scale1 = ButtonTransform.gameObject.AddComponent<TweenScale> ();
-        EventDelegate.Add (scale1.onFinished, ScaleOnFinished);
-        scale1.from = new Vector3 (1, 0.5f, 15);
+        TweenScale ButtonTweenScale = ButtonTransform.gameObject.AddComponent<TweenScale> ();
+        EventDelegate.Add (ButtonTweenScale.onFinished, ScaleOnFinished);
+        ButtonTweenScale.from = new Vector3 (1, 0.5f, 15);
 
         // The button lands squashed and springs back to its size; a Once tween ends with
         // onFinished, which a PingPong one never reaches.
-        scale1.to = ButtonTransform.localScale;
-        scale1.duration = SingleClass<GameInit>.Instance.HomeScrollViewItemScaleTime;
-        scale1.style = UITweener.Style.Once;
-        scale1.Play (true);
+        ButtonTweenScale.to = ButtonTransform.localScale;
+        ButtonTweenScale.duration = SingleClass<GameInit>.Instance.HomeScrollViewItemScaleTime;
+        ButtonTweenScale.style = UITweener.Style.Once;
+        ButtonTweenScale.Play (true);
     }
 
     void ScaleOnFinished ()
@@ -222,11 +222,11 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
                     spriteName = "star_2";
                 }
 
-                UIWidget widget1 = NGUITools.AddSprite (button.gameObject, traceAtlas, spriteName);
-                widget1.transform.localPosition = new Vector3 (SingleClass<GameInit>.Instance.HomeScrollViewItemStartPosInitX + j * (startImageW + startJianGe),
+                UIWidget star = NGUITools.AddSprite (button.gameObject, traceAtlas, spriteName);
+                star.transform.localPosition = new Vector3 (SingleClass<GameInit>.Instance.HomeScrollViewItemStartPosInitX + j * (startImageW + startJianGe),
                     SingleClass<GameInit>.Instance.HomeScrollViewItemStartPosY,
                     0);
-                widget1.transform.localScale = new Vector3 (0.6f, 0.6f, 1);
+                star.transform.localScale = new Vector3 (0.6f, 0.6f, 1);
 
             }
         }
@@ -236,8 +236,8 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
     {
         ButtonChangeTimeList.Clear ();
         for (int i = 0; i < GKNum; i++) {
-            float ff = UnityEngine.Random.Range (SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMin, SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMax);
-            ButtonChangeTimeList.Add (ff);
+            float changeTime = UnityEngine.Random.Range (SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMin, SingleClass<GameInit>.Instance.HomeScrollViewItemChangeTimeMax);
+            ButtonChangeTimeList.Add (changeTime);
         }
     }
 

@@ -51,23 +51,23 @@ public class TutorialTimeLineManager : MonoBehaviour
 	{
 		if (tutorialType == TutorialType.LevelClick)
 		{
-			SkipButton.SetActive(value: false);
+			SkipButton.SetActive(false);
 		}
 		else
 		{
-			SkipButton.SetActive(value: true);
+			SkipButton.SetActive(true);
 		}
 		loadTutorialPrefab();
-		content.SetActive(value: true);
-		timelineObj.SetActive(value: true);
+		content.SetActive(true);
+		timelineObj.SetActive(true);
 		director.Play();
 	}
 
 	public void initTimeLine()
 	{
-		timelineObj.SetActive(value: false);
-		content.SetActive(value: false);
-		SkipButton.SetActive(value: false);
+		timelineObj.SetActive(false);
+		content.SetActive(false);
+		SkipButton.SetActive(false);
 		// This resets the baseline so the next isEnd poll compares against zero.
 		AnimationTime = 0f;
 	}
@@ -94,7 +94,7 @@ public class TutorialTimeLineManager : MonoBehaviour
 		switch (tutorialType)
 		{
 		case TutorialType.LevelClick:
-			SkipButton.SetActive(value: true);
+			SkipButton.SetActive(true);
 			// A level-click tutorial skips itself 5 s after it ends if the button is not pressed.
 			Invoke("SkipClick", 5f);
 			break;
@@ -218,10 +218,10 @@ public class TutorialTimeLineManager : MonoBehaviour
 		// Director time is rounded to two decimals (1.234 becomes 1.23). The tutorial counts as
 		// ended once two polls 0.5 s apart read the same time, so a paused director also counts as
 		// ended.
-		float num = float.Parse(director.time.ToString("0.00"));
-		if (Math.Abs(AnimationTime - num) > 0f)
+		float time = float.Parse(director.time.ToString("0.00"));
+		if (Math.Abs(AnimationTime - time) > 0f)
 		{
-			AnimationTime = num;
+			AnimationTime = time;
 			return false;
 		}
 		return true;
@@ -229,19 +229,19 @@ public class TutorialTimeLineManager : MonoBehaviour
 
 	private void loadTutorialPrefab()
 	{
-		string text = "TimelineLevel" + GKid;
-		Debug.Log(text);
+		string prefabName = "TimelineLevel" + GKid;
+		Debug.Log(prefabName);
 		// The loaded instance is reused only when it belongs to the same level. director is
 		// reassigned only when a new instance is created.
-		if (t_LevelPrefab != null && t_LevelPrefab.name != text)
+		if (t_LevelPrefab != null && t_LevelPrefab.name != prefabName)
 		{
-			UnityEngine.Object.Destroy(t_LevelPrefab);
+			Destroy(t_LevelPrefab);
 			t_LevelPrefab = null;
 		}
 		if (t_LevelPrefab == null)
 		{
-			t_LevelPrefab = (UnityEngine.Object.Instantiate(Resources.Load(text)) as GameObject);
-			t_LevelPrefab.name = text;
+			t_LevelPrefab = Instantiate(Resources.Load(prefabName)) as GameObject;
+			t_LevelPrefab.name = prefabName;
 			t_LevelPrefab.transform.parent = content.transform;
 			t_LevelPrefab.transform.localScale = new Vector3(60f, 60f, 60f);
 			t_LevelPrefab.transform.localPosition = new Vector3(2000f, 0f, 0f);
@@ -251,10 +251,10 @@ public class TutorialTimeLineManager : MonoBehaviour
 
 	private void SetCamera()
 	{
-		float num = (float)Screen.width / (float)Screen.height;
-		Debug.Log("scale " + num);
+		float aspect = (float)Screen.width / Screen.height;
+		Debug.Log("scale " + aspect);
 		// Tall screens, such as 1080x2400 (ratio 0.45), use a smaller orthographic size.
-		if (num <= 0.5f)
+		if (aspect <= 0.5f)
 		{
 			m_tutorialCamera.orthographicSize = 0.82f;
 		}
@@ -270,10 +270,10 @@ public class TutorialTimeLineManager : MonoBehaviour
 		// MenuTutorial holds one flag per level, each followed by '0'. "1010" splits into "1", "1"
 		// and an empty tail, and the empty tail is dropped. A flag therefore must never contain
 		// '0'.
-		string[] array = GameDataManager.MenuTutorial.Split('0');
-		for (int i = 0; i < array.Length - 1; i++)
+		string[] flags = GameDataManager.MenuTutorial.Split('0');
+		for (int i = 0; i < flags.Length - 1; i++)
 		{
-			LevelclickTutorialList.Add(array[i]);
+			LevelclickTutorialList.Add(flags[i]);
 		}
 		// An empty string or an index past the stored flags means no tutorial. Only a flag of
 		// exactly "1" shows one.
@@ -295,12 +295,12 @@ public class TutorialTimeLineManager : MonoBehaviour
 			// "9" marks the tutorial as seen. Rebuilding ["1","1"] after marking index 0 gives
 			// "9010".
 			LevelclickTutorialList[levelid] = "9";
-			string text = "";
+			string menuTutorial = "";
 			for (int i = 0; i < LevelclickTutorialList.Count; i++)
 			{
-				text = text + LevelclickTutorialList[i] + "0";
+				menuTutorial = menuTutorial + LevelclickTutorialList[i] + "0";
 			}
-			GameDataManager.MenuTutorial = text;
+			GameDataManager.MenuTutorial = menuTutorial;
 		}
 	}
 }

@@ -119,11 +119,11 @@ public class UIGacha : MonoBehaviour
             {
 
                 gameObject.SetActive(false);
-                GameObject obj = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
-                obj.transform.parent = transform.parent;
-                obj.transform.localScale = new Vector3(1, 1, 1);
+                GameObject popup = Instantiate(Resources.Load("UIPrefab/UIWindows/Home/WinPopup")) as GameObject;
+                popup.transform.parent = transform.parent;
+                popup.transform.localScale = new Vector3(1, 1, 1);
                 string s = GUIUtils.GetTermTranslation("TIP_NOAD");
-                obj.GetComponent<WinPopup>().Init(s, null, WinPopup.WinType.defaultWin);
+                popup.GetComponent<WinPopup>().Init(s, null, WinPopup.WinType.defaultWin);
             }
         });
         // Runs right after the ad request, before the callback, so the ad button cannot be pressed
