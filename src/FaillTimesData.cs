@@ -70,15 +70,15 @@ public class FaillTimesData : MonoBehaviour
 
     public void LoadGameData()
     {
-        string[] sa;
+        string[] pairs;
 
         foreach (var str in CommonManager.instance.LoadGameData(tableName))
         {
             
             // Each row is a ";"-separated list of "name,value" pairs, for example
             // "id,1;gkid,3;Times,2;oTimes,0;".
-            sa = str.Split(';');
-            string[] saEach = null;
+            pairs = str.Split(';');
+            string[] pair = null;
             // Uses new on a MonoBehaviour. The object only holds data and is not attached to any
             // GameObject.
             FaillTimesData tempData = new FaillTimesData();
@@ -86,12 +86,12 @@ public class FaillTimesData : MonoBehaviour
 
             // The last element is skipped because the row is assumed to end with ";", which leaves
             // an empty piece. A row without it loses its last field.
-            for (int i = 0; i < sa.Length - 1; i++)
+            for (int i = 0; i < pairs.Length - 1; i++)
             {
-                saEach = sa[i].Split(',');
+                pair = pairs[i].Split(',');
                 // A repeated field name in one row makes Add throw. A pair without a comma throws
                 // IndexOutOfRange.
-                dicGameData.Add(saEach[0], saEach[1]);
+                dicGameData.Add(pair[0], pair[1]);
             }
 
             //读取表中字段所用值并赋予变量

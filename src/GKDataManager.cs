@@ -35,12 +35,12 @@ public class GKDataManager : SingleClass<GKDataManager>
         m_gkDatasList = new List<GKData>();
         foreach (var str in CommonManager.instance.LoadGameData(tableName))
         {
-            string[] sa = str.Split(';');
+            string[] pairs = str.Split(';');
             var dicGameData = new Dictionary<string, object>();
-            for (int i = 0; i < sa.Length - 1; i++)
+            for (int i = 0; i < pairs.Length - 1; i++)
             {
-                string[] saEach = sa[i].Split(',');
-                dicGameData.Add(saEach[0], saEach[1]);
+                string[] pair = pairs[i].Split(',');
+                dicGameData.Add(pair[0], pair[1]);
             }
             GKData tempData = new GKData();
             tempData.m_id = DictionryUtils.GetInt(dicGameData, "id", 0);

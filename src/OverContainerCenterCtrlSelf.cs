@@ -261,9 +261,9 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
         Yodo1SDKManager.Instance.AnalyticsData(EventAnalyticsManager.FormatKey2Param("Level_{0}_Star_{1}", SingleClass<GameInit>.Instance.LevelID, StarNum), "1");
         for (int i = 0; i < 5; i++)
         {
-            Transform transform = PanelStar.transform.Find("SprStar" + (1 + i));
-            transform.Find("Label").gameObject.SetActive(true);
-            transform.Find("Label").GetComponent<UILabel>().text = StarScore[SingleClass<GameInit>.Instance.LevelID - 1][i].ToString();
+            Transform star = PanelStar.transform.Find("SprStar" + (1 + i));
+            star.Find("Label").gameObject.SetActive(true);
+            star.Find("Label").GetComponent<UILabel>().text = StarScore[SingleClass<GameInit>.Instance.LevelID - 1][i].ToString();
         }
         scoreLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_CURRENTSCORE"), fightCtrl.Score.ToString());
         showNexScore();
@@ -284,7 +284,7 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
         }
         else
         {
-            score = fightCtrl.Score + (OverContainerCenterCtrlSelf.isPermanentScore ? (int)GameDataManager.ActiveBuffValue : 0);
+            score = fightCtrl.Score + (isPermanentScore ? (int)GameDataManager.ActiveBuffValue : 0);
             for (int i = 0; i < StarScore[SingleClass<GameInit>.Instance.LevelID - 1].Length; i++)
             {
                 if (score < StarScore[SingleClass<GameInit>.Instance.LevelID - 1][i])
@@ -336,7 +336,6 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
             }
             else
             {
-                value = fightCtrl.OldUserScore;
                 value = fightCtrl.OldUserScore - score;
                 NextStarLabel.text = string.Format(GUIUtils.GetTermTranslation("OVER_NEWSCORE"), value);
             }
@@ -375,7 +374,7 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
     /// </summary>
     public int CaculateRewardNum(int Score, int gkid, int OldUserStarNum)
     {
-        int num = 0;
+        int reward = 0;
         for (int i = 0; i < StarScore[gkid - 1].Length; i++)
         {
             if (Score < StarScore[gkid - 1][i])
@@ -385,11 +384,11 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
             if (i + 1 > OldUserStarNum)
             {
                 int[] StarRewardDataList = RewardData.instance.StarRewardDataList[gkid - 1];
-                num += StarRewardDataList[i];
+                reward += StarRewardDataList[i];
                 Debug.Log("增加砖块" + starRewardNum + " starRward " + StarRewardDataList[i]);
             }
         }
-        return num;
+        return reward;
     }
 
     protected override void OnBtnClick(GameObject go)
@@ -587,18 +586,18 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
         ShowAllScore();
         ////解锁,隐藏再来一次按钮，居中home按钮
         int status = GKDataManager.Instance.getUnLockByGkId(SingleClass<GameInit>.Instance.LevelID - 1);
-        bool isOpen = (status == 0) ? false : true;
+        bool isOpen = status != 0;
         if (!isOpen)
         {
             btnReset.SetActive(false);
             btnHomeSprite.width = 751;
             btnHome.transform.localPosition = new Vector3(0f, -148f, 0f);
-            btnHome.GetComponent<BoxCollider>().size = new Vector3(756, 160, 0f); ;
+            btnHome.GetComponent<BoxCollider>().size = new Vector3(756, 160, 0f);
         }
 
         // A widget revive takes priority over everything else. The flag is cleared before playing
         // so the revive is used only once, and the return skips the normal results flow.
-        if (OverContainerCenterCtrlSelf.isWidgetRevive) 
+        if (isWidgetRevive) 
         {
             widgetReviveAnimation.gameObject.SetActive(true);
             widgetReviveState = widgetReviveAnimation.AnimationState;
@@ -607,7 +606,7 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
             PanelOver.SetActive(false);
             ShowAdPanel.SetActive(false);
             PauseButtonCtrl.Instance.ButtonWideget.gameObject.SetActive(false);
-            OverContainerCenterCtrlSelf.isWidgetRevive = false;
+            isWidgetRevive = false;
             widgetReviveState.SetAnimation(0, "revive", false);
             return;
         }
@@ -830,7 +829,7 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
     /// </summary>
     public int CaculateReward(int Score, int gkid, int OldUserStarNum)
     {
-        int num = 0;
+        int reward = 0;
         for (int i = 0; i < StarScore[gkid - 1].Length; i++)
         {
             if (Score < StarScore[gkid - 1][i])
@@ -839,9 +838,9 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
             }
 
             int[] StarRewardDataList = RewardData.instance.StarRewardDataList[gkid - 1];
-            num += StarRewardDataList[i];
+            reward += StarRewardDataList[i];
         }
-        return num;
+        return reward;
     }
     /// <summary>
     /// The review prompt appears at most once per app version. It only counts a new level each
@@ -998,12 +997,11 @@ public class OverContainerCenterCtrlSelf : UIWindowBase
         Debug.Log(" award type "+gachaData.Type + "   txt "+value);
         AD_rewardDoubleLabelObj.text = value;
 
-        var golds = m_RwardGold;
-        if (Yodo1SDKManager.Instance.CheckVideoIsReady() && golds > 0 && !Yodo1OnlineManager.RemoveAds)
+        if (Yodo1SDKManager.Instance.CheckVideoIsReady() && m_RwardGold > 0 && !Yodo1OnlineManager.RemoveAds)
         {
             AD_rewardDoubleObj.SetActive(true);
             AD_background.SetActive(true);
-            timeLineSequence.SetSwitchValue("ShowButtons", true);
+            timeLineSequence.SetSwitchValue(TIMELINE_KEY_SHOWBUTTONS, true);
             timeLineSequence.SetSwitchValue("ShowRewardDoubleButtons", true);
             AD_MainButtonsContent.transform.localPosition = new Vector3(0f, -173f, 0f);
         }

@@ -143,16 +143,16 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
         // height and fall.
         if (BgRandomNum == 5 || BgRandomNum == 6)
         {
-            var ylengInjieHei = -UnityEngine.Screen.height/SingleClass<GameInit>.Instance.ScreenScaleXiSu/2f;
+            var screenBottom = -UnityEngine.Screen.height/SingleClass<GameInit>.Instance.ScreenScaleXiSu/2f;
             for (int i = 0; i < OmlList.Count; i++)
             {
                 Transform tempTransform =(Transform)OmlList[i];
 
-                var inject=tempTransform.gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
+                var height=tempTransform.gameObject.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
 
                 // Y range is a single value, so the sprite's bottom rests on the screen's bottom
                 // edge.
-                tempTransform.localPosition = GetRandomPoint(randomNum[i] * per_x - pao_scope_x, (randomNum[i] + 1) * per_x - pao_scope_x, ylengInjieHei+inject/2, ylengInjieHei + inject / 2);
+                tempTransform.localPosition = GetRandomPoint(randomNum[i] * per_x - pao_scope_x, (randomNum[i] + 1) * per_x - pao_scope_x, screenBottom+height/2, screenBottom + height / 2);
             }
 
             return;
@@ -168,19 +168,19 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
     {
         for (var i = 0; i < OmlList.Count; i++)
         {
-            var ee = (Transform) OmlList[i];
-            if (ee == null)
+            var ornamental = (Transform) OmlList[i];
+            if (ornamental == null)
             {
                 // A destroyed decoration ends the pass for the rest of the list.
                 break;
             }
             if (BgRandomNum == 5 || BgRandomNum == 6)
             {
-                ee.Translate((rightSpeedList[i]) * Vector2.right, Space.Self);
+                ornamental.Translate((rightSpeedList[i]) * Vector2.right, Space.Self);
             }
             else
             {
-                ee.Translate((downSpeedList[i]) * Vector2.down, Space.Self);
+                ornamental.Translate((downSpeedList[i]) * Vector2.down, Space.Self);
             }
         }
     }
@@ -194,31 +194,29 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
     {
         for (var i = 0; i < OmlList.Count; i++)
         {
-            var ee = (Transform)OmlList[i];
-            if (ee == null)
+            var ornamental = (Transform)OmlList[i];
+            if (ornamental == null)
             {
                 break;
             }
             if (BgRandomNum == 5 || BgRandomNum == 6)
             {
-                var inject = ee.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
+                var size = ornamental.GetComponent<SpriteRenderer>().sprite.bounds.size.x;
 
                 // Past the right edge by half its width, a decoration wraps to just off the left
                 // edge.
-                if (ee.localPosition.x > (UnityEngine.Screen.width / SingleClass<GameInit>.Instance.ScreenScaleXiSu /2f +inject/2))
+                if (ornamental.localPosition.x > (UnityEngine.Screen.width / SingleClass<GameInit>.Instance.ScreenScaleXiSu /2f +size/2))
                 {
-                    var tempp=ee.localPosition.y;
-                    ee.localPosition =new Vector2(UnityEngine.Screen.width / -SingleClass<GameInit>.Instance.ScreenScaleXiSu / 2f-inject/2, tempp);
+                    ornamental.localPosition =new Vector2(UnityEngine.Screen.width / -SingleClass<GameInit>.Instance.ScreenScaleXiSu / 2f-size/2, ornamental.localPosition.y);
                 }
             }
             else
             {
-                var inject = ee.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
+                var size = ornamental.GetComponent<SpriteRenderer>().sprite.bounds.size.y;
                 // Below the bottom by half its height, it wraps to just above the top.
-                if (ee.localPosition.y < -(UnityEngine.Screen.height / SingleClass<GameInit>.Instance.ScreenScaleXiSu /2f+inject/2))
+                if (ornamental.localPosition.y < -(UnityEngine.Screen.height / SingleClass<GameInit>.Instance.ScreenScaleXiSu /2f+size/2))
                 {
-                    var tempP=ee.localPosition.x;
-                    ee.localPosition =new Vector2(tempP, UnityEngine.Screen.height / SingleClass<GameInit>.Instance.ScreenScaleXiSu / 2f + inject / 2);
+                    ornamental.localPosition =new Vector2(ornamental.localPosition.x, UnityEngine.Screen.height / SingleClass<GameInit>.Instance.ScreenScaleXiSu / 2f + size / 2);
                 }
             }
         }
@@ -237,7 +235,7 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
 
     void ChangeBgColor()
     {
-        var t = BgRandomNum;
+        var colorNum = BgRandomNum;
         // Numbers 7 to 15 map onto the 8 colors; results must stay within 1 to 8 to index the
         // arrays.
         if (BgRandomNum > 6)
@@ -245,44 +243,44 @@ public class SpriteBgCtrlSelf : UnityEngine.MonoBehaviour
             switch (BgRandomNum)
             {
                 case 7:
-                    t = 1;
+                    colorNum = 1;
                     break;
 
                 case 8:
-                    t = 3;
+                    colorNum = 3;
                     break;
 
                 case 9:
-                    t = 5;
+                    colorNum = 5;
                     break;
 
                 case 10:
-                    t = 7;
+                    colorNum = 7;
                     break;
 
                 case 11:
-                    t = 6;
+                    colorNum = 6;
                     break;
 
                 case 12:
-                    t = 8;
+                    colorNum = 8;
                     break;
 
                 case 13:
-                    t = 2;
+                    colorNum = 2;
                     break;
 
                 case 14:
-                    t = 4;
+                    colorNum = 4;
                     break;
 
                 case 15:
-                    t = 1;
+                    colorNum = 1;
                     break;
             }
         }
 
-        int index = t - 1;
+        int index = colorNum - 1;
         spriteRenderer.color=hexColor(R[index],G[index],B[index]);
     }
 
