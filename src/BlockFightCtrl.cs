@@ -395,14 +395,14 @@ public class BlockFightCtrl : FightBase
     void ChangeKuaiDownTime()
     {
         // GKType 0 paces by the shared Score, GKType 1 by this level's own SelfScore.
-        int ss = 0;
+        int paceScore = 0;
         if (GameInit.Instance.GKType == 0)
         {
-            ss = Score;
+            paceScore = Score;
         }
         else if (GameInit.Instance.GKType == 1)
         {
-            ss = SelfScore;
+            paceScore = SelfScore;
         }
 
         //降低间隔时间
@@ -417,12 +417,12 @@ public class BlockFightCtrl : FightBase
             CreateKuaiTime = theGkDate.TheGkDates[Datteid].CreateGunTimeMin;
         }
         ArrayList scorearrList = SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChangScore, 0);
-        // This scans thresholds from last to first. The first one strictly below ss picks the time
+        // This scans thresholds from last to first. The first one strictly below paceScore picks the time
         // at the same index, so both lists must be index-aligned. Example: thresholds 10,30 and
-        // times 1.0,0.6 give ss 31 → 0.6, ss 20 → 1.0, and ss 10 keeps the stepped value.
+        // times 1.0,0.6 give paceScore 31 → 0.6, paceScore 20 → 1.0, and paceScore 10 keeps the stepped value.
         for (int i = scorearrList.Count - 1; i > -1; i--)
         {
-            if (ss > (int)scorearrList[i])
+            if (paceScore > (int)scorearrList[i])
             {
                 ArrayList timearrList = SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChang, 2);
                 CreateKuaiTime = (float)timearrList[i];

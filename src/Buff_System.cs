@@ -26,7 +26,7 @@ public class BuffBase
     public virtual void ActiveBuff()
     {
         //获取buff过期时间
-        expiration_time = DateTime.Now.AddSeconds((double)data.BuffTime);
+        expiration_time = DateTime.Now.AddSeconds(data.BuffTime);
         //保存当前buff类型
         this.Save();
         //更新UI

@@ -54,7 +54,6 @@ public class Currency : MonoBehaviour {
 
     protected virtual void InventoryChangeCallback(CurrencyType type, int newAmount)
     {
-        int tNum = newAmount;
         // Counts from mOldScore to the new amount, flooring each frame, e.g. 10 to 25 shows 10, 11
         // ... 25 over _duration. A started sequence takes no more appends, so the running count
         // ends and a new sequence takes this one.
@@ -64,7 +63,7 @@ public class Currency : MonoBehaviour {
         {
             double vFloorValue = Math.Floor(value);
             CurrencyNum.text = "X " + vFloorValue;
-        } , mOldScore , tNum, _duration));
+        } , mOldScore , newAmount, _duration));
 
         if (type == CurrencyType.Gold)
         {

@@ -54,9 +54,9 @@ public class DailyRewardPanel : UIWindowBase
         GameDataManager.AddGolds(reward.rewardNum);
         GameDataManager.DailyRewardTime = System.DateTime.Now.ToString();
         // Advancing DayNum after the claim makes the claimed day show its mark next time.
-        int showTip = int.Parse(GameDataManager.DayNum) + 1;
-        GameDataManager.DayNum = showTip.ToString();
-        Debug.Log(" dayNum :" + GameDataManager.DayNum + " dailyTime :" + GameDataManager.DailyRewardTime + " num " + showTip);
+        int dayNum = int.Parse(GameDataManager.DayNum) + 1;
+        GameDataManager.DayNum = dayNum.ToString();
+        Debug.Log(" dayNum :" + GameDataManager.DayNum + " dailyTime :" + GameDataManager.DailyRewardTime + " num " + dayNum);
         // Hiding the panel triggers OnDisable before the coin and level displays refresh.
         DailyRewrardPanel.SetActive(false);
         Currency.instance.UpdateUI(Currency.CurrencyType.Gold,GameDataManager.Golds);

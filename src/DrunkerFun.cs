@@ -6,27 +6,27 @@ public class DrunkerFun : SingleClass<DrunkerFun> {
 
     public ArrayList StringToArrayList(string S, int type)
     {
-        ArrayList temp = new ArrayList();
+        ArrayList list = new ArrayList();
         // An empty string gives one empty element, so the int and float modes throw
         // FormatException. Any type other than 0, 1 or 2 returns an empty list.
         string[] sArray = S.Split(',');
-        foreach (string i in sArray)
+        foreach (string item in sArray)
         {
             if (type == 0)
             {
-                temp.Add(int.Parse(i));
+                list.Add(int.Parse(item));
             }
             else if (type == 1)
             {
-                temp.Add(i);
+                list.Add(item);
             }
             else if (type == 2)
             {
                 // float.Parse follows the current culture, so a comma decimal separator would
                 // clash with the comma split.
-                temp.Add(float.Parse(i));
+                list.Add(float.Parse(item));
             }
         }
-        return temp;
+        return list;
     }
 }

@@ -183,7 +183,7 @@ public class FightCtrl_1 : FightBase
     /// </summary>
     void ChangeGunTime()
     {
-        int ss = SingleClass<GameInit>.Instance.GKType == 1 ? SelfScore : Score;
+        int paceScore = SingleClass<GameInit>.Instance.GKType == 1 ? SelfScore : Score;
         if (CreateGunTime > theGkDate.TheGkDates[Datteid].CreateGunTimeMin)
         {
             CreateGunTime += theGkDate.TheGkDates[Datteid].CreateGunTimePreAdd;
@@ -195,7 +195,7 @@ public class FightCtrl_1 : FightBase
         ArrayList scores = SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChangScore, 0);
         for (int i = scores.Count - 1; i > -1; i--)
         {
-            if (ss > (int)scores[i])
+            if (paceScore > (int)scores[i])
             {
                 CreateGunTime = (float)SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChang, 2)[i];
                 break;

@@ -50,8 +50,8 @@ public abstract class ModeAlternateFight : FightBase
 
     public override void Go(int type = 0)
     {
-        int random = Random.Range(SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMin, SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMax);
-        NextChangeScore = random - random % PointStep(NowType) + Score;
+        int gap = Random.Range(SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMin, SingleClass<GameInit>.Instance.GKsevenChangeGameTypeScorMax);
+        NextChangeScore = gap - gap % PointStep(NowType) + Score;
         SingleClass<GameInit>.Instance.GKType = 1;
         if (NowType == -1)
         {

@@ -12,11 +12,11 @@ public class SingleClass<T> : IDisposable where T : new()
     {
         get
         {
-            if (SingleClass<T>.mInstance == null)
+            if (mInstance == null)
             {
-                SingleClass<T>.mInstance = new T();
+                mInstance = new T();
             }
-            return SingleClass<T>.mInstance;
+            return mInstance;
         }
     }
 

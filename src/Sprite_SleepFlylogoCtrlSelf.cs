@@ -70,8 +70,7 @@ public class Sprite_SleepFlylogoCtrlSelf : UnityEngine.MonoBehaviour
     IEnumerator LoadingScene()
     {
         //加载下一个场景
-        string NextScene = string.Empty;
-        NextScene = "Scene_" + SceneType.Home.ToString();
+        string NextScene = "Scene_" + SceneType.Home.ToString();
 
         //开始异步加载场景
         m_AsyncOperation = UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(NextScene);
