@@ -265,8 +265,8 @@ public class TwinRenSwapFight : FightBase
         BlackGun.transform.localPosition = new Vector3(blackGunX, 0f);
         WhiteRen.transform.Find("RenWhite").GetComponent<Animator>().SetBool("ToNomal", true);
         BlackRen.transform.Find("RenBlack").GetComponent<Animator>().SetBool("ToNomal", true);
-        Vector3 blackTarget = default(Vector3);
-        Vector3 whiteTarget = default(Vector3);
+        Vector3 blackTarget = new Vector3();
+        Vector3 whiteTarget = new Vector3();
         // Figures keep their sides: white always goes to the right-hand block and black to the
         // left one.
         if (WhiteGun.GetComponent<GKfourGunMgr>().GunPostionType == PostionType.Right)

@@ -43,9 +43,9 @@ public class UIRootOverCtrl : MonoBehaviour
         for (int i = 0; i < m_showShopHideObj.Count; i++)
         {
             m_beforeHideState.Add(m_showShopHideObj[i].transform.localPosition);
-            Vector3 v3 = m_showShopHideObj[i].transform.localPosition;
-            v3.x += 10000;
-            m_showShopHideObj[i].transform.localPosition = v3;
+            Vector3 position = m_showShopHideObj[i].transform.localPosition;
+            position.x += 10000;
+            m_showShopHideObj[i].transform.localPosition = position;
         }
         beforeHideLabel = m_showShopHideLabel.text;
         m_showShopHideLabel.text = "";
