@@ -386,8 +386,8 @@ public class BlockFightCtrl : FightBase
             // divisor is integer division. Example: size 5, CameraFarMax 1.5, AllMoveDownScore 20,
             // 9 start blocks gives 2.5 / (171/3 = 57), about 0.044 per row.
             cameraGrowth = (mainCamareSize * GameInit.Instance.CameraFarMax - mainCamareSize) / ((200 - GameInit.Instance.AllMoveDownScore - GameInit.Instance.GKTwoKuaiNum) / 3);
-            // Stamping lastStepTime on every score up to the threshold makes the first measured interval
-            // start at the last pre-threshold point.
+            // Stamping lastStepTime on every score up to the threshold makes the first measured
+            // interval start at the last pre-threshold point.
             lastStepTime = Time.time;
         }
     }
@@ -417,9 +417,10 @@ public class BlockFightCtrl : FightBase
             CreateKuaiTime = theGkDate.TheGkDates[Datteid].CreateGunTimeMin;
         }
         ArrayList scorearrList = SingleClass<DrunkerFun>.Instance.StringToArrayList(theGkDate.TheGkDates[Datteid].CreateGunTimeChangScore, 0);
-        // This scans thresholds from last to first. The first one strictly below paceScore picks the time
-        // at the same index, so both lists must be index-aligned. Example: thresholds 10,30 and
-        // times 1.0,0.6 give paceScore 31 → 0.6, paceScore 20 → 1.0, and paceScore 10 keeps the stepped value.
+        // This scans thresholds from last to first. The first one strictly below paceScore picks the
+        // time at the same index, so both lists must be index-aligned. Example: thresholds 10,30 and
+        // times 1.0,0.6 give paceScore 31 → 0.6, paceScore 20 → 1.0, and paceScore 10 keeps the
+        // stepped value.
         for (int i = scorearrList.Count - 1; i > -1; i--)
         {
             if (paceScore > (int)scorearrList[i])
@@ -591,9 +592,9 @@ public class BlockFightCtrl : FightBase
     {
         if (FightCamera.GetComponent<Camera>().orthographicSize < Camera.main.orthographicSize * GameInit.Instance.CameraFarMax)
         {
-            // Adds cameraGrowth spread over the fixed steps in stepTime, where 0.02 is Unity's default fixed step.
-            // Over stepTime seconds the size grows by about cameraGrowth. Example: cameraGrowth = 0.044, stepTime = 1.5 s gives 75
-            // steps of about 0.00059 each.
+            // Adds cameraGrowth spread over the fixed steps in stepTime, where 0.02 is Unity's default
+            // fixed step. Over stepTime seconds the size grows by about cameraGrowth. Example:
+            // cameraGrowth = 0.044, stepTime = 1.5 s gives 75 steps of about 0.00059 each.
             FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + cameraGrowth / (stepTime / 0.02f);
         }
     }

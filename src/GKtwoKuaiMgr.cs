@@ -96,7 +96,8 @@ public class GKtwoKuaiMgr : MonoBehaviour
                 SingleClass<MusicMgr>.Instance.PlayMusci(gameObject, "hit");
 
 
-                // Leaving DownIng stops CheckRenOverlap() on later frames, so the game-over steps run once.
+                // Leaving DownIng stops CheckRenOverlap() on later frames, so the game-over steps run
+                // once.
                 KuaiState = KuaiState.Still;
 
                 // CollList is filled in the same order as Colls, so this index points back into

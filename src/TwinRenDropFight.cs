@@ -53,8 +53,8 @@ public class TwinRenDropFight : FightBase
     private float lastStepTime;
 
     /// <summary>
-    /// cameraGrowth and the time stepTime between scores feed FarFightCamare. Both must be above zero
-    /// before it runs.
+    /// cameraGrowth and the time stepTime between scores feed FarFightCamare. Both must be above
+    /// zero before it runs.
     /// </summary>
     private float cameraGrowth;
 
@@ -433,8 +433,8 @@ public class TwinRenDropFight : FightBase
 
         if (Score > SingleClass<GameInit>.Instance.AllMoveDownScore)
         {
-            // stepTime is the time between the last two scores past the threshold. FarFightCamare spreads
-            // cameraGrowth over it.
+            // stepTime is the time between the last two scores past the threshold. FarFightCamare
+            // spreads cameraGrowth over it.
             stepTime = Time.time - lastStepTime;
             lastStepTime = Time.time;
         }
@@ -519,8 +519,8 @@ public class TwinRenDropFight : FightBase
     {
         if (FightCamera.GetComponent<Camera>().orthographicSize < Camera.main.orthographicSize * SingleClass<GameInit>.Instance.CameraFarMax)
         {
-            // Each fixed step adds cameraGrowth * 0.02 / stepTime, e.g. cameraGrowth 0.033 and stepTime 1 give about 0.00066. It can
-            // overshoot the cap by one step.
+            // Each fixed step adds cameraGrowth * 0.02 / stepTime, e.g. cameraGrowth 0.033 and stepTime
+            // 1 give about 0.00066. It can overshoot the cap by one step.
             FightCamera.GetComponent<Camera>().orthographicSize = FightCamera.GetComponent<Camera>().orthographicSize + cameraGrowth / (stepTime / 0.02f);
         } 
     }
