@@ -209,13 +209,13 @@ public partial class ScrollGKCtrlSelf : UIWindowBase
 
     void createGKStart ()
     {
-        for (int i = 0; i < GKButtonTransform.Count; i++) {
+        // The last button is the thanks tile, which gets no stars.
+        for (int i = 0; i < GKButtonTransform.Count - 1; i++) {
             string spriteName;
             Transform button = GKButtonTransform [i] as Transform;
 
             for (int j = 0; j < SingleClass<GameInit>.Instance.HomeScrollViewItemStartNum; j++) {
-                // GkStartNum is indexed per button, so it needs at least as many entries as
-                // buttons.
+                // GkStartNum is indexed per level button, one entry a saved level.
                 if (j < GkStartNum [i]) {
                     spriteName = "star_1";
                 } else {

@@ -174,6 +174,7 @@ public class HomeTests : GameTest
         Engine.Run(15f);
         Assert.Equal(GameInit.Instance.GKNum, list.transform.childCount);
         Assert.Equal(Vector3.one, list.transform.GetChild(0).localScale);
+        Assert.NotNull(list.transform.GetChild(14).GetComponent<UIEventListener>());
     }
 
     [Fact]
